@@ -38,6 +38,7 @@ public class Aircraft : AircraftBase
 	protected float targetRumoreV = 0f;
 
 	public float RayCastHeight=2.0f;
+	protected RaycastHit hitInfo;
 	protected Vector3 accelChangeVel=Vector3.zero;
 	protected float turnDamageFactor = 0.15f;
 	private float currentWeatherEffect;

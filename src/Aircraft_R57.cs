@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using TFlight.Damage;
 
 /// <summary>
 /// Flap index picks the animation clip, stall speed, drag and lift; surfaces, gear and reversers

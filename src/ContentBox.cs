@@ -45,7 +45,7 @@ public class ContentBox : MonoBehaviour
 			else
 			{
 				// The label keeps its previous text for any state not listed below.
-				if (this.storeItem.StoreItemState == StoreItem.StoreItemStateEnum.NOT_PURCHASED)
+				if (this.storeItem.StoreItemState == StoreItem.StoreItemStateEnum.NO_PURCHASED_PURCHASABLE)
 				{
 					this.LblProductState.text = Localization.Get("STORE_BUY");
 				}
@@ -111,7 +111,7 @@ public class ContentBox : MonoBehaviour
 				StartCoroutine(StoreManager.instance.Restore());
 				return;
 			}
-			// Any remaining state, such as NOT_PURCHASED, opens the shop for this product.
+			// Any remaining state, such as NO_PURCHASED_PURCHASABLE, opens the shop for this product.
 			Debug.Log("Activate Store");
 			MenuViewShopAndMore.ProductID = this.ProductID;
 			MenuViewShopAndMore.instance.Store();

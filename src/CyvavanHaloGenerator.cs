@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityStandardAssets.ImageEffects;
 using UnityEngine.Rendering;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Parameters.Parameters_;
 
 public class EL_Mission0505 : Level_BaseSummaryMission {
 	public enum Phases {

@@ -1,4 +1,3 @@
-using Beebyte.Obfuscator;
 using UnityEngine;
 
 /// <summary>

@@ -63,8 +63,8 @@ public class InternalSetupMenu : MonoBehaviour {
 		Master.MultiCamera = (MultiCamera.value > 0);
 		QualitySet.BlobShadowLevel = (int)Blobshadow.value;
 		QualitySettings.anisotropicFiltering = Aniso.value > 0? AnisotropicFiltering.Enable:AnisotropicFiltering.Disable;
-		QualitySet.OceanLevelHD = (OceanHD.value > 0)? QualitySet.QualityLevel.max:QualitySet.QualityLevel.off;
-		QualitySet.OceanLevelSD = (OceanSD.value > 0)? QualitySet.QualityLevel.max:QualitySet.QualityLevel.off;
+		QualitySet.OceanLevelHD = (OceanHD.value > 0)? QualitySet.QualityLevel.HIGH:QualitySet.QualityLevel.LOW;
+		QualitySet.OceanLevelSD = (OceanSD.value > 0)? QualitySet.QualityLevel.HIGH:QualitySet.QualityLevel.LOW;
 		// The 0.1 offset keeps a slider at 1/3 from truncating to 0; the result is 0..3 texture
 		// mip reduction.
 		QualitySettings.masterTextureLimit = (int)(TextureReduction.value*3+0.1f);

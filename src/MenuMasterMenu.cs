@@ -57,9 +57,9 @@ public class MenuMasterMenu : MenuMaster
 		BackgroundMusicManager.FadeToMusic(lastMusic);
 		
 		// The first-time interstitial is counted as shown only if the result is not the default
-		// AdResult, so it is tried again on the next menu load.
+		// ADS_NO_SHOWED, so it is tried again on the next menu load.
 		if(!firstIADShowed && !Master.ActiveMenu.Equals("ShopAndMore"))
-		if(iAD.StaticShowInterstitial("menu_firsttime")!=default(iAD.AdResult))
+		if(iAD.StaticShowInterstitial("menu_firsttime")!=default(iAD.WhatOccurAfterShowAds))
 			firstIADShowed=true;
 	}
 

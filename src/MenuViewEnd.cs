@@ -1,5 +1,4 @@
 using UnityEngine;
-using ChartboostSDK;
 
 /// <summary>
 /// Screen shown when a mission fails. Analytics are sent once per instance, and so is the skip

@@ -1,5 +1,4 @@
 using UnityEngine;
-using OneSignalPush.MiniJSON;
 
 public class OneSignalScript : MonoBehaviour {
   public static string APP_ID = "YOUR_ONESIGNAL_APP_ID";

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DarkTonic.MasterAudio;
 using UnityEngine;
-using UnityStandardAssets.ImageEffects;
 using Random = System.Random;
 
 public class RW_WorldPart

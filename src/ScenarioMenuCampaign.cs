@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using KSPluginLib;
 using UnityEngine;
 using System.Linq;
 

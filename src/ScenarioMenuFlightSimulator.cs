@@ -1,6 +1,5 @@
 using System;
 
-using KSPluginLib;
 using UnityEngine;
 
 #pragma warning disable // disable all warnings!

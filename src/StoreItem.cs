@@ -32,7 +32,7 @@ public class StoreItem
 	private StoreItem (string _id)
 	{
 		ShortID = _id;
-		FullProductID = Master.PackageID+"."+ShortID;
+		FullProductID = Master.PRODUCT_BASE_STRING+ShortID;
 		hasDownlodableContent = false;
 		logicalResourceIDs = new string[0];
 		assetBundleName = null;
@@ -47,7 +47,7 @@ public class StoreItem
 		ShortID = _id;
 		productType = _producttype;
 		
-		FullProductID = Master.PackageID + "." + ShortID;
+		FullProductID = Master.PRODUCT_BASE_STRING + ShortID;
 		hasDownlodableContent = _hasDownlodableContent && Master.LiteVersion && Master.Market == eMarket.APPLE;
 		assetBundleName = _assetBundleName;
 		DownloadProgress = -1;

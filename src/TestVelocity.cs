@@ -11,8 +11,7 @@ public class TestVelocity : MonoBehaviour {
 		GetComponent<Rigidbody>().Sleep();
 		GetComponent<Rigidbody>().velocity = velocity;
 		foreach (Rigidbody rigidbody in transform.GetComponentsInChildren<Rigidbody>()) {
-			// Sleep is called on this object's body each iteration, not on the child.
-			GetComponent<Rigidbody>().Sleep();
+			rigidbody.Sleep();
 			rigidbody.velocity = velocity;
 		}
 	}

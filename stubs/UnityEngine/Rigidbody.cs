@@ -1,0 +1,186 @@
+// Stand-in for Unity's Rigidbody: integrates gravity, forces, torques, drag and velocities on each fixed step and moves the transform (plain physics; uniform inertia of mass x 1 m^2 about every axis).
+using System;
+
+namespace UnityEngine
+{
+    public class Rigidbody : Component
+    {
+        float m_Mass = 1f;
+        Vector3 m_Velocity;
+        Vector3 m_AngularVelocity;
+        bool m_Sleeping;
+
+        // Accumulated since the last step, applied by the next one.
+        Vector3 m_Force, m_Acceleration, m_Impulse, m_VelocityChange;
+        Vector3 m_Torque, m_AngularAcceleration, m_AngularImpulse, m_AngularVelocityChange;
+        Vector3 m_ExplosionPoint;
+        float m_ExplosionForce, m_ExplosionRadius;
+        bool m_Explosion;
+
+        // Pose computed by the last step, written by WritePose.
+        Vector3 m_NewPosition;
+        Quaternion m_NewRotation;
+
+        public float mass
+        {
+            get { return m_Mass; }
+            set { m_Mass = value > 1e-7f ? value : 1e-7f; }
+        }
+
+        public float drag = 0f;
+        public float angularDrag = 0.05f;
+        public bool isKinematic = false;
+        public bool detectCollisions = true;
+        public Vector3 centerOfMass = Vector3.zero;
+
+        public Vector3 velocity
+        {
+            get { return m_Velocity; }
+            set { m_Velocity = value; m_Sleeping = false; }
+        }
+
+        public Quaternion rotation
+        {
+            get { return transform.rotation; }
+            set { transform.rotation = value; }
+        }
+
+        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+        {
+            m_Sleeping = false;
+            switch (mode)
+            {
+                case ForceMode.Force: m_Force += force; break;
+                case ForceMode.Acceleration: m_Acceleration += force; break;
+                case ForceMode.Impulse: m_Impulse += force; break;
+                case ForceMode.VelocityChange: m_VelocityChange += force; break;
+            }
+        }
+
+        public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force)
+        {
+            AddForce(new Vector3(x, y, z), mode);
+        }
+
+        public void AddRelativeForce(float x, float y, float z, ForceMode mode = ForceMode.Force)
+        {
+            AddForce(transform.rotation * new Vector3(x, y, z), mode);
+        }
+
+        public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
+        {
+            m_Sleeping = false;
+            switch (mode)
+            {
+                case ForceMode.Force: m_Torque += torque; break;
+                case ForceMode.Acceleration: m_AngularAcceleration += torque; break;
+                case ForceMode.Impulse: m_AngularImpulse += torque; break;
+                case ForceMode.VelocityChange: m_AngularVelocityChange += torque; break;
+            }
+        }
+
+        public void AddRelativeTorque(float x, float y, float z, ForceMode mode = ForceMode.Force)
+        {
+            AddTorque(transform.rotation * new Vector3(x, y, z), mode);
+        }
+
+        // Force pushing away from explosionPosition, falling off linearly to nothing at explosionRadius,
+        // applied at the centre of mass for the next step.
+        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)
+        {
+            m_Sleeping = false;
+            m_Explosion = true;
+            m_ExplosionForce = explosionForce;
+            m_ExplosionPoint = explosionPosition;
+            m_ExplosionRadius = explosionRadius;
+        }
+
+        public void Sleep()
+        {
+            m_Sleeping = true;
+            m_Velocity = Vector3.zero;
+            m_AngularVelocity = Vector3.zero;
+            ClearAccumulators();
+        }
+
+        public void WakeUp()
+        {
+            m_Sleeping = false;
+        }
+
+        internal Vector3 worldCenterOfMass
+        {
+            get { return transform.position + transform.rotation * centerOfMass; }
+        }
+
+        internal Vector3 GetPointVelocity(Vector3 worldPoint)
+        {
+            return m_Velocity + Vector3.Cross(m_AngularVelocity, worldPoint - worldCenterOfMass);
+        }
+
+        internal void AddForceAtPosition(Vector3 force, Vector3 position)
+        {
+            m_Sleeping = false;
+            m_Force += force;
+            m_Torque += Vector3.Cross(position - worldCenterOfMass, force);
+        }
+
+        void ClearAccumulators()
+        {
+            m_Force = m_Acceleration = m_Impulse = m_VelocityChange = Vector3.zero;
+            m_Torque = m_AngularAcceleration = m_AngularImpulse = m_AngularVelocityChange = Vector3.zero;
+            m_Explosion = false;
+        }
+
+        // Advances velocities and computes the new pose; returns false when the body does not move.
+        internal bool Integrate(float dt)
+        {
+            if (isKinematic || m_Sleeping)
+            {
+                ClearAccumulators();
+                return false;
+            }
+            Transform tr = transform;
+            Vector3 pos = tr.position;
+            Quaternion rot = tr.rotation;
+            Vector3 com = pos + rot * centerOfMass;
+
+            if (m_Explosion)
+            {
+                Vector3 away = com - m_ExplosionPoint;
+                float dist = away.magnitude;
+                if (dist <= m_ExplosionRadius && m_ExplosionRadius > 0f)
+                {
+                    Vector3 dir = dist > 1e-6f ? away / dist : Vector3.up;
+                    m_Force += dir * (m_ExplosionForce * (1f - dist / m_ExplosionRadius));
+                }
+            }
+
+            float inertia = m_Mass; // mass x 1 m^2, the same about every axis
+            m_Velocity += (Physics.gravity + m_Force / m_Mass + m_Acceleration) * dt + m_Impulse / m_Mass + m_VelocityChange;
+            m_AngularVelocity += (m_Torque / inertia + m_AngularAcceleration) * dt + m_AngularImpulse / inertia + m_AngularVelocityChange;
+            ClearAccumulators();
+
+            m_Velocity *= Math.Max(0f, 1f - dt * drag);
+            m_AngularVelocity *= Math.Max(0f, 1f - dt * angularDrag);
+
+            com += m_Velocity * dt;
+            float w = m_AngularVelocity.magnitude;
+            if (w > 1e-9f)
+            {
+                Quaternion step = Quaternion.AngleAxis(w * dt * (180f / (float)Math.PI), m_AngularVelocity / w);
+                rot = PhysicsMath.Normalize(step * rot);
+            }
+            m_NewRotation = rot;
+            m_NewPosition = com - rot * centerOfMass;
+            return true;
+        }
+
+        internal void WritePose()
+        {
+            Transform tr = transform;
+            tr.position = m_NewPosition;
+            tr.rotation = m_NewRotation;
+        }
+    }
+}
