@@ -16,7 +16,7 @@ public class JsonTest : MonoBehaviour {
 		// The receipt field holds JSON text, so it is parsed a second time. Note that the Payload
 		// key is capitalised.
 		JSONNode details = JSONNode.Parse(receipt);
-		String payload = data["Payload"];
+		String payload = details["Payload"];
 
 		Debug.LogFormat("r:{0}", r);
 		Debug.LogFormat("store:{0}", store);

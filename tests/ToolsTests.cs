@@ -1,5 +1,4 @@
 using System.IO;
-using SimpleJSON;
 using UnityEngine;
 using Xunit;
 
@@ -16,7 +15,7 @@ public class ToolsTests : GameTest
         Assert.Contains("store:GooglePlay", FrameLoop.Logs);
         Assert.Contains("receipt_id:42", FrameLoop.Logs);
         Assert.Contains("receipt:{\"Payload\":\"abc\"}", FrameLoop.Logs);
-        Assert.Equal("abc", (string)JSON.Parse("{\"Payload\":\"abc\"}")["Payload"]);
+        Assert.Contains("payload:abc", FrameLoop.Logs);
     }
 
     [Fact]
