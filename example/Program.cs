@@ -1,26 +1,33 @@
 // The start: plays the engine's part for the game's scripts. It builds the objects of each scene the
-// game asks for (only those its start classes look up) and runs frames on the stand-in's frame loop,
-// printing what the game logs, until the game quits or the set time runs out.
+// game asks for (example/Scenes.cs) and runs frames on the stand-in's frame loop, printing what the
+// game logs and which menu view is open, until the game quits or the set time runs out.
 using System;
+using System.Globalization;
 using UnityEngine;
 
 public static class Program
 {
     public static int Main(string[] args)
     {
-        float seconds = args.Length > 0 ? float.Parse(args[0], System.Globalization.CultureInfo.InvariantCulture) : 10f;
-
-        // First scene: the expansion-file check, which goes on to scene "intro".
-        FrameLoop.Scenes["first"] = () =>
-        {
-            GameObject scene = FrameLoop.CreateSceneObject("OOBDownload", typeof(OOBDownload));
-        };
-        FrameLoop.Scenes["intro"] = () => Console.WriteLine("[start] scene intro has no objects built yet");
-
+        float seconds = args.Length > 0 ? float.Parse(args[0], CultureInfo.InvariantCulture) : 10f;
+        Scenes.Register();
         Application.LoadLevel("first");
-        FrameLoop.Step();
-        FrameLoop.RunUntil(() => FrameLoop.QuitRequested, (int)(seconds / FrameLoop.FrameTime));
-        Console.WriteLine("[start] scene " + Application.loadedLevelName + " after " + Time.realtimeSinceStartup.ToString("0.0") + " s");
+
+        string scene = null, view = null;
+        FrameLoop.RunUntil(() =>
+        {
+            if (scene != Application.loadedLevelName)
+            {
+                scene = Application.loadedLevelName;
+                Console.WriteLine("[start] scene " + scene);
+            }
+            MenuView open = MenuMaster.instance != null ? MenuMaster.instance.ActiveMenuView : null;
+            string name = open != null ? open.name : null;
+            if (name != null && name != view)
+                Console.WriteLine("[start] view " + name + " is open");
+            view = name;
+            return FrameLoop.QuitRequested;
+        }, (int)(seconds / FrameLoop.FrameTime));
         return 0;
     }
 }

@@ -236,8 +236,9 @@ public class RW_WorldManager : MonoBehaviour
 
 	/// <summary>
 	/// The airport object, named by its ident: child 0 "Model" holds the ground ("AirportBase",
-	/// a square around the runways), the runways ("Ground_Asphalt") and "Decal_Taxi", all on the
-	/// terrain layer with their top at the airport's elevation. Each runway end has its own group
+	/// a square around the runways), the runways ("Ground_Asphalt") and "Decal_Taxi"; the ground
+	/// and the runways are on the terrain layer with their top at the airport's elevation.
+	/// Each runway end has its own group
 	/// "RWY{designator}" with the RW_ILS "ILS{designator}" on its threshold, facing along the
 	/// runway: runwayOrder 2k at the Designator1 end of runway k, 2k+1 at the other end. The level
 	/// then customizes it.

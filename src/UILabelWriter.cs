@@ -5,6 +5,7 @@ using UnityEngine;
 /// at CharsPerSecond. It counts real time, so it also types while the game is paused, and it goes
 /// on from where it was when its object is switched off and on again.
 /// </summary>
+[RequireComponent(typeof(UILabel))]
 public class UILabelWriter : MonoBehaviour {
 
 	public float CharsPerSecond = 100f;

@@ -172,25 +172,36 @@ namespace UnityEngine
         /// <summary>
         /// Creates a GameObject as a scene would hold it: adds the components without messages, fills
         /// each unset inspector reference (public fields, non-public [SerializeField] ones; not
-        /// [HideInInspector]) of type GameObject or of a non-abstract Component type with a blank new root
+        /// [HideInInspector]) of type GameObject or of a non-abstract Component type with a blank new child
         /// GameObject named after the field carrying such a component (its transform for a Transform
         /// field); null arrays and Lists of such references become empty. Then the blank objects'
         /// components, and after them the object's own, get Awake and OnEnable.
         /// </summary>
         public static GameObject CreateSceneObject(string name, params Type[] components)
         {
+            return CreateSceneObject(name, true, components);
+        }
+
+        /// <summary>
+        /// The same, for an object the scene holds inactive: it wakes when the game activates it.
+        /// </summary>
+        public static GameObject CreateSceneObject(string name, bool active, params Type[] components)
+        {
             GameObject go = new GameObject(name, false, false);
             if (components != null)
                 foreach (Type t in components) AddComponent(go, t, false);
             List<GameObject> blanks = new List<GameObject>();
             foreach (Component c in go.m_Components.ToArray())
-                if (!(c is Transform)) FillReferences(c, blanks);
+                if (!(c is Transform)) FillReferences(c, blanks, 0);
             foreach (GameObject blank in blanks) blank.SetActive(true);
-            go.SetActive(true);
+            go.SetActive(active);
             return go;
         }
 
-        static void FillReferences(Component component, List<GameObject> blanks)
+        // The blank objects' own references are filled too, a few levels deep, as a scene would have set them.
+        const int FillDepth = 3;
+
+        static void FillReferences(Component component, List<GameObject> blanks, int depth)
         {
             const BindingFlags declared = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
             for (Type t = component.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
@@ -204,11 +215,11 @@ namespace UnityEngine
                     Type ft = f.FieldType;
                     if (ft == typeof(GameObject))
                     {
-                        f.SetValue(component, NewBlank(f.Name, null, blanks));
+                        f.SetValue(component, NewBlank(f.Name, null, component, blanks, depth));
                     }
                     else if (IsFillableComponent(ft))
                     {
-                        GameObject blank = NewBlank(f.Name, ft, blanks);
+                        GameObject blank = NewBlank(f.Name, ft, component, blanks, depth);
                         f.SetValue(component, ft == typeof(Transform) ? blank.m_Transform : blank.GetComponent(ft));
                     }
                     else if (ft.IsArray && ft.GetArrayRank() == 1 && IsReferenceElement(ft.GetElementType()))
@@ -234,10 +245,15 @@ namespace UnityEngine
             return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t);
         }
 
-        static GameObject NewBlank(string name, Type component, List<GameObject> blanks)
+        static GameObject NewBlank(string name, Type component, Component owner, List<GameObject> blanks, int depth)
         {
             GameObject blank = new GameObject(name, false, false);
-            if (component != null && component != typeof(Transform)) AddComponent(blank, component, false);
+            blank.transform.parent = owner.transform;
+            if (component != null && component != typeof(Transform))
+            {
+                Component c = AddComponent(blank, component, false);
+                if (c != null && depth + 1 < FillDepth) FillReferences(c, blanks, depth + 1);
+            }
             blanks.Add(blank);
             return blank;
         }
