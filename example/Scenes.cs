@@ -4,7 +4,7 @@
 using System;
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
     /// <summary>Length of the splash sound; the intro leaves for the menu when it ends.</summary>
     public const float IntroSoundSeconds = 3f;
@@ -15,6 +15,7 @@ public static class Scenes
         FrameLoop.Scenes["first"] = First;
         FrameLoop.Scenes["intro"] = Intro;
         FrameLoop.Scenes["menu"] = Menu;
+        FrameLoop.Scenes["level1"] = Level1;
     }
 
     /// <summary>The first scene of the Google build: the expansion-file check.</summary>
@@ -37,6 +38,7 @@ public static class Scenes
     static void Menu()
     {
         new GameObject("Manager");
+        ShopRowPrefabs();
         NewMenuMaster(typeof(MenuMasterMenu), "Home",
             View("Home", typeof(MenuViewHome), false),
             View("Campaign", typeof(MenuViewCampaign), false),
@@ -44,11 +46,64 @@ public static class Scenes
             View("Settings", typeof(MenuViewSettings), false),
             View("Reset", typeof(MenuViewReset), false),
             View("Aircraft", typeof(MenuViewAircraft), false),
-            View("ShopAndMore", typeof(MenuViewShopAndMore), false),
-            View("More", typeof(MenuViewMore), false),
+            ShopAndMore(),
+            More(),
             View("Meteo", typeof(MenuViewMeteo), false),
             View("ConsiglioAtterraOra", typeof(MenuViewConsiglioAtterraOra), false),
             View("Exit", typeof(MenuViewExit), false));
+    }
+
+    /// <summary>The shop: its three panels by name, the grids its rows go in and the buttons they link to.</summary>
+    static MenuView ShopAndMore()
+    {
+        MenuViewShopAndMore shop = (MenuViewShopAndMore)View("ShopAndMore", typeof(MenuViewShopAndMore), false);
+        shop.Panels.AddRange(new[] { Child(shop, "Content"), Child(shop, "Store"), Child(shop, "Moregames") });
+        FadeOf(shop.CrossFade, shop);
+        KeyLinks(shop.BtnStore, shop.BtnMore, shop.BtnBack);
+        shop.gridShop.AddComponent<UIGridCustom>();
+        shop.gridMoreGames.AddComponent<UIGrid>();
+        return shop;
+    }
+
+    /// <summary>The other games: one panel, the grid of games and the buttons they link to.</summary>
+    static MenuView More()
+    {
+        MenuViewMore more = (MenuViewMore)View("More", typeof(MenuViewMore), false);
+        more.Panels.Add(Child(more, "Moregames"));
+        FadeOf(more.CrossFade, more);
+        KeyLinks(more.BtnMore, more.BtnBack);
+        more.grid1.AddComponent<UIGrid>();
+        return more;
+    }
+
+    /// <summary>The row prefabs the shop and the other games add: Menu/StoreItem[Purchased|Space], Menu/MoreItem.</summary>
+    static void ShopRowPrefabs()
+    {
+        Resources.Register("Menu/StoreItem", FrameLoop.CreateSceneObject("StoreItem", false, typeof(StoreBox), typeof(UIButtonKeysE)));
+        Resources.Register("Menu/StoreItemPurchased", FrameLoop.CreateSceneObject("StoreItemPurchased", false, typeof(StoreBox), typeof(UIButtonKeysE)));
+        GameObject space = FrameLoop.CreateSceneObject("StoreItemSpace", false, typeof(StoreSpace));
+        space.GetComponent<StoreSpace>().colors = new Color[3];
+        Resources.Register("Menu/StoreItemSpace", space);
+        Resources.Register("Menu/MoreItem", FrameLoop.CreateSceneObject("MoreItem", false, typeof(MoreBox), typeof(UIButtonKeysE)));
+    }
+
+    static GameObject Child(MenuView view, string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = view.transform;
+        return go;
+    }
+
+    static void FadeOf(MenuCrossFade fade, MenuView view)
+    {
+        fade.Target = view.gameObject;
+        fade.gameObject.AddComponent<UIPanel>();
+    }
+
+    static void KeyLinks(params GameObject[] buttons)
+    {
+        foreach (GameObject button in buttons)
+            button.AddComponent<UIButtonKeysE>();
     }
 
     static MenuView View(string name, Type view, bool active)

@@ -53,14 +53,16 @@ public class AdsRepetitions
         try
         {
             var sr = rep.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
-            // The constructor's defaults are discarded; the parsed list replaces them, and a null
-            // from a bad entry is kept in it.
+            // The constructor's defaults are discarded; the parsed list replaces them, and a bad
+            // entry (reported by AdsRepetition.Parse) is left out.
             var repetition = new AdsRepetitions(tag);
             repetition.tag = tag;
             var repetitions = new List<AdsRepetition>();
             foreach (var s in sr)
             {
-                repetitions.Add(AdsRepetition.Parse(s));
+                var r = AdsRepetition.Parse(s);
+                if (r != null)
+                    repetitions.Add(r);
             }
             repetition.repetitions = repetitions;
             return repetition;

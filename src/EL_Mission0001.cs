@@ -177,7 +177,7 @@ public class EL_Mission0001 : Level_BaseMission
         // before gear-up, so the takeoff step itself never triggers it.
         if (CurrentStepIndex > 0 && CurrentStepIndex < stepAfterTakeOffIndex - 1)
         {
-            if (ActiveAircraft.Stato == Aircraft.StatoVolo.PISTA)
+            if (ActiveAircraft.Stato == eAereoState.INVOLO)
             {
                 Debug.Log(CurrentStepIndex + " " + stepAfterTakeOffIndex + " " + ActiveAircraft.Stato);
                 // The running step is stopped before the list changes so it does not keep acting

@@ -62,8 +62,8 @@ public class EL_Mission0204 : Level_BaseSummaryMission
     {
         base.StartMission();
         // Runs after base.StartMission so the ILS objects exist. First() throws when no ILS has
-        // runwayIndex 1; the parent of the match is destroyed with it.
-        Object.Destroy(RW_ILS.AllILSs.Where(a => a.runwayIndex == 1).First().transform.parent.gameObject);
+        // runwayOrder 1; the parent of the match is destroyed with it.
+        Object.Destroy(RW_ILS.AllILSs.Where(a => a.runwayOrder == 1).First().transform.parent.gameObject);
     }
 
     void LateUpdate()

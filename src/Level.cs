@@ -1125,7 +1125,13 @@ public class Level : MonoBehaviour
 	public virtual void SetStep(int StepIndex) // RESify
 	{
 		CurrentStepIndex = StepIndex;
-		// Throws when StepIndex is out of range, so Steps must not be empty before SetStep(0).
+		// A level with no steps ends them at once, as NextStep does past the last one, so the end
+		// countdown leads to Win.
+		if (Steps.Count == 0)
+		{
+			NextStep();
+			return;
+		}
 		LevelStep TheStep = Steps[StepIndex];
 		if (TheStep.message != null)
 		{

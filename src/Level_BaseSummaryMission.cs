@@ -62,7 +62,7 @@ public class Level_BaseSummaryMission : Level_BaseMission
         // aircraft has engines.
         for (int i = 0; i < ActiveAircraft.goEngineManager.engines.Length; i++)
         {
-            this.InputManager.ActiveInputManager.setEngineSwitch(i, aircraftState.StartEngineStates[i] == Engine.EngineState.Started);
+            InputManager.ActiveInputManager.setEngineSwitch(i, aircraftState.StartEngineStates[i] == Engine.EngineState.Started);
             this.ActiveAircraft.goEngineManager[i].state = aircraftState.StartEngineStates[i];
             // An efficiency of 1 gives zero damage; 0.75 gives 0.25.
             this.ActiveAircraft.goEngineManager[i].BrokeEngine(1 - aircraftState.EngineEfficencies[i]);

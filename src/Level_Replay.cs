@@ -97,13 +97,15 @@ public class Level_Replay : Level {
     public override void InitReplay(int index) {
         // index picks one fifth of the recording; with 1000 frames, index 2 gives frame 400.
         replayIndex = Mathf.FloorToInt((ReplayFrameCount/5f)*index);
-        // Frame 0 is replaced by frame 30, or by the frame count if fewer than 30 frames exist.
-        if (replayIndex == 0) replayIndex = Mathf.Clamp(30, 0, ReplayFrameCount);
+        // Frame 0 is replaced by frame 30, or by the last frame if there are no more than 30.
+        if (replayIndex == 0) replayIndex = Mathf.Clamp(30, 0, ReplayFrameCount - 1);
 
-        var oa = (ObjectFrameAircraft) replayFrames[replayIndex].ObjectFrames[ActiveAircraft.gameObject];
-        // Steps back one fifth when the aircraft has already exploded at that frame.
-        if (oa.StatoAereo == eAereoState.ESPLOSO) {
+        var oa = replayFrames.Count == 0 ? null : (ObjectFrameAircraft) replayFrames[replayIndex].ObjectFrames[ActiveAircraft.gameObject];
+        // Steps back one fifth when the aircraft has already exploded at that frame; the first fifth
+        // stays.
+        if (oa != null && oa.StatoAereo == eAereoState.ESPLOSO && index > 0) {
             InitReplay(index - 1);
+            return;
         }
 
         Manager.instance.GUIMessage.Stop();
@@ -269,8 +271,8 @@ public class Level_Replay : Level {
             if (cam != null) {
                 if (dist < 6000 || cam.AlwaysInclude) {
                     var myRay = new Ray(cam.transform.position,
-                                        cam.transform.position -
-                                        replayFrames[replayIndex].ObjectFrames[ActiveAircraft.gameObject].Position);
+                                        replayFrames[replayIndex].ObjectFrames[ActiveAircraft.gameObject].Position -
+                                        cam.transform.position);
                     RaycastHit hit;
 
 

@@ -18,7 +18,7 @@ public class Level_StandardChallenger : Level_Replay
 	{
 		challenger = Master.currentPlayBox.challenge;
 		#region LandingRunwaySetting
-		if (challenger.challengerType == ChallengerBase.ChallengerType.Landing)
+		if (challenger.challengerType == ChallengerBase.ChallengerType.HitPoint)
 		{
 			float zPosition = (0.1f);
 			Vector3 pos = new Vector3(0f, zPosition, (0f));
@@ -172,7 +172,7 @@ public class Level_StandardChallenger : Level_Replay
 		{
 			challengerController = new ChallengerController_LandingCompetition();
 		}
-		if (challenger.challengerType == ChallengerBase.ChallengerType.Landing)
+		if (challenger.challengerType == ChallengerBase.ChallengerType.HitPoint)
 		{
 			challengerController = new ChallengerController_HitPoint();
 		}
@@ -236,8 +236,6 @@ public class Level_StandardChallenger : Level_Replay
 		{
 			challengerController = new ChallengerController_CloseCall();
 		}
-		// A challenger type with no branch here leaves challengerController null, and Init then
-		// throws.
 		if (challenger.challengerType == ChallengerBase.ChallengerType.Airport2Airport)
 		{
 			RW_Airport nearestAirport = RW_Main.GetNearestAirport(challenger.airport);

@@ -56,6 +56,8 @@ public class MenuMasterMenu : MenuMaster
 		
 		BackgroundMusicManager.FadeToMusic(lastMusic);
 		
+		StartCoroutine(checkCyvavanAds());
+		
 		// The first-time interstitial is counted as shown only if the result is not the default
 		// ADS_NO_SHOWED, so it is tried again on the next menu load.
 		if(!firstIADShowed && !Master.ActiveMenu.Equals("ShopAndMore"))

@@ -71,6 +71,7 @@ public class MenuViewMore : MenuView {
         foreach (var c in childs) NGUITools.Destroy(c);
         // Rebuilding is delayed, giving NGUITools.Destroy time to take effect before new items are
         // added and the grid repositioned.
+        CancelInvoke("repos1");
         Invoke("repos1", 0.1f);
         
     }

@@ -142,6 +142,7 @@ public class RemoteConfig : MonoBehaviour {
             // scene load for that to happen.
             if (!UnityEngine.SceneManagement.SceneManager.GetActiveScene().name.Equals("black"))
             {
+                DontDestroyOnLoad(gameObject);
                 UnityEngine.SceneManagement.SceneManager.LoadScene("black");
             }
             else {

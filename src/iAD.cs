@@ -175,6 +175,7 @@ public class iAD : MonoBehaviour {
 		// The static helpers rely on this exact name through GameObject.Find.
 		gameObject.name = "iAD";
 		DontDestroyOnLoad(this);
+		LoadRepetition();
 	}
 	
 	public static void LoadRepetition()
@@ -218,6 +219,8 @@ public class iAD : MonoBehaviour {
             isOnline = "Offline";
         }
         Debug.Log("ADS - ShowInterstitial");
+        if (isValidMoment(tag) && PopupNoAds.instance != null && PopupNoAds.instance.showIfNeeded(callOnPopupClose, callOnShop))
+            return WhatOccurAfterShowAds.PROMPT_POPUP;
         return WhatOccurAfterShowAds.ADS_NO_SHOWED;
     }
     #endregion

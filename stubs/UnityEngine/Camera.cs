@@ -78,4 +78,9 @@ namespace UnityEngine
             return new Vector3(0.5f + 0.5f * p.x / (p.z * t * a), 0.5f + 0.5f * p.y / (p.z * t), p.z);
         }
     }
+
+    // The camera's lens flare layer, which the game reaches by its name (GetComponent("FlareLayer")) to turn on and off.
+    public class FlareLayer : Behaviour
+    {
+    }
 }

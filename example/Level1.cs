@@ -1,0 +1,176 @@
+// The level scene of the start ("level1"): the objects that Level, its aircraft and the level's views
+// look up by name or inspector field, as the scene file holds them, and the prefabs the level loads
+// from Resources (the chosen level, each catalogue aircraft's aircraft, cockpit, shadow and
+// instrument prefabs, the six control panels and the generic tutorial pointer), all with blank art.
+// The scene's Manager is made last: its Awake instantiates Levels/<Master.currentPlayBox.SelectedLevelName>.
+using System;
+using UnityEngine;
+
+public static partial class Scenes
+{
+    /// <summary>
+    /// The class on the level prefab; null gives the game's class named as the prefab
+    /// (EL_Mission0102, Level_StandardChallenger, Level_FastLand, Level_FlightSimulator).
+    /// </summary>
+    public static Type LevelClass;
+
+    /// <summary>Engines of each aircraft prefab.</summary>
+    public const int AircraftEngines = 4;
+
+    /// <summary>The views the level code opens by name; each has the game's MenuView{name} class when the build holds it.</summary>
+    static readonly string[] LevelViews = { "LoadingTerrain", "InGame", "Pause", "StartDelayed", "PushInApp", "Win", "End", "Replay" };
+
+    static void Level1()
+    {
+        RegisterLevelPrefabs();
+
+        FrameLoop.CreateSceneObject("StateManager", typeof(StateManager));
+        FrameLoop.CreateSceneObject("WorldManager", typeof(RW_WorldManager));
+        FrameLoop.CreateSceneObject("WeatherSet", typeof(RW_WeatherSet));
+        FrameLoop.CreateSceneObject("NavigationManager", typeof(RW_NavigationManager));
+        FrameLoop.CreateSceneObject("LevelCache", typeof(LevelCache));
+        NewChild(new GameObject("GUI"), "AudioRadio", typeof(AudioSource), typeof(AudioRadio));
+
+        GameObject mainCamera = FrameLoop.CreateSceneObject("MainCamera", typeof(Camera), typeof(FlareLayer), typeof(ShadowsQualityCamera));
+        NewChild(mainCamera, "MainDetailCamera", typeof(Camera), typeof(FlareLayer), typeof(ShadowsQualityCamera));
+        NewChild(NewChild(new GameObject("Terrains"), "SkyDome"), "Light", typeof(Light));
+        FrameLoop.CreateSceneObject("innercockpitcamera", typeof(Camera), typeof(CameraCockpitTouch));
+        FrameLoop.CreateSceneObject("CameraGroup", typeof(CameraSmooth), typeof(CameraTouch), typeof(RotateAR2));
+        FrameLoop.CreateSceneObject("CockpitCamera", typeof(Camera));
+        new GameObject("centerofmass");
+
+        // The views sit under the NGUI root, at the scale NGUI gives it: the screen's height is 2 units.
+        GameObject uiRoot = new GameObject("UI Root");
+        uiRoot.AddComponent<UIRoot>();
+        uiRoot.transform.localScale = Vector3.one * (2f / Screen.height);
+        MenuView[] views = new MenuView[LevelViews.Length];
+        for (int i = 0; i < views.Length; i++)
+        {
+            Type view = typeof(MenuView).Assembly.GetType("MenuView" + LevelViews[i]) ?? typeof(MenuView);
+            views[i] = View(LevelViews[i], view, false);
+            views[i].transform.parent = uiRoot.transform;
+        }
+        NewMenuMaster(typeof(MenuMaster), null, views);
+
+        GameObject manager = FrameLoop.CreateSceneObject("Manager", false, typeof(Manager));
+        GameObject controls = manager.GetComponent<Manager>().AirplaneControls;
+        NewChild(controls, "SwitchR", typeof(SingleControlManager_Selector));
+        NewChild(controls, "SwitchL", typeof(SingleControlManager_Selector));
+        GameObject timer = NewChild(controls, "MissionTimer", typeof(AudioSource), typeof(UILabel), typeof(MissionTimer));
+        timer.GetComponent<MissionTimer>().timeLabel = timer.GetComponent<UILabel>();
+        timer.SetActive(false);
+        manager.SetActive(true);
+    }
+
+    // Made inactive and put under its parent before it is activated, so that it wakes with its parent.
+    static GameObject NewChild(GameObject parent, string name, params Type[] components)
+    {
+        GameObject go = FrameLoop.CreateSceneObject(name, false, components);
+        go.transform.parent = parent.transform;
+        go.transform.localPosition = Vector3.zero;
+        go.SetActive(true);
+        return go;
+    }
+
+    /// <summary>A prefab: built inactive, so that nothing on it wakes until a copy is made.</summary>
+    static GameObject Prefab(string name, params Type[] components)
+    {
+        return FrameLoop.CreateSceneObject(name, false, components);
+    }
+
+    static void RegisterLevelPrefabs()
+    {
+        string level = Master.currentPlayBox.SelectedLevelName;
+        // Its inspector references stay unset (Ocean, missionTimer), as on the game's level prefabs.
+        GameObject levelPrefab = new GameObject(level);
+        levelPrefab.SetActive(false);
+        levelPrefab.AddComponent(LevelClass ?? typeof(Level).Assembly.GetType(level));
+        Resources.Register("Levels/" + level, levelPrefab);
+
+        for (int i = 0; i < 6; i++)
+            Resources.Register("Aircrafts/Shared/Controls_Panel" + i, Prefab("Controls_Panel" + i));
+        Resources.Register("Tutorials/Tutorial_GenericInfo", Prefab("Tutorial_GenericInfo", typeof(SingleControlManager)));
+
+        foreach (string model in AircraftsData.Aircraft.Keys)
+        {
+            GameObject aircraft = AircraftPrefab(model);
+            GameObject cockpit = Prefab(model + "_Cockpit");
+            foreach (string suffix in new[] { "", "_HD", "_SD", "_LOW" })
+            {
+                Resources.Register("aircrafts/" + model + "_Aircraft" + suffix, aircraft);
+                Resources.Register("aircrafts/" + model + "_Cockpit" + suffix, cockpit);
+            }
+            Resources.Register("aircrafts/" + model + "_Shadow", Prefab(model + "_Shadow", typeof(ShadowFollow)));
+            Resources.Register("aircrafts/" + model + "_CockpitInstrument", Prefab(model + "_CockpitInstrument"));
+        }
+    }
+
+    /// <summary>
+    /// The aircraft as its prefab holds it: the model's Aircraft class over a Rigidbody, its engines
+    /// under the engine manager (two reverser doors a side each), four wheels with their effects, the
+    /// model with its animations, the wreck holding the crash target, the sounds and the trails.
+    /// </summary>
+    static GameObject AircraftPrefab(string model)
+    {
+        Type type = typeof(Aircraft).Assembly.GetType("Aircraft_" + model) ?? typeof(Aircraft);
+        GameObject go = Prefab(model + "_Aircraft", typeof(Rigidbody), type);
+        Aircraft aircraft = (Aircraft)go.GetComponent(type);
+        Rigidbody body = go.GetComponent<Rigidbody>();
+        body.mass = 50000f;
+        UnityEngine.Object.DestroyImmediate(aircraft.RigidBody.gameObject);
+        aircraft.RigidBody = body;
+        aircraft.steeringCurve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(100f, 0.1f));
+
+        Transform engines = aircraft.goEngineManager.transform;
+        aircraft.InversorsPositive = new Transform[2 * AircraftEngines];
+        aircraft.InversorsNegative = new Transform[2 * AircraftEngines];
+        for (int i = 0; i < AircraftEngines; i++)
+        {
+            Engine engine = NewChild(engines.gameObject, "Engine" + (i + 1), typeof(Engine)).GetComponent<Engine>();
+            engine.fireEffect = NewChild(engine.gameObject, "Fire");
+            engine.fireEffect.SetActive(false);
+            for (int j = 0; j < 2; j++)
+            {
+                aircraft.InversorsPositive[2 * i + j] = NewChild(engine.gameObject, "InversorPositive" + j).transform;
+                aircraft.InversorsNegative[2 * i + j] = NewChild(engine.gameObject, "InversorNegative" + j).transform;
+            }
+        }
+
+        aircraft.goWheelFront = Wheel(go, "WheelFront", new Vector3(0f, -2f, 8f));
+        aircraft.goWheelBack = Wheel(go, "WheelBack", new Vector3(0f, -2f, -1f));
+        aircraft.goWheelLeft = Wheel(go, "WheelLeft", new Vector3(-3f, -2f, -1f));
+        aircraft.goWheelRight = Wheel(go, "WheelRight", new Vector3(3f, -2f, -1f));
+
+        aircraft.goModel.AddComponent<Animation>();
+        aircraft.goModelDestroyed.AddComponent<AircraftBrokeManager>();
+        aircraft.crashLookTarget.transform.parent = aircraft.goModelDestroyed.transform;
+        aircraft.goSplash.AddComponent<EllipsoidParticleEmitter>();
+        aircraft.goWingDxTrailRenderer.AddComponent<TrailRenderer>();
+        aircraft.goWingSxTrailRenderer.AddComponent<TrailRenderer>();
+        foreach (GameObject audio in new[] { aircraft.goAudioCrash, aircraft.goAudioExplosion, aircraft.goAudioTurbina, aircraft.goAudioGear, aircraft.goAudioAlarm, aircraft.goAudioWings, aircraft.goAudioFlap_Start, aircraft.goAudioFlap_Loop, aircraft.goAudioFlap_End })
+            audio.AddComponent<AudioSource>();
+        foreach (DefuelEffect defuel in new[] { aircraft.fuelManager.leftDefuel, aircraft.fuelManager.rightDefuel })
+        {
+            defuel.gameObject.AddComponent<TrailRenderer>();
+            defuel.gameObject.AddComponent<AudioSource>();
+        }
+
+        NewChild(go, "Colliders_Physic");
+        NewChild(go, "Colliders_Trigger", typeof(Collisione));
+        NewChild(go, "NoseTrigger");
+        return go;
+    }
+
+    static GameObject Wheel(GameObject aircraft, string name, Vector3 position)
+    {
+        GameObject go = NewChild(aircraft, name, typeof(WheelCollider), typeof(AudioSource));
+        go.transform.localPosition = position;
+        Wheel wheel = go.AddComponent<Wheel>();
+        wheel.wheelCollider = go.GetComponent<WheelCollider>();
+        wheel.WheelMesh = NewChild(go, "WheelMesh").transform;
+        wheel.WheelRadius = wheel.wheelCollider.radius;
+        NewChild(go, "SmokeEffect", typeof(ParticleSystem));
+        NewChild(go, "TerrianEffect", typeof(ParticleSystem), typeof(AudioSource));
+        return go;
+    }
+}

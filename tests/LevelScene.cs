@@ -1,0 +1,87 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// Flies a level in a test, through the start's own level scene ("level1", example/Level1.cs, which
+/// holds what the scene and the prefabs of the level and the aircraft would):
+/// <list type="bullet">
+/// <item><see cref="Boot"/>(playBox[, levelClass]) chooses the play as the menus do
+/// (Master.currentPlayBox) and loads the scene, whose Manager instantiates
+/// Levels/&lt;SelectedLevelName&gt; (with levelClass on it when given, else the game's class of that
+/// name); it returns once the level has started and the world around it is loaded, frozen until the
+/// mission starts (once the build holds the terrain-loading view, that view has started it).</item>
+/// <item><see cref="StartMission"/> starts the flight as the terrain-loading view does when the world
+/// is complete (the InGame view, then Level.StartMission), unless that view already did.</item>
+/// <item><see cref="Level"/> (Level.ActiveLevel), <see cref="Aircraft"/>, <see cref="View"/> (the open
+/// menu view), <see cref="Run"/> (unscaled seconds) and <see cref="RunUntil"/>.</item>
+/// </list>
+/// Test classes that fly derive from <see cref="LevelTest"/>, which leaves the game's static level
+/// state (Master's pause, replay, game state and play, Level.ActiveLevel) as a new process has it.
+/// </summary>
+public sealed class LevelScene
+{
+    public static LevelScene Boot(PlayBox playBox, Type levelClass = null)
+    {
+        Reset();
+        Master.CameraView = 0;
+        Master.currentPlayBox = playBox;
+        Scenes.LevelClass = levelClass;
+        Scenes.Register();
+        Application.LoadLevel("level1");
+        FrameLoop.Step();
+        FrameLoop.RunUntil(() => RW_Main.Airports != null && RW_Main.Airports.TrueForAll(a => GameObject.Find(a.Ident) != null), 600);
+        FrameLoop.RunFrames(2);
+        return new LevelScene();
+    }
+
+    /// <summary>
+    /// The level state of a new process: no aircraft of another test subscribed to the pause, no
+    /// level, not paused, no replay, in the menus, no play chosen.
+    /// </summary>
+    internal static void Reset()
+    {
+        typeof(Master).GetField("PausedChanged", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        Level.ActiveLevel = null;
+        Master.Paused = false;
+        Master.Replay = false;
+        Master.GameState = eGameState.MENU;
+        Master.currentPlayBox = null;
+        Scenes.LevelClass = null;
+    }
+
+    public Level Level { get { return Level.ActiveLevel; } }
+
+    public Aircraft Aircraft { get { return Level.ActiveLevel.ActiveAircraft; } }
+
+    public MenuView View { get { return MenuMaster.instance.ActiveMenuView; } }
+
+    public void StartMission()
+    {
+        if (!Level.Started)
+        {
+            MenuMaster.instance.LoadViewImmediate("InGame");
+            Level.StartMission();
+        }
+    }
+
+    public void Run(float seconds)
+    {
+        FrameLoop.RunSeconds(seconds);
+    }
+
+    public bool RunUntil(Func<bool> condition, float maxSeconds)
+    {
+        return FrameLoop.RunUntil(condition, (int)(maxSeconds / FrameLoop.FrameTime));
+    }
+}
+
+/// <summary>Base of the test classes that fly levels (see <see cref="LevelScene"/>).</summary>
+public abstract class LevelTest : GameTest
+{
+    public override void Dispose()
+    {
+        base.Dispose();
+        LevelScene.Reset();
+    }
+}

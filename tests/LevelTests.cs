@@ -1,0 +1,88 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Job 1: boot a level from the chosen PlayBox; its start, end and the saves they make.</summary>
+public class LevelTests : LevelTest
+{
+    [Fact]
+    public void AMissionBootsFromItsPlayBoxFrozenStartsPlayingAndWinsWithNoStepLeft()
+    {
+        PlayBox play = PlayBox.GetMission(0, 0);
+        LevelScene level = LevelScene.Boot(play, typeof(Level_BaseMission));
+
+        Level lvl = level.Level;
+        Assert.Equal("EL_Mission" + play.mission.missionId + "(Clone)", lvl.name);
+        Assert.Equal(eGameState.INTRO, Master.GameState);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(Master.Aircraft + "_Aircraft(Clone)", level.Aircraft.name);
+        Assert.Same(lvl.Gui.transform, lvl.cockpit.transform.parent);
+        Assert.Same(level.Aircraft.transform, GameObject.Find("CameraGroup").GetComponent<CameraSmooth>().Target);
+        Assert.True(lvl.Shadow.activeSelf);
+        Assert.Same(play.weather, RW_WeatherSet.instance.currentWeather);
+        Assert.Equal(lvl.StartLatitude, RW_WorldManager.instance.CurrentLatitude);
+        Assert.Equal(1, PlayerPrefs.GetInt("AIRCRAFT_IS_USED_" + Master.Aircraft));
+        Vector3 parked = level.Aircraft.transform.position;
+        level.Run(1f);
+        Assert.Equal(parked, level.Aircraft.transform.position);
+
+        level.StartMission();
+        Assert.Equal(eGameState.PLAYING, Master.GameState);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(lvl.Started);
+        Assert.False(Master.Paused);
+        Assert.Equal(6, lvl.ControlPanels.Length);
+        Assert.Same(lvl.SwitchR, lvl.SingleControls["SwitchR"]);
+
+        Assert.True(level.RunUntil(() => Master.GameState == eGameState.WIN, 5f));
+        Assert.InRange(lvl.LevelTime, 2.9f, 3.1f);
+        Assert.Equal(0, PlayerPrefs.GetInt(play.mission.keySuccess));
+        MenuViewInGame inGame = (MenuViewInGame)level.View;
+        Assert.True(inGame.SkipButton.activeSelf);
+        inGame.Skip();
+        Assert.Equal("Win", level.View.name);
+        Assert.Equal(1, PlayerPrefs.GetInt(play.mission.keySuccess));
+        Assert.Equal(1, PlayerPrefs.GetInt(play.mission.keyTriedAlmostOne));
+    }
+
+    [Fact]
+    public void GameOverSavesOnlyTheTryAndShowsTheEndOnce()
+    {
+        PlayBox play = PlayBox.GetMission(1, 2);
+        LevelScene level = LevelScene.Boot(play, typeof(Level_BaseMission));
+        level.StartMission();
+        level.Run(1f);
+
+        level.Level.GameOver("out of fuel");
+        Assert.Equal(eGameState.GAMEOVER, Master.GameState);
+        Assert.Equal("End", level.View.name);
+        Assert.Equal(1, PlayerPrefs.GetInt(play.mission.keyTriedAlmostOne));
+        Assert.Equal(0, PlayerPrefs.GetInt(play.mission.keySuccess));
+
+        MenuMaster.instance.LoadViewImmediate("InGame");
+        level.Level.GameOver("again");
+        Assert.Equal("InGame", level.View.name);
+        Assert.Equal("out of fuel", level.Level.EndMessage);
+    }
+
+    [Fact]
+    public void ACrashStopsTheEndCountdownUntilSkipEndsTheFlight()
+    {
+        PlayBox play = PlayBox.GetMission(0, 1);
+        LevelScene level = LevelScene.Boot(play, typeof(Level_BaseMission));
+        level.StartMission();
+        level.Aircraft.Stato = eAereoState.ESPLOSO;
+        level.Aircraft.CollisionDescription = "hit the tower";
+
+        level.Run(5f);
+        Assert.Equal(eGameState.PLAYING, Master.GameState);
+        ((MenuViewInGame)level.View).Skip();
+        Assert.Equal(eGameState.PLAYING, Master.GameState);
+        level.Run(0.1f);
+
+        Assert.Equal(eGameState.GAMEOVER, Master.GameState);
+        Assert.EndsWith("hit the tower", level.Level.EndMessage);
+        Assert.Equal(1, PlayerPrefs.GetInt(play.mission.keyTriedAlmostOne));
+        Assert.Equal(0, PlayerPrefs.GetInt(play.mission.keySuccess));
+    }
+}
