@@ -17,8 +17,14 @@ public static partial class Scenes
     /// <summary>Engines of each aircraft prefab.</summary>
     public const int AircraftEngines = 4;
 
+    /// <summary>The levels that start on a runway rather than in flight.</summary>
+    static readonly string[] RunwayStartLevels = { "EL_Mission0001", "EL_Mission0004", "EL_Mission0101" };
+
     /// <summary>The views the level code opens by name; each has the game's MenuView{name} class when the build holds it.</summary>
-    static readonly string[] LevelViews = { "LoadingTerrain", "InGame", "Pause", "StartDelayed", "PushInApp", "Win", "End", "Replay" };
+    static readonly string[] LevelViews = { "LoadingTerrain", "InGame", "Pause", "StartDelayed", "PushInApp", "Win", "End", "Replay", "NextLevel", "Loading" };
+
+    /// <summary>The views whose class is named otherwise.</summary>
+    static readonly string[,] LevelViewClasses = { { "StartDelayed", "MenuViewStart" }, { "NextLevel", "MenuViewNext" } };
 
     static void Level1()
     {
@@ -33,7 +39,11 @@ public static partial class Scenes
 
         GameObject mainCamera = FrameLoop.CreateSceneObject("MainCamera", typeof(Camera), typeof(FlareLayer), typeof(ShadowsQualityCamera));
         NewChild(mainCamera, "MainDetailCamera", typeof(Camera), typeof(FlareLayer), typeof(ShadowsQualityCamera));
-        NewChild(NewChild(new GameObject("Terrains"), "SkyDome"), "Light", typeof(Light));
+        // The sky dome of the time-of-day sky, its sun the scene's light.
+        GameObject skyDome = FrameLoop.CreateSceneObject("SkyDome", false, typeof(TOD_Sky));
+        skyDome.transform.parent = new GameObject("Terrains").transform;
+        skyDome.GetComponent<TOD_Sky>().Components.Light = NewChild(skyDome, "Light", typeof(Light));
+        skyDome.SetActive(true);
         FrameLoop.CreateSceneObject("innercockpitcamera", typeof(Camera), typeof(CameraCockpitTouch));
         FrameLoop.CreateSceneObject("CameraGroup", typeof(CameraSmooth), typeof(CameraTouch), typeof(RotateAR2));
         FrameLoop.CreateSceneObject("CockpitCamera", typeof(Camera));
@@ -46,10 +56,14 @@ public static partial class Scenes
         MenuView[] views = new MenuView[LevelViews.Length];
         for (int i = 0; i < views.Length; i++)
         {
-            Type view = typeof(MenuView).Assembly.GetType("MenuView" + LevelViews[i]) ?? typeof(MenuView);
+            string name = "MenuView" + LevelViews[i];
+            for (int j = 0; j < LevelViewClasses.GetLength(0); j++)
+                if (LevelViewClasses[j, 0] == LevelViews[i]) name = LevelViewClasses[j, 1];
+            Type view = typeof(MenuView).Assembly.GetType(name) ?? typeof(MenuView);
             views[i] = View(LevelViews[i], view, false);
             views[i].transform.parent = uiRoot.transform;
         }
+        LevelViewParts(views);
         NewMenuMaster(typeof(MenuMaster), null, views);
 
         GameObject manager = FrameLoop.CreateSceneObject("Manager", false, typeof(Manager));
@@ -59,6 +73,8 @@ public static partial class Scenes
         GameObject timer = NewChild(controls, "MissionTimer", typeof(AudioSource), typeof(UILabel), typeof(MissionTimer));
         timer.GetComponent<MissionTimer>().timeLabel = timer.GetComponent<UILabel>();
         timer.SetActive(false);
+        NewChild(controls, "TimeButton", typeof(SingleControlManager_Hider));
+        NewChild(controls, "MeteoButton", typeof(SingleControlManager_Hider));
         manager.SetActive(true);
     }
 
@@ -84,17 +100,40 @@ public static partial class Scenes
         // Its inspector references stay unset (Ocean, missionTimer), as on the game's level prefabs.
         GameObject levelPrefab = new GameObject(level);
         levelPrefab.SetActive(false);
-        levelPrefab.AddComponent(LevelClass ?? typeof(Level).Assembly.GetType(level));
+        Level levelScript = (Level)levelPrefab.AddComponent(LevelClass ?? typeof(Level).Assembly.GetType(level));
+        // Start values as the level prefabs hold them: engines running (the engine-start tutorial
+        // turns them off itself) and the gear down on the levels that start on a runway
+        // (setOverTakeoffTag); the catalogue plays set their own.
+        levelScript.StartEngineState = Engine.EngineState.Started;
+        if (Array.IndexOf(RunwayStartLevels, level) >= 0)
+            levelScript.StartCarrello = eGearState.DOWN;
         Resources.Register("Levels/" + level, levelPrefab);
 
         for (int i = 0; i < 6; i++)
             Resources.Register("Aircrafts/Shared/Controls_Panel" + i, Prefab("Controls_Panel" + i));
+        // Panel 1 holds the engine switches.
+        GameObject panel1 = (GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel1");
+        for (int i = 0; i < AircraftEngines; i++)
+            NewChild(panel1, "EngineSwitch" + (i + 1), typeof(SingleControlManager_Switch)).GetComponent<SingleControlManager_Switch>().engine = i;
         Resources.Register("Tutorials/Tutorial_GenericInfo", Prefab("Tutorial_GenericInfo", typeof(SingleControlManager)));
+        // The campaign lessons' pointers, with the hints their steps show, and the flight path they draw.
+        Resources.Register("Tutorials/Tutorial_Direction", Prefab("Tutorial_Direction", typeof(SingleControlManager)));
+        Resources.Register("Tutorials/Tutorial_Engine_Start", Prefab("Tutorial_Engine_Start", typeof(SingleControlManager)));
+        GameObject rollAndPitch = Prefab("Tutorial_Roll_And_Pitch", typeof(SingleControlManager));
+        GameObject hints = NewChild(rollAndPitch, "Evidence");
+        NewChild(hints, "pitch_help").SetActive(false);
+        NewChild(hints, "rotate_help").SetActive(false);
+        Resources.Register("Tutorials/Tutorial_Roll_And_Pitch", rollAndPitch);
+        Resources.Register("Scene/NavigationManagerTutorial", Prefab("NavigationManagerTutorial"));
+        // The weather effects follow the aircraft below the clouds.
+        foreach (string effect in new[] { "Rain", "Storm", "Snow" })
+            Resources.Register("Scene/" + effect, Prefab(effect, typeof(ParticleSystem), typeof(AudioSource), typeof(RainFollow)));
 
         foreach (string model in AircraftsData.Aircraft.Keys)
         {
             GameObject aircraft = AircraftPrefab(model);
-            GameObject cockpit = Prefab(model + "_Cockpit");
+            GameObject cockpit = Prefab(model + "_Cockpit", typeof(CockpitModelReference));
+            cockpit.GetComponent<CockpitModelReference>().animatedModel.AddComponent<Animation>();
             foreach (string suffix in new[] { "", "_HD", "_SD", "_LOW" })
             {
                 Resources.Register("aircrafts/" + model + "_Aircraft" + suffix, aircraft);
@@ -119,6 +158,10 @@ public static partial class Scenes
         body.mass = 50000f;
         UnityEngine.Object.DestroyImmediate(aircraft.RigidBody.gameObject);
         aircraft.RigidBody = body;
+        // Thrust of all engines at full power, N: at half power it holds 160 m/s in level flight.
+        aircraft.MaxPower = 1200000f;
+        // Pitch rate change per second of full stick on the ground (VelocityChange), rad/s.
+        aircraft.TakeOffTorque = 0.2f;
         aircraft.steeringCurve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(100f, 0.1f));
 
         Transform engines = aircraft.goEngineManager.transform;
@@ -136,11 +179,13 @@ public static partial class Scenes
             }
         }
 
-        aircraft.goWheelFront = Wheel(go, "WheelFront", new Vector3(0f, -2f, 8f));
-        aircraft.goWheelBack = Wheel(go, "WheelBack", new Vector3(0f, -2f, -1f));
-        aircraft.goWheelLeft = Wheel(go, "WheelLeft", new Vector3(-3f, -2f, -1f));
-        aircraft.goWheelRight = Wheel(go, "WheelRight", new Vector3(3f, -2f, -1f));
+        // The nose wheel carries about a tenth of the weight, each main wheel about a third.
+        aircraft.goWheelFront = Wheel(go, "WheelFront", new Vector3(0f, -2f, 8f), 1000000f, 30000f);
+        aircraft.goWheelBack = Wheel(go, "WheelBack", new Vector3(0f, -2f, -1f), 3000000f, 200000f);
+        aircraft.goWheelLeft = Wheel(go, "WheelLeft", new Vector3(-3f, -2f, -1f), 3000000f, 200000f);
+        aircraft.goWheelRight = Wheel(go, "WheelRight", new Vector3(3f, -2f, -1f), 3000000f, 200000f);
 
+        aircraft.goSpoilersx = new[] { NewChild(go, "Spoiler") };
         aircraft.goModel.AddComponent<Animation>();
         aircraft.goModelDestroyed.AddComponent<AircraftBrokeManager>();
         aircraft.crashLookTarget.transform.parent = aircraft.goModelDestroyed.transform;
@@ -149,6 +194,10 @@ public static partial class Scenes
         aircraft.goWingSxTrailRenderer.AddComponent<TrailRenderer>();
         foreach (GameObject audio in new[] { aircraft.goAudioCrash, aircraft.goAudioExplosion, aircraft.goAudioTurbina, aircraft.goAudioGear, aircraft.goAudioAlarm, aircraft.goAudioWings, aircraft.goAudioFlap_Start, aircraft.goAudioFlap_Loop, aircraft.goAudioFlap_End })
             audio.AddComponent<AudioSource>();
+        Aircraft_RN123 rn123 = aircraft as Aircraft_RN123;
+        if (rn123 != null)
+            foreach (GameObject audio in new[] { rn123.goAudioNose_Start, rn123.goAudioNose_Loop, rn123.goAudioNose_End, rn123.goAudioPedana_Start, rn123.goAudioPedana_Loop, rn123.goAudioPedana_End })
+                audio.AddComponent<AudioSource>();
         foreach (DefuelEffect defuel in new[] { aircraft.fuelManager.leftDefuel, aircraft.fuelManager.rightDefuel })
         {
             defuel.gameObject.AddComponent<TrailRenderer>();
@@ -158,13 +207,16 @@ public static partial class Scenes
         NewChild(go, "Colliders_Physic");
         NewChild(go, "Colliders_Trigger", typeof(Collisione));
         NewChild(go, "NoseTrigger");
+        NewChild(go, "TailCamera", typeof(AircraftCamera));
         return go;
     }
 
-    static GameObject Wheel(GameObject aircraft, string name, Vector3 position)
+    /// <summary>A wheel whose suspension (spring N/m, damper N s/m) holds its share of the aircraft's weight.</summary>
+    static GameObject Wheel(GameObject aircraft, string name, Vector3 position, float spring, float damper)
     {
         GameObject go = NewChild(aircraft, name, typeof(WheelCollider), typeof(AudioSource));
         go.transform.localPosition = position;
+        go.GetComponent<WheelCollider>().suspensionSpring = new JointSpring { spring = spring, damper = damper, targetPosition = 0.5f };
         Wheel wheel = go.AddComponent<Wheel>();
         wheel.wheelCollider = go.GetComponent<WheelCollider>();
         wheel.WheelMesh = NewChild(go, "WheelMesh").transform;

@@ -39,18 +39,20 @@ public static partial class Scenes
     {
         new GameObject("Manager");
         ShopRowPrefabs();
-        NewMenuMaster(typeof(MenuMasterMenu), "Home",
+        LoadingPanel(NewMenuMaster(typeof(MenuMasterMenu), "Home",
             View("Home", typeof(MenuViewHome), false),
-            View("Campaign", typeof(MenuViewCampaign), false),
-            View("FlightSimulator", typeof(MenuViewFlightSimulator), false),
-            View("Settings", typeof(MenuViewSettings), false),
+            Campaign(),
+            FlightSimulatorView(),
+            Settings(),
+            Keys(),
             View("Reset", typeof(MenuViewReset), false),
-            View("Aircraft", typeof(MenuViewAircraft), false),
+            AircraftView(),
             ShopAndMore(),
             More(),
             View("Meteo", typeof(MenuViewMeteo), false),
+            World(),
             View("ConsiglioAtterraOra", typeof(MenuViewConsiglioAtterraOra), false),
-            View("Exit", typeof(MenuViewExit), false));
+            View("Exit", typeof(MenuViewExit), false)));
     }
 
     /// <summary>The shop: its three panels by name, the grids its rows go in and the buttons they link to.</summary>
@@ -63,6 +65,38 @@ public static partial class Scenes
         shop.gridShop.AddComponent<UIGridCustom>();
         shop.gridMoreGames.AddComponent<UIGrid>();
         return shop;
+    }
+
+    /// <summary>
+    /// The world map: the map plane Map1 (4 x 2.625 units, Mercator) before its orthographic camera,
+    /// with the waypoint mesh and the grid lines on it, the map manager, the airport popup with its
+    /// hider, and the prefabs of the pins and the lines (Menu/...).
+    /// </summary>
+    static MenuView World()
+    {
+        MenuViewWorld world = (MenuViewWorld)View("World", typeof(MenuViewWorld), false);
+        world.Map1.localScale = new Vector3(2f, 1.3125f, 1f);
+        Camera camera = world.mapManager.RefCamera;
+        camera.orthographic = true;
+        camera.transform.position = new Vector3(0f, 0f, -10f);
+        world.mapManager.MapMove.Map1 = world.Map1;
+        world.mapManager.MapMove.RefCamera = camera;
+        world.waypointMap.transform.parent = world.Map1;
+        GameObject lines = FrameLoop.CreateSceneObject("MapLines", false, typeof(MapLines));
+        lines.GetComponent<MapLines>().RefCamera = camera;
+        lines.transform.parent = world.Map1;
+        lines.transform.localScale = Vector3.one;
+        lines.SetActive(true);
+
+        // The popup's view is the World view itself, and it slides with its hider.
+        UnityEngine.Object.DestroyImmediate(world.airportPopup.menuViewWorld.gameObject);
+        world.airportPopup.menuViewWorld = world;
+        world.airportPopup.gameObject.AddComponent<SingleControlManager_Hider>();
+
+        foreach (string pin in new[] { "PinSelection", "CityBlack", "AirportLabel", "RoutePointStart", "RoutePointMiddle", "RoutePointEnd", "RoutePointWaypoint" })
+            Resources.Register("Menu/" + pin, FrameLoop.CreateSceneObject(pin, false, typeof(UILabel)));
+        Resources.Register("Menu/mapline", FrameLoop.CreateSceneObject("mapline", false, typeof(MeshRenderer)));
+        return world;
     }
 
     /// <summary>The other games: one panel, the grid of games and the buttons they link to.</summary>

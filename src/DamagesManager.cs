@@ -88,8 +88,8 @@ public class DamagesManager
     int damageCount = 0;
     public void DamagePool()
     {
-        // Failures are rolled only while the aircraft is active.
-        if (Level.ActiveLevel.ActiveAircraft.Stato != eAereoState.ATTIVO) return;
+        // Failures are rolled only while the aircraft is in flight.
+        if (Level.ActiveLevel.ActiveAircraft.Stato != eAereoState.INVOLO) return;
         
         // Each failure already rolled lowers the chance by 0.005 points, so failures thin out and
         // stop once the value reaches zero or below; e.g. 50 gives 0.5%, then 0.495%.

@@ -41,9 +41,8 @@ public class EmitOnCollisionHD : MonoBehaviour {
 	int raycastPoolIndex;
 	static int raycastPoolCount = 0;
 	void Update(){
-		// An instance skips the frame matching its slot, so with one instance Update never runs
-		// past this line.
-		if ((Time.renderedFrameCount % raycastPoolCount) == raycastPoolIndex)
+		// An instance works only on the frames matching its slot.
+		if ((Time.renderedFrameCount % raycastPoolCount) != raycastPoolIndex)
 			return;
 		water = RW_WorldManager.isOverSea(transform.position);
 		if (RW_WorldManager.instance.TerrainMode != RW_TerrainMode.HD) {

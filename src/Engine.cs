@@ -4,9 +4,10 @@ using UnityEngine;
 /// One engine of the aircraft (an Engine component under its EnginesManager). The cockpit engine
 /// switch and starter reach it through InputManager: turning the switch on, or holding the manual
 /// starter while the switch is on, starts it (Starting for startDuration seconds, then Started);
-/// turning the switch off stops it. While started its spool follows requestPower, and the thrust it
-/// gives is scaled by Efficency (1 = intact). Setting state to Started directly, as the levels do
-/// for a flight that begins in the air, gives an engine already running at its setting.
+/// turning the switch off stops it and puts out its fire. While started its spool follows
+/// requestPower, and the thrust it gives is scaled by Efficency (1 = intact). Setting state to
+/// Started directly, as the levels do for a flight that begins in the air, gives an engine already
+/// running at its setting.
 /// </summary>
 public class Engine : MonoBehaviour
 {
@@ -83,6 +84,12 @@ public class Engine : MonoBehaviour
 		{
 			startRequested = true;
 		}
+		// Turning the engine off puts its fire out (the broken engine stays broken).
+		if (!on && onFire)
+		{
+			onFire = false;
+			fireEffect.SetActive(false);
+		}
 		switchOn = on;
 	}
 
@@ -152,7 +159,7 @@ public class Engine : MonoBehaviour
 
 	/// <summary>
 	/// The engine catches fire: it is broken by damage, stops, shows its fire and cannot be started
-	/// again.
+	/// while it burns; turning its switch off puts the fire out.
 	/// </summary>
 	public void FireEngine(float damage = 1f)
 	{

@@ -204,6 +204,6 @@ public class MenuViewHome : MenuView
 	
 	public void Quit()
 	{
-		MenuMaster.instance.LoadView("ConfermaUscita");
+		MenuMaster.instance.LoadView("Exit");
 	}
 }

@@ -41,9 +41,10 @@ public class MenuViewStart : MenuView
 
     public void StartLevel()
     {
-        // started is never set in the shown code, so each call runs the full start sequence.
+        // Only the first call starts the mission: a second StartMission would add the controls twice.
         if (!started)
         {
+            started = true;
             // Calibration is taken before the mission starts so the starting pose becomes the
             // input reference, and input is resumed only afterwards.
             InputManager.ActiveInputManager.SetCalibration();

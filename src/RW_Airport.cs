@@ -6,7 +6,7 @@ using System.Globalization;
 /// An airport of the world, as RW_Main reads it from Resources/rworld/airports: where it is, what
 /// it is called, and its runways, from which RW_WorldManager builds the airport and its RW_ILS.
 /// </summary>
-public class RW_Airport
+public class RW_Airport : RW_Waypoint
 {
 	/// <summary>
 	/// A runway by its centre, its true heading from the Designator1 end to the Designator2 end,
@@ -23,18 +23,10 @@ public class RW_Airport
 		public float Width;
 	}
 
-	/// <summary>
-	/// Position in the airport list, from 1.
-	/// </summary>
-	public int uid;
-
-	public string Ident;
 	public string Name;
 	public string City;
 	public string Country;
 	public string Continent;
-	public float Latitude;
-	public float Longitude;
 
 	/// <summary>
 	/// Height above sea level in metres.
@@ -54,14 +46,11 @@ public class RW_Airport
 		}
 	}
 
-	/// <summary>
-	/// Longitude as x and latitude as y, as the world tiles' coordinate rectangles hold them.
-	/// </summary>
-	public Vector2 Coordinate
+	public override bool isAirport
 	{
 		get
 		{
-			return new Vector2(Longitude, Latitude);
+			return true;
 		}
 	}
 

@@ -30,8 +30,8 @@ public class RW_Coordinate
 		return 2 * EarthRadiusKm * Mathf.Asin(Mathf.Min(1f, Mathf.Sqrt(h)));
 	}
 
-	public static explicit operator RW_Coordinate(RW_Airport airport)
+	public static explicit operator RW_Coordinate(RW_Waypoint point)
 	{
-		return new RW_Coordinate(airport.Longitude, airport.Latitude);
+		return new RW_Coordinate(point.Longitude, point.Latitude);
 	}
 }

@@ -5,8 +5,9 @@ using System.Globalization;
 using System.Linq;
 
 /// <summary>
-/// The real world's data: the airports with their runways and the weather stations, read from the
-/// text asset Resources/rworld/airports, and the flight plan of the free flight.
+/// The real world's data: the airports with their runways, the weather stations, the cities, the
+/// buildings and the waypoints, read from the text asset Resources/rworld/airports, and the flight
+/// plan of the free flight.
 /// </summary>
 public class RW_Main
 {
@@ -20,6 +21,16 @@ public class RW_Main
 	/// them.
 	/// </summary>
 	public static List<RW_Weather> Weathers;
+
+	/// <summary>
+	/// The cities the world map names.
+	/// </summary>
+	public static List<RW_City> Cities;
+
+	/// <summary>
+	/// Landmark buildings, which the world tiles hand to the world manager with their airports.
+	/// </summary>
+	public static List<RW_Waypoint> Buildings;
 
 	/// <summary>
 	/// The flight plan that the free flight flies: the user's plan.
@@ -40,7 +51,7 @@ public class RW_Main
 	public class RW_FlightPlan
 	{
 		public List<RW_Airport> Targets = new List<RW_Airport>();
-		public List<RW_Airport> Points = new List<RW_Airport>();
+		public List<RW_Waypoint> Points = new List<RW_Waypoint>();
 
 		private string prefsKey;
 
@@ -76,7 +87,7 @@ public class RW_Main
 
 		private void BuildPoints()
 		{
-			Points = new List<RW_Airport>(Targets);
+			Points = new List<RW_Waypoint>(Targets);
 		}
 
 		/// <summary>
@@ -112,7 +123,7 @@ public class RW_Main
 			return StationWeather(Points[Points.Count - 1]);
 		}
 
-		private static RW_Weather StationWeather(RW_Airport airport)
+		private static RW_Weather StationWeather(RW_Waypoint airport)
 		{
 			RW_Coordinate place = (RW_Coordinate)airport;
 			RW_Weather station = Weathers.FirstOrDefault(w => w.Ident == airport.Ident);
@@ -160,6 +171,8 @@ public class RW_Main
 
 		Airports = LoadAirports();
 		Weathers = LoadWeathers();
+		Cities = LoadCities();
+		Buildings = LoadPoints("B");
 
 		UserFlightPlan = new RW_FlightPlan("UserFlightPlan");
 		UserFlightPlan.LoadData();
@@ -205,6 +218,7 @@ public class RW_Main
 				airport.uid = airports.Count + 1;
 				airport.Ident = fields[1];
 				airport.Name = fields[2];
+				airport.Description = fields[2];
 				airport.City = fields[3];
 				airport.Country = fields[4];
 				airport.Continent = fields[5];
@@ -251,6 +265,72 @@ public class RW_Main
 			}
 		}
 		return weathers;
+	}
+
+	/// <summary>
+	/// The cities, one "C" line each: name, latitude and longitude.
+	/// </summary>
+	private static List<RW_City> LoadCities()
+	{
+		List<RW_City> cities = new List<RW_City>();
+		foreach (string[] fields in ReadData())
+		{
+			if (fields[0] == "C")
+			{
+				RW_City city = new RW_City();
+				city.Name = fields[1];
+				city.Latitude = ParseFloat(fields[2]);
+				city.Longitude = ParseFloat(fields[3]);
+				cities.Add(city);
+			}
+		}
+		return cities;
+	}
+
+	/// <summary>
+	/// The points of the lines of this kind: ident, description, icon, latitude and longitude. Their
+	/// uid goes on from the airports' (one count over the "B" and "P" lines), so that no point
+	/// shares an airport's.
+	/// </summary>
+	private static List<RW_Waypoint> LoadPoints(string kind)
+	{
+		List<RW_Waypoint> points = new List<RW_Waypoint>();
+		int uid = Airports.Count;
+		foreach (string[] fields in ReadData())
+		{
+			if (fields[0] == "B" || fields[0] == "P")
+			{
+				uid++;
+			}
+			if (fields[0] == kind)
+			{
+				RW_Waypoint point = new RW_Waypoint();
+				point.uid = uid;
+				point.Ident = fields[1];
+				point.Description = fields[2];
+				point.IconId = Int32.Parse(fields[3], CultureInfo.InvariantCulture);
+				point.Latitude = ParseFloat(fields[4]);
+				point.Longitude = ParseFloat(fields[5]);
+				points.Add(point);
+			}
+		}
+		return points;
+	}
+
+	/// <summary>
+	/// The waypoints ("P" lines) inside world tile x, y (RW_WorldManager's 64 x 64 tiles; columns
+	/// wrap around the world).
+	/// </summary>
+	public static List<RW_Waypoint> LoadWaypoints(int quadroX, int quadroY)
+	{
+		Init();
+		int x = ((quadroX % RW_WorldManager.WorldTiles) + RW_WorldManager.WorldTiles) % RW_WorldManager.WorldTiles;
+		Rect tile = new Rect();
+		tile.xMin = RW_WorldManager.CalculateLongitudeFromPixel(x * RW_WorldManager.TilePixels);
+		tile.xMax = RW_WorldManager.CalculateLongitudeFromPixel((x + 1) * RW_WorldManager.TilePixels);
+		tile.yMin = RW_WorldManager.CalculateLatitudeFromPixel(quadroY * RW_WorldManager.TilePixels);
+		tile.yMax = RW_WorldManager.CalculateLatitudeFromPixel((quadroY + 1) * RW_WorldManager.TilePixels);
+		return LoadPoints("P").Where(p => tile.Contains(p.Coordinate)).ToList();
 	}
 
 	/// <summary>

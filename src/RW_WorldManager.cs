@@ -40,6 +40,13 @@ public class RW_WorldManager : MonoBehaviour
 	/// </summary>
 	public float PoleHeading = 0f;
 
+	/// <summary>
+	/// The terrain of the loaded world: the plain one (SD, its sea a flat plane at height 0) that
+	/// this world builds.
+	/// </summary>
+	[HideInInspector]
+	public RW_TerrainMode TerrainMode = RW_TerrainMode.SD;
+
 	[HideInInspector]
 	public float CurrentLatitude;
 	[HideInInspector]
@@ -57,12 +64,25 @@ public class RW_WorldManager : MonoBehaviour
 	public int PxAbsQuadroStartY;
 
 	/// <summary>
-	/// Airports and weather stations of the loaded tiles, which the world tiles add.
+	/// One pixel per tile: red is the tile's texture set, green its world area (RW_WorldPart);
+	/// read from Resources/rworld/settings when the scene sets none.
+	/// </summary>
+	public Texture2D settings;
+
+	/// <summary>
+	/// Airports, waypoints (the airports among them), buildings and weather stations of the loaded
+	/// tiles, which the world tiles add, and the tile under the start.
 	/// </summary>
 	[HideInInspector]
 	public List<RW_Airport> Airports = new List<RW_Airport>();
 	[HideInInspector]
+	public List<RW_Waypoint> Waypoints = new List<RW_Waypoint>();
+	[HideInInspector]
+	public List<RW_Waypoint> Buildings = new List<RW_Waypoint>();
+	[HideInInspector]
 	public List<RW_Weather> Weathers = new List<RW_Weather>();
+	[HideInInspector]
+	public RW_WorldPart CurrentWorldPart;
 
 	private float originLatitude;
 	private float originLongitude;
@@ -173,6 +193,27 @@ public class RW_WorldManager : MonoBehaviour
 		PxAbsQuadroStartY = (tileY - 1) * TilePixels;
 		World = new Texture2D(3 * TilePixels, 3 * TilePixels, TextureFormat.RGB24, false);
 
+		if (settings == null)
+		{
+			settings = new Texture2D(WorldTiles, WorldTiles, TextureFormat.RGB24, false);
+			settings.LoadImage(((TextAsset)Resources.Load("rworld/settings")).bytes);
+		}
+		// The 3 x 3 tiles around the start write their heights into World and add what lies on
+		// them; the one under the start becomes CurrentWorldPart.
+		RW_Main.Init();
+		Airports.Clear();
+		Waypoints.Clear();
+		Buildings.Clear();
+		Weathers.Clear();
+		CurrentWorldPart = null;
+		for (int y = tileY - 1; y <= tileY + 1; y++)
+		{
+			for (int x = tileX - 1; x <= tileX + 1; x++)
+			{
+				new RW_WorldPart(x, y);
+			}
+		}
+
 		foreach (GameObject airport in builtAirports)
 		{
 			Destroy(airport);
@@ -222,22 +263,29 @@ public class RW_WorldManager : MonoBehaviour
 			{
 				yield return null;
 			}
-			loadingView.gameObject.SendMessage("Completed", SendMessageOptions.DontRequireReceiver);
+			IUpdateProgress progress = loadingView as IUpdateProgress;
+			if (progress != null)
+			{
+				progress.Completed();
+			}
 		}
 	}
 
 	private void ReportProgress(MenuView loadingView, float complete)
 	{
-		if (loadingView != null)
+		IUpdateProgress progress = loadingView as IUpdateProgress;
+		if (progress != null)
 		{
-			loadingView.gameObject.SendMessage("UpdateProgress", complete, SendMessageOptions.DontRequireReceiver);
+			progress.UpdateProgress(complete);
 		}
 	}
 
 	/// <summary>
-	/// The airport object, named by its ident: child 0 "Model" holds the ground ("AirportBase",
-	/// a square around the runways), the runways ("Ground_Asphalt") and "Decal_Taxi"; the ground
-	/// and the runways are on the terrain layer with their top at the airport's elevation.
+	/// The airport object, named by its ident and tagged with it (TargetTag, AtterratoIn on a
+	/// touchdown): child 0 "Model" holds the ground ("AirportBase", a square "streettaxi" around
+	/// the runways), the runways ("Ground_Asphalt", a "runway" each) and "Decal_Taxi"; the ground
+	/// and the runways are on the terrain layer with their top at the airport's elevation, named
+	/// as the aircraft reads the surface it touches.
 	/// Each runway end has its own group
 	/// "RWY{designator}" with the RW_ILS "ILS{designator}" on its threshold, facing along the
 	/// runway: runwayOrder 2k at the Designator1 end of runway k, 2k+1 at the other end. The level
@@ -249,6 +297,7 @@ public class RW_WorldManager : MonoBehaviour
 		root.transform.parent = transform;
 		root.transform.position = WorldPositionFromCoords(airport.Latitude, airport.Longitude, airport.Elevation);
 		root.transform.rotation = Quaternion.identity;
+		root.AddComponent<TargetTag>().Name = airport.Ident;
 		builtAirports.Add(root);
 
 		GameObject model = AddChild(root.transform, "Model");
@@ -264,7 +313,7 @@ public class RW_WorldManager : MonoBehaviour
 			Quaternion along = Quaternion.Euler(0f, runway.Heading, 0f);
 			Vector3 halfLength = along * Vector3.forward * (runway.Length / 2f);
 
-			GameObject strip = AddChild(asphalt.transform, string.Format("Runway{0}_{1}", runway.Designator1, runway.Designator2));
+			GameObject strip = AddChild(asphalt.transform, "runway");
 			strip.transform.position = center;
 			strip.transform.rotation = along;
 			AddGround(strip, new Vector3(runway.Width, 1f, runway.Length));
@@ -275,7 +324,7 @@ public class RW_WorldManager : MonoBehaviour
 			extent = Mathf.Max(extent, (center - root.transform.position).magnitude + runway.Length / 2f);
 		}
 		// A kilometre of ground around the runways, for the starts set beside them.
-		AddGround(airportBase, new Vector3(2f * extent + 2000f, 1f, 2f * extent + 2000f));
+		AddGround(AddChild(airportBase.transform, "streettaxi"), new Vector3(2f * extent + 2000f, 1f, 2f * extent + 2000f));
 
 		if (Level.ActiveLevel != null)
 		{

@@ -119,12 +119,14 @@ public class ScenarioMenuCampaign : ScenarioMenu {
 			initInterface();
 			ButtonsPanel.alpha = 1;
 			
-			// The auto start only runs if the next playbox is unlocked. Otherwise the flag is
-			// cleared so it doesn't fire later.
-			if(Master.AutoStartNext && !playboxs[Master.currentPlayBox.nextButtonIndex].locked){
-				StartCoroutine(AutoStart());
-			}else{
-				Master.AutoStartNext = false;
+			// The auto start runs only in the scenario the result screen named, and only if the
+			// next playbox is unlocked. Otherwise the flag is cleared so it doesn't fire later.
+			if(Master.AutoStartNext && ScenarioID == Master.CampaignScenario){
+				if(!playboxs[Master.currentPlayBox.nextButtonIndex].locked){
+					StartCoroutine(AutoStart());
+				}else{
+					Master.AutoStartNext = false;
+				}
 			}
 			
 		}else{

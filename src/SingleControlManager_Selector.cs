@@ -35,11 +35,13 @@ public class SingleControlManager_Selector : SingleControlManager
 			return;
 		}
 		int firstPanel = (this == Level.ActiveLevel.SwitchL) ? PanelsPerSelector : 0;
+		// The panel shown, as the level has it (the first one is shown before any selection).
+		int current = Level.ActiveLevel.CurrentPanelIndex - firstPanel;
 		// From the other selector's panels the first of this group comes next; otherwise the one
 		// after the current, wrapping round.
 		for (int step = 0; step < PanelsPerSelector; step++)
 		{
-			int index = (selectedIndex < 0) ? step : (selectedIndex + 1 + step) % PanelsPerSelector;
+			int index = (current < 0 || current >= PanelsPerSelector) ? step : (current + 1 + step) % PanelsPerSelector;
 			if (Level.ActiveLevel.canSelectControlPanel(firstPanel + index))
 			{
 				Level.ActiveLevel.CurrentPanelIndex = firstPanel + index;

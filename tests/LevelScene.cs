@@ -15,6 +15,9 @@ using UnityEngine;
 /// is complete (the InGame view, then Level.StartMission), unless that view already did.</item>
 /// <item><see cref="Level"/> (Level.ActiveLevel), <see cref="Aircraft"/>, <see cref="View"/> (the open
 /// menu view), <see cref="Run"/> (unscaled seconds) and <see cref="RunUntil"/>.</item>
+/// <item><see cref="Tilt"/>(pitch, roll) holds the device as the tilt controls read it (degrees from
+/// the calibrated level, InputManager.Pitch and YawNoSens: pitch below 0 pulls the nose up, roll
+/// above 0 banks left); Boot holds it level.</item>
 /// </list>
 /// Test classes that fly derive from <see cref="LevelTest"/>, which leaves the game's static level
 /// state (Master's pause, replay, game state and play, Level.ActiveLevel) as a new process has it.
@@ -32,7 +35,15 @@ public sealed class LevelScene
         FrameLoop.Step();
         FrameLoop.RunUntil(() => RW_Main.Airports != null && RW_Main.Airports.TrueForAll(a => GameObject.Find(a.Ident) != null), 600);
         FrameLoop.RunFrames(2);
+        Tilt(0f, 0f);
         return new LevelScene();
+    }
+
+    public static void Tilt(float pitch, float roll)
+    {
+        float device = (InputManager.ActiveInputManager.OffsetPitch - pitch) * Mathf.Deg2Rad;
+        float bank = roll * Mathf.Deg2Rad;
+        Input.SetAcceleration(new Vector3(-Mathf.Cos(device) * Mathf.Cos(bank), Mathf.Sin(bank), Mathf.Sin(device) * Mathf.Cos(bank)));
     }
 
     /// <summary>

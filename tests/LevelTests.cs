@@ -6,15 +6,13 @@ using Xunit;
 public class LevelTests : LevelTest
 {
     [Fact]
-    public void AMissionBootsFromItsPlayBoxFrozenStartsPlayingAndWinsWithNoStepLeft()
+    public void AMissionBootsFromItsPlayBoxStartsPlayingWhenItsWorldIsLoadedAndWinsWithNoStepLeft()
     {
         PlayBox play = PlayBox.GetMission(0, 0);
         LevelScene level = LevelScene.Boot(play, typeof(Level_BaseMission));
 
         Level lvl = level.Level;
         Assert.Equal("EL_Mission" + play.mission.missionId + "(Clone)", lvl.name);
-        Assert.Equal(eGameState.INTRO, Master.GameState);
-        Assert.Equal(0f, Time.timeScale);
         Assert.Equal(Master.Aircraft + "_Aircraft(Clone)", level.Aircraft.name);
         Assert.Same(lvl.Gui.transform, lvl.cockpit.transform.parent);
         Assert.Same(level.Aircraft.transform, GameObject.Find("CameraGroup").GetComponent<CameraSmooth>().Target);
@@ -22,10 +20,8 @@ public class LevelTests : LevelTest
         Assert.Same(play.weather, RW_WeatherSet.instance.currentWeather);
         Assert.Equal(lvl.StartLatitude, RW_WorldManager.instance.CurrentLatitude);
         Assert.Equal(1, PlayerPrefs.GetInt("AIRCRAFT_IS_USED_" + Master.Aircraft));
-        Vector3 parked = level.Aircraft.transform.position;
-        level.Run(1f);
-        Assert.Equal(parked, level.Aircraft.transform.position);
 
+        // The terrain-loading view has started it (InFlightMenuTests: frozen until then).
         level.StartMission();
         Assert.Equal(eGameState.PLAYING, Master.GameState);
         Assert.Equal(1f, Time.timeScale);

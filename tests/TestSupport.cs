@@ -24,6 +24,7 @@ public abstract class GameTest : IDisposable
         // As in a new process: the catalogues read the saved results again.
         SetStatic(typeof(MissionSummary), "missionsCache", null);
         SetStatic(typeof(ChallengerBase), "challengerCache", null);
+        SetStatic(typeof(RW_Main), "Airports", null);
         previousDir = Directory.GetCurrentDirectory();
         WorkDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(WorkDir);

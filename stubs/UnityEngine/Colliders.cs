@@ -1,4 +1,4 @@
-// Stand-in for Unity's colliders: BoxCollider is what raycasts and wheels touch; WheelCollider casts a ray down each fixed step and pushes its rigidbody with a spring-damper suspension, a drive/brake force and a lateral friction force (plain physics).
+// Stand-in for Unity's colliders: BoxCollider is what raycasts and wheels touch; WheelCollider casts a ray down each fixed step and pushes its rigidbody with a spring-damper suspension, a drive/brake force and a lateral friction impulse (plain physics).
 using System;
 
 namespace UnityEngine
@@ -115,10 +115,14 @@ namespace UnityEngine
             float maxForward = load * forwardFriction.stiffness;
             longitudinal = Mathf.Clamp(longitudinal, -maxForward, maxForward);
 
-            float maxSide = load * sidewaysFriction.stiffness;
-            float lateral = Mathf.Clamp(-vSide * share / dt, -maxSide, maxSide);
+            // The sideways grip acts at once, as an impulse that stops the slip at the contact (the
+            // body's effective mass there, with its turn), so the wheels after it see the result.
+            float maxSide = load * sidewaysFriction.stiffness * dt;
+            Vector3 arm = Vector3.Cross(ray.point - rb.worldCenterOfMass, side);
+            float effective = rb.mass / (1f + arm.sqrMagnitude);
+            rb.ApplyImpulseAtPosition(side * Mathf.Clamp(-vSide * effective, -maxSide, maxSide), ray.point);
 
-            rb.AddForceAtPosition(up * load + forward * longitudinal + side * lateral, ray.point);
+            rb.AddForceAtPosition(up * load + forward * longitudinal, ray.point);
         }
     }
 }

@@ -125,6 +125,13 @@ namespace UnityEngine
             m_Torque += Vector3.Cross(position - worldCenterOfMass, force);
         }
 
+        // Changes the velocities at once (inertia of mass x 1 m^2, as Integrate uses).
+        internal void ApplyImpulseAtPosition(Vector3 impulse, Vector3 position)
+        {
+            m_Velocity += impulse / m_Mass;
+            m_AngularVelocity += Vector3.Cross(position - worldCenterOfMass, impulse) / m_Mass;
+        }
+
         void ClearAccumulators()
         {
             m_Force = m_Acceleration = m_Impulse = m_VelocityChange = Vector3.zero;

@@ -1,0 +1,72 @@
+using UnityEngine;
+
+/// <summary>
+/// A knob of the autopilot panel, for one mode (speed, heading, altitude or vertical speed, see
+/// AircraftAutopilot). Turning it turns the knob and moves the mode's target by valuePerDegree for
+/// each degree; pressing it switches the mode on or off through InputManager. The keyboard turns it
+/// with KeyRotate, in degrees a second, and presses it with OnOff (KeyBinder).
+/// </summary>
+public class GUI_AutopilotRotor : MonoBehaviour {
+
+	public enum AutopilotMode
+	{
+		SPD,
+		HDG,
+		ALT,
+		VS
+	}
+
+	public AutopilotMode mode;
+	public Transform knob;
+	// target units (km/h, degrees, metres, m/s) per degree of knob
+	public float valuePerDegree = 1f;
+
+	public void KeyRotate(float degreesPerSecond)
+	{
+		Rotate(degreesPerSecond * Time.deltaTime);
+	}
+
+	public void OnOff()
+	{
+		AircraftAutopilot autoPilot = Level.ActiveLevel.ActiveAircraft.AutoPilot;
+		switch (mode)
+		{
+			case AutopilotMode.SPD:
+				InputManager.ActiveInputManager.setAutoPilot_SPD_On(!autoPilot.spdOn);
+				break;
+			case AutopilotMode.HDG:
+				InputManager.ActiveInputManager.setAutoPilot_HDG_On(!autoPilot.hdgOn);
+				break;
+			case AutopilotMode.ALT:
+				InputManager.ActiveInputManager.setAutoPilot_ALT_On(!autoPilot.altOn);
+				break;
+			case AutopilotMode.VS:
+				InputManager.ActiveInputManager.setAutoPilot_VS_On(!autoPilot.vsOn);
+				break;
+		}
+	}
+
+	private void Rotate(float angle)
+	{
+		knob.Rotate(Vector3.back * angle);
+
+		AircraftAutopilot autoPilot = Level.ActiveLevel.ActiveAircraft.AutoPilot;
+		float delta = angle * valuePerDegree;
+		switch (mode)
+		{
+			case AutopilotMode.SPD:
+				autoPilot.spdTarget = Mathf.Max(0f, autoPilot.spdTarget + delta);
+				break;
+			case AutopilotMode.HDG:
+				// a heading goes round: 0 to 360
+				autoPilot.hdgTarget = Mathf.Repeat(autoPilot.hdgTarget + delta, 360f);
+				break;
+			case AutopilotMode.ALT:
+				autoPilot.altTarget = Mathf.Max(0f, autoPilot.altTarget + delta);
+				break;
+			case AutopilotMode.VS:
+				autoPilot.vsTarget += delta;
+				break;
+		}
+	}
+}

@@ -1,0 +1,371 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Issue 9, jobs 1 to 3 on the level helper: the flight model, the aircraft models, and the gear,
+/// touchdown and crash. The controls go through InputManager as the cockpit's do.
+/// </summary>
+public class FlightTests : LevelTest
+{
+    static InputManager Controls { get { return InputManager.ActiveInputManager; } }
+
+    /// <summary>
+    /// The approach of challenge 0,0 (LICJ, 8 km out on the runway axis at 160 m/s), raised onto a 3° path.
+    /// </summary>
+    static LevelScene Approach()
+    {
+        LevelScene level = LevelScene.Boot(PlayBox.GetChallenger(0, 0));
+        level.StartMission();
+        level.Aircraft.SetPosition(level.Aircraft.transform.position + Vector3.up * 420f);
+        return level;
+    }
+
+    /// <summary>Flies on for the seconds and returns the airspeed then.</summary>
+    static float SpeedAfter(LevelScene level, float seconds)
+    {
+        level.Run(seconds);
+        return level.Aircraft.Velocita;
+    }
+
+    static void Autopilot(Aircraft aircraft, float heading, float speed, float verticalSpeed)
+    {
+        aircraft.AutoPilot.hdgTarget = heading;
+        aircraft.AutoPilot.spdTarget = speed;
+        aircraft.AutoPilot.vsTarget = verticalSpeed;
+        Controls.setAutoPilot_HDG_On(true);
+        Controls.setAutoPilot_SPD_On(true);
+        Controls.setAutoPilot_VS_On(true);
+    }
+
+    // ---------------------------------------------------------------- job 1: flight model
+
+    [Fact]
+    public void Job1_FullPowerTakesOffPastItsSpeedPullingClimbsAndRollingTurns()
+    {
+        LevelScene level = LevelScene.Boot(PlayBox.GetMission(1, 1));
+        level.StartMission();
+        Aircraft aircraft = level.Aircraft;
+        level.Run(1f);
+        Assert.Equal(eAereoState.ATTERRATOBASE, aircraft.Stato);
+        Assert.Equal("ENBO", aircraft.AtterratoIn);
+
+        Controls.Potenza = 1f;
+        Assert.True(level.RunUntil(() => aircraft.Velocita > 90f, 20f));
+        Assert.Equal(eAereoState.ATERRA, aircraft.Stato);
+        LevelScene.Tilt(-15f, 0f);
+        Assert.True(level.RunUntil(() => aircraft.Stato == eAereoState.INVOLO, 10f));
+        Assert.InRange(aircraft.Velocita, aircraft.StallSpeed * 1.4f, 140f);
+        level.Run(4f);
+        Assert.True(aircraft.Altitude > 50f);
+
+        float heading = aircraft.transform.eulerAngles.y;
+        LevelScene.Tilt(-3f, 30f);
+        level.Run(4f);
+        Assert.True(Mathf.DeltaAngle(heading, aircraft.transform.eulerAngles.y) < -5f);
+        Assert.Equal(eAereoState.INVOLO, aircraft.Stato);
+    }
+
+    [Fact]
+    public void FlapsSetStallSpeedDragAndLiftByTheirBandsAndAHalfwayValueKeepsThePrevious()
+    {
+        Aircraft aircraft = LevelScene.Boot(PlayBox.GetChallenger(0, 0)).Aircraft;
+        float[] flaps = { 0f, 10f, 15f, 25f, 40f };
+        float[] stall = { 75f, 73f, 71f, 69f, 67f };
+        float[] drag = { 95f, 100f, 120f, 140f, 160f };
+        for (int i = 0; i < flaps.Length; i++)
+        {
+            Controls.Flaps = flaps[i];
+            Assert.Equal(stall[i], aircraft.StallSpeed);
+            Assert.Equal(drag[i], aircraft.CoefficienteAerodinamica);
+        }
+        Controls.Flaps = 10f;
+        Controls.Flaps = 32.5f;
+        Assert.Equal(100f, aircraft.CoefficienteAerodinamica);
+        Assert.True(aircraft.CoefficientePortanzaFlap == 0f);
+    }
+
+    [Fact]
+    public void GearSpoilersAndFlapsAddDragInFlightWhileReversersAreRefusedThere()
+    {
+        LevelScene clean = Approach();
+        float cleanSpeed = SpeedAfter(clean, 10f);
+
+        LevelScene dirty = Approach();
+        Controls.AnimLandingGearDown();
+        Controls.Airbrake = 1f;
+        Controls.Flaps = 40f;
+        Controls.Inversori = 1f;
+        Assert.Equal(0f, ((ObjectFrameAircraft)dirty.Aircraft.RecordReplayFrame()).inversori);
+        float dirtySpeed = SpeedAfter(dirty, 10f);
+        Assert.Equal(eGearState.DOWN, dirty.Aircraft.LandingGearState);
+        Assert.True(dirtySpeed < cleanSpeed - 20f, dirtySpeed + " vs " + cleanSpeed);
+    }
+
+    [Fact]
+    public void BelowTheStallSpeedItStallsAndTheNoseFalls()
+    {
+        LevelScene level = Approach();
+        Aircraft aircraft = level.Aircraft;
+        Controls.Potenza = 0f;
+        LevelScene.Tilt(-20f, 0f);
+        Assert.True(level.RunUntil(() => aircraft.Stallo, 60f));
+        Assert.True(aircraft.Velocita < aircraft.StallSpeed);
+        LevelScene.Tilt(0f, 0f);
+        level.Run(16f);
+        Assert.True(aircraft.transform.forward.y < -0.3f);
+        Assert.True(aircraft.RigidBody.velocity.y < -50f);
+    }
+
+    [Fact]
+    public void WindPushesTheAircraftDownwindAndGustsRiseWithIt()
+    {
+        LevelScene calm = Approach();
+        float heading = calm.Aircraft.transform.eulerAngles.y;
+        Autopilot(calm.Aircraft, heading, 160f, 0f);
+        Vector3 calmStart = calm.Aircraft.transform.position;
+        calm.Run(10f);
+        Vector3 calmPath = calm.Aircraft.transform.position - calmStart;
+
+        LevelScene windy = Approach();
+        Autopilot(windy.Aircraft, heading, 160f, 0f);
+        Vector3 start = windy.Aircraft.transform.position;
+        windy.Level.UpdateWindSetting(20f, heading + 90f);
+        Assert.Equal(0.5f + 20f / 6f, windy.Aircraft.rafficaDuration, 3);
+        Assert.InRange(windy.Aircraft.rafficaStrength, 0.11f, 0.12f);
+        windy.Run(10f);
+        Vector3 path = windy.Aircraft.transform.position - start;
+        float drift = Vector3.Dot(path - calmPath, Quaternion.Euler(0f, heading + 90f, 0f) * Vector3.forward);
+        Assert.InRange(drift, 150f, 200f);
+    }
+
+    [Fact]
+    public void TheAutopilotHoldsHeadingSpeedAndAltitudeAndLetsGoOnTheGround()
+    {
+        LevelScene level = Approach();
+        Aircraft aircraft = level.Aircraft;
+        level.Run(0.5f);
+        float heading = aircraft.transform.eulerAngles.y + 30f;
+        Autopilot(aircraft, heading, 130f, 0f);
+        aircraft.AutoPilot.altTarget = aircraft.Altitude;
+        Controls.setAutoPilot_ALT_On(true);
+        level.Run(60f);
+        Assert.InRange(Mathf.DeltaAngle(heading, aircraft.transform.eulerAngles.y), -2f, 2f);
+        Assert.True(aircraft.Velocita > 122f && aircraft.Velocita < 138f, aircraft.Velocita + " alt " + (aircraft.Altitude - aircraft.AutoPilot.altTarget));
+        Assert.InRange(aircraft.Altitude - aircraft.AutoPilot.altTarget, -30f, 30f);
+
+        Controls.setAutoPilot_ALT_On(false);
+        aircraft.AutoPilot.vsTarget = -5f;
+        level.Run(15f);
+        float height = aircraft.transform.position.y;
+        level.Run(10f);
+        Assert.InRange((aircraft.transform.position.y - height) / 10f, -6.5f, -3.5f);
+    }
+
+    // ---------------------------------------------------------------- job 2: the models
+
+    [Fact]
+    public void Job2_EachModelMovesItsOwnSurfacesFlapsAndReversers()
+    {
+        // R340: base flap table, spoilers 40° and reverser doors turning about y.
+        LevelScene r340 = LevelScene.Boot(PlayBox.GetChallenger(1, 1));
+        r340.StartMission();
+        r340.Run(1f);
+        Aircraft aircraft = r340.Aircraft;
+        Assert.IsType<Aircraft_R340>(aircraft);
+        Controls.Flaps = 0f;
+        Assert.Equal(95f, aircraft.CoefficienteAerodinamica);
+        Controls.Airbrake = 1f;
+        Controls.Inversori = 1f;
+        r340.Run(6f);
+        Assert.Equal(320f, aircraft.goSpoilersx[0].transform.localEulerAngles.x, 1);
+        Assert.Equal(24f, aircraft.InversorsPositive[0].localEulerAngles.y, 1);
+        Assert.Equal(336f, aircraft.InversorsNegative[0].localEulerAngles.y, 1);
+
+        // RN123: its own flap table and reversers sliding back.
+        LevelScene rn123 = LevelScene.Boot(PlayBox.GetChallenger(6, 7));
+        rn123.StartMission();
+        rn123.Run(1f);
+        aircraft = rn123.Aircraft;
+        Assert.IsType<Aircraft_RN123>(aircraft);
+        Controls.Flaps = 0f;
+        Assert.Equal(120f, aircraft.CoefficienteAerodinamica);
+        Controls.Inversori = 1f;
+        rn123.Run(6f);
+        Assert.Equal(1.06f, aircraft.InversorsPositive[0].localScale.x, 2);
+        Assert.Equal(1f, aircraft.InversorsPositive[0].localPosition.z, 1);
+    }
+
+    [Fact]
+    public void TheRN123NoseOpensOnlyStoppedWithEnginesOffAndShutsEnginesStartedWhileOpen()
+    {
+        // Engines running: the request is refused and taken back.
+        LevelScene running = LevelScene.Boot(PlayBox.GetChallenger(6, 7));
+        running.StartMission();
+        running.Run(1f);
+        Controls.setAircraftOptionA(true);
+        running.Run(0.1f);
+        Assert.False(running.Aircraft.OptionA);
+        Assert.True(((Aircraft_RN123)running.Aircraft).NoseIsClosed());
+
+        LevelScene level = LevelScene.Boot(PlayBox.GetChallenger(6, 6));
+        level.StartMission();
+        Aircraft_RN123 aircraft = (Aircraft_RN123)level.Aircraft;
+        level.Run(1f);
+        Controls.setAircraftOptionA(true);
+        Controls.setAircraftOptionB(true);
+        level.Run(1f);
+        Assert.InRange(aircraft.OptionAState, 0.1f, 0.9f);
+        level.Run(2f);
+        Assert.True(aircraft.NoseIsOpened());
+        Assert.True(aircraft.PedanaIsOpened());
+        Assert.Equal(0f, aircraft.OptionAState);
+
+        SingleControlManager_Switch engineSwitch = (SingleControlManager_Switch)Manager.instance.getControl("1_EngineSwitch1");
+        engineSwitch.OnClick();
+        Assert.True(engineSwitch.Checked);
+        level.Run(6f);
+        Assert.Equal(Engine.EngineState.Off, aircraft.goEngineManager[0].CurrentEngineState);
+        Assert.False(engineSwitch.Checked);
+    }
+
+    // ---------------------------------------------------------------- job 3: gear, touchdown, crash
+
+    [Fact]
+    public void Job3_ALandingOnTheRunwayBrakesToAStopAtTheAirport()
+    {
+        LevelScene level = Approach();
+        Aircraft aircraft = level.Aircraft;
+        Controls.AnimLandingGearDown();
+        Controls.Flaps = 40f;
+        Autopilot(aircraft, aircraft.transform.eulerAngles.y, 85f, -4.5f);
+        Assert.True(level.RunUntil(() => aircraft.Stato != eAereoState.INVOLO, 150f));
+        Assert.Equal(eGearState.DOWN, aircraft.LandingGearState);
+        Assert.Equal("LICJ", aircraft.AtterratoIn);
+
+        Controls.Potenza = 1f;
+        Controls.Inversori = 1f;
+        Assert.True(level.RunUntil(() => aircraft.Stato == eAereoState.ATTERRATOBASE, 60f));
+        Controls.Potenza = 0f;
+        level.Run(3f);
+        Assert.True(aircraft.Velocita < 1f);
+        Assert.False(aircraft.AutoPilot.spdOn);
+        foreach (Wheel wheel in aircraft.GetComponentsInChildren<Wheel>())
+            Assert.False(wheel.broken, wheel.name + string.Join("|", FrameLoop.Logs.FindAll(l => l.Contains("Broke") || l.Contains("Atterr"))));
+        WheelHit hit;
+        Assert.True(aircraft.goWheelBack.GetComponent<WheelCollider>().GetGroundHit(out hit));
+        Assert.Equal("runway", hit.collider.name);
+    }
+
+    [Fact]
+    public void TouchingDownBeforeTheGearIsLockedWrecksTheAircraftAndSkipEndsInGameOver()
+    {
+        LevelScene level = LevelScene.Boot(PlayBox.GetChallenger(0, 0));
+        level.StartMission();
+        Aircraft aircraft = level.Aircraft;
+        Controls.AnimLandingGearDown();
+        level.Run(1f);
+        // The first wheel touch, as Wheel reports it.
+        aircraft.Atterraggio(new GameObject("runway").AddComponent<BoxCollider>(), aircraft.goWheelBack.GetComponent<Wheel>(), new WheelHit());
+        Assert.Equal(eAereoState.ATTERRAGGIO, aircraft.Stato);
+        level.Run(0.05f);
+        Assert.Equal(eAereoState.ESPLOSO, aircraft.Stato);
+        Assert.Equal(eGearState.TODOWN, aircraft.LandingGearState);
+        Assert.True(aircraft.goModelDestroyed.activeSelf);
+        Assert.False(aircraft.goModel.activeSelf);
+        Assert.True(aircraft.RigidBody.isKinematic);
+
+        ((MenuViewInGame)level.View).Skip();
+        level.Run(0.1f);
+        Assert.Equal(eGameState.GAMEOVER, Master.GameState);
+    }
+
+    [Fact]
+    public void TheAircraftsTriggerWrecksItOnAnObstacleButOnlyNotesTheSurfaceOfAnOverTrigger()
+    {
+        LevelScene level = LevelScene.Boot(PlayBox.GetChallenger(1, 1));
+        level.StartMission();
+        level.Run(1f);
+        Aircraft aircraft = level.Aircraft;
+        GameObject trigger = aircraft.transform.Find("Colliders_Trigger").gameObject;
+        BoxCollider over = new GameObject("over_runway").AddComponent<BoxCollider>();
+        trigger.SendMessage("OnTriggerEnter", over);
+        Assert.Same(over, aircraft.AircraftOver);
+        Assert.Equal(eAereoState.ATTERRATOBASE, aircraft.Stato);
+
+        trigger.SendMessage("OnTriggerEnter", new GameObject("tower").AddComponent<BoxCollider>());
+        Assert.Equal(eAereoState.ESPLOSO, aircraft.Stato);
+        Assert.Equal("tower", aircraft.CollisionName);
+        Assert.False(aircraft.transform.Find("Colliders_Physic").gameObject.activeSelf);
+        Assert.Same(aircraft.crashLookTarget.transform, level.Level.CameraGroup.GetComponent<RotateAR2>().target);
+    }
+
+    [Fact]
+    public void ATouchdownOffPavementOrTooHardBreaksTheWheelButTheRunwayTakesItAtSpeed()
+    {
+        LevelScene level = LevelScene.Boot(PlayBox.GetChallenger(1, 1));
+        level.StartMission();
+        level.Run(1f);
+        Aircraft aircraft = level.Aircraft;
+        Wheel[] wheels = aircraft.GetComponentsInChildren<Wheel>();
+        BoxCollider runway = new GameObject("runway").AddComponent<BoxCollider>();
+        BoxCollider grass = new GameObject("grass").AddComponent<BoxCollider>();
+
+        aircraft.Velocita = 80f;
+        aircraft.Atterraggio(runway, wheels[0], new WheelHit());
+        aircraft.Atterraggio(grass, wheels[1], new WheelHit());
+        aircraft.Velocity = Vector3.down * 25f;
+        aircraft.Atterraggio(runway, wheels[2], new WheelHit());
+        Assert.Equal(100f, wheels[0].healt);
+        Assert.True(wheels[1].broken);
+        Assert.True(wheels[2].broken);
+        Assert.Equal(0f, wheels[1].wheelCollider.radius);
+    }
+
+    [Fact]
+    public void TheWrecksPiecesRaiseWaterOverTheSeaAndDustOverLand()
+    {
+        LevelScene level = LevelScene.Boot(PlayBox.GetChallenger(1, 1));
+        level.StartMission();
+        int particleLevel = QualitySet.particleLevel;
+        QualitySet.particleLevel = 1;
+        try
+        {
+            GameObject sea = new GameObject("sea");
+            sea.layer = RW_WorldManager.WaterLayer;
+            sea.transform.position = new Vector3(50000f, 0f, 0f);
+            sea.AddComponent<BoxCollider>().size = new Vector3(1000f, 1f, 1000f);
+            EmitOnCollisionHD overSea = Piece(new Vector3(50000f, 20f, 0f));
+            EmitOnCollisionHD overLand = Piece(level.Aircraft.transform.position + Vector3.up * 20f);
+            level.Run(1f);
+            Assert.True(overSea.water);
+            Assert.False(overLand.water);
+
+            GameObject ground = new GameObject("ground");
+            ground.layer = RW_WorldManager.TerrainLayer;
+            foreach (EmitOnCollisionHD piece in new[] { overSea, overLand })
+                piece.SendMessage("OnCollisionEnter", new Collision { m_RelativeVelocity = Vector3.down * 30f, m_GameObject = ground, m_Contacts = new ContactPoint[1] });
+            Assert.Single(overSea.waterv.particles);
+            Assert.Empty(overSea.dust.particles);
+            Assert.Single(overLand.dust.particles);
+            Assert.Empty(overLand.waterv.particles);
+        }
+        finally
+        {
+            QualitySet.particleLevel = particleLevel;
+        }
+    }
+
+    static EmitOnCollisionHD Piece(Vector3 position)
+    {
+        GameObject piece = FrameLoop.CreateSceneObject("piece", false, typeof(Rigidbody), typeof(ParticleSystem), typeof(EmitOnCollisionHD));
+        EmitOnCollisionHD emit = piece.GetComponent<EmitOnCollisionHD>();
+        GameObject mesh = new GameObject("mesh");
+        mesh.AddComponent<MeshRenderer>();
+        mesh.transform.parent = piece.transform;
+        piece.transform.position = position;
+        piece.GetComponent<Rigidbody>().isKinematic = true;
+        piece.SetActive(true);
+        return emit;
+    }
+}
