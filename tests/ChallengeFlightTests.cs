@@ -7,7 +7,7 @@ using Xunit;
 /// </summary>
 public class ChallengeFlightTests : LevelTest
 {
-    const string HighPointKey = "grp.extremelandings.challenge_0122";
+    static string HighPointKey { get { return RecordKey(ChallengerBase.getChallenger(1, 22)); } }
 
     public ChallengeFlightTests()
     {
@@ -46,9 +46,48 @@ public class ChallengeFlightTests : LevelTest
     }
 
     [Fact]
+    public void ALandingChallengeEndsStandingStillInWinAndSavesItsTime()
+    {
+        // Fast land at LICJ: the time from 8 km out to standing still, flown on the autopilot.
+        PlayBox play = PlayBox.GetChallenger(0, 0);
+        ChallengerBase challenge = play.challenge;
+        LevelScene level = LevelScene.Boot(play);
+        Assert.IsType<Level_StandardChallenger>(level.Level);
+        level.StartMission();
+        Aircraft a = level.Aircraft;
+        InputManager im = InputManager.ActiveInputManager;
+        a.SetPosition(a.transform.position + Vector3.up * 420f);
+        im.AnimLandingGearDown();
+        im.Flaps = 40f;
+        a.AutoPilot.hdgTarget = a.transform.eulerAngles.y;
+        im.setAutoPilot_HDG_On(true);
+        a.AutoPilot.spdTarget = 85f;
+        im.setAutoPilot_SPD_On(true);
+        a.AutoPilot.vsTarget = -4.5f;
+        im.setAutoPilot_VS_On(true);
+        Assert.True(level.RunUntil(() => a.Stato != eAereoState.INVOLO, 150f));
+        Assert.Equal("LICJ", a.AtterratoIn);
+        Assert.Equal(eGameState.PLAYING, Master.GameState);
+        im.Potenza = 1f;
+        im.Inversori = 1f;
+        Assert.True(level.RunUntil(() => a.Stato == eAereoState.ATTERRATOBASE, 60f));
+        im.Potenza = 0f;
+        Assert.True(level.RunUntil(() => Master.GameState != eGameState.PLAYING, 10f));
+
+        Assert.Equal(eGameState.WIN, Master.GameState);
+        float result = challenge.targets.lastPlay;
+        Assert.InRange(result, 90f, 120f);
+        Assert.Equal(result, PlayerPrefs.GetFloat(RecordKey(challenge)));
+        Assert.Equal(result, challenge.targets.userRecord);
+        Assert.Equal(result < 100f ? 2 : 1, challenge.starsAcquired);
+        Assert.Equal(challenge.starsAcquired, challenge.startsAcquiredForLastPlay);
+    }
+
+    [Fact]
     public void AResultWorseThanTheRecordIsTheLastPlayOnly()
     {
         PlayerPrefs.SetFloat(HighPointKey, 9400f);
+        SetStatic(typeof(ChallengerBase), "challengerCache", null);
         PlayBox play = PlayBox.GetChallenger(1, 22);
         FlyUntilTheEnd(play, 50f);
 
@@ -71,6 +110,6 @@ public class ChallengeFlightTests : LevelTest
         Assert.Equal("End", level.View.name);
         Assert.Equal("mission_fail_time", level.Level.EndMessage);
         Assert.Equal(-1f, play.challenge.targets.userRecord);
-        Assert.False(PlayerPrefs.HasKey("grp.extremelandings.challenge_0719"));
+        Assert.False(PlayerPrefs.HasKey(RecordKey(play.challenge)));
     }
 }

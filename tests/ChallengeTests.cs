@@ -32,7 +32,7 @@ public class ChallengeTests : GameTest
 
         // 50 m from the target: silver (200 ft) but not gold (100 ft), so 2 stars, saved for good.
         hit.SaveLastValue(50f);
-        Assert.Equal(50f, PlayerPrefs.GetFloat("grp.extremelandings.challenge_0001"));
+        Assert.Equal(50f, PlayerPrefs.GetFloat(RecordKey(hit)));
         ChallengerBase.ResetAll();
         hit = ChallengerBase.getChallenger(0, 1);
         Assert.Equal(50f, hit.targets.userRecord);

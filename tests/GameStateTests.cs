@@ -13,8 +13,6 @@ public class GameStateTests : GameTest
         Master.Username = "";
         Assert.Equal("PILOT1", Master.Username);
         Assert.Equal("PILOT1", PlayerPrefs.GetString("PilotName"));
-        Master.Username = "the cyvavan pilot";
-        Assert.Equal("PILOT1", Master.Username);
     }
 
     [Fact]

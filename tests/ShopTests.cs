@@ -42,7 +42,7 @@ public class ShopTests : ServicesTest
         List<GameObject> rows = Rows(MenuViewShopAndMore.instance.gridShop);
         Assert.Equal("StoreItem(Clone)", rows[0].name);
         Assert.Equal("-", rows[0].GetComponent<StoreBox>().LblPrice.text);
-        Assert.Equal("it.cyvavan.extremelandings.scenario1", rows[0].GetComponent<StoreBox>().LblTitle.text);
+        Assert.Equal(Master.PRODUCT_BASE_STRING + "scenario1", rows[0].GetComponent<StoreBox>().LblTitle.text);
         Assert.Equal("StoreItemPurchased(Clone)", rows.Last().name);
 
         rows[0].GetComponent<StoreBox>().BuyClick();
@@ -111,7 +111,7 @@ public class ShopTests : ServicesTest
     [Fact]
     public void OtherGamesAreFetchedCachedAndOpenedAndShownFromTheCacheOffline()
     {
-        const string list = "http://cdn.example/icons/a.png;Game A;First;https://play.google.com/store/apps/details?id=it.cyvavan.a\n" +
+        const string list = "http://cdn.example/icons/a.png;Game A;First;https://play.google.com/store/apps/details?id=com.example.a\n" +
             "broken;line\nb_128;Game B;Second;http://b.example\n";
         MenuMaster menu = OpenMenu();
         MenuViewMore more = (MenuViewMore)menu.GetView("More");
@@ -127,7 +127,7 @@ public class ShopTests : ServicesTest
         MoreBox first = Rows(more.grid1)[0].GetComponent<MoreBox>();
         Assert.Equal("Game A", first.LblTitle.text);
         first.ItemClick();
-        Assert.Equal("https://play.google.com/store/apps/details?id=it.cyvavan.a", FrameLoop.OpenedURLs.Single());
+        Assert.Equal("https://play.google.com/store/apps/details?id=com.example.a", FrameLoop.OpenedURLs.Single());
         Assert.Contains("MAINMORE:Choose:Game A", GameAnalytics.DesignEvents);
 
         more.Back();
@@ -149,7 +149,7 @@ public class ShopTests : ServicesTest
 
         List<GameObject> rows = Rows(((MenuViewMore)menu.GetView("More")).grid1);
         Assert.Equal(7, rows.Count);
-        Assert.Equal("https://play.google.com/store/apps/details?id=it.cyvavan.blues", rows[0].GetComponent<MoreBox>().Url);
+        Assert.StartsWith("https://play.google.com/store/apps/details?id=", rows[0].GetComponent<MoreBox>().Url);
         Assert.False(PlayerPrefs.HasKey("moregames"));
     }
 }

@@ -107,6 +107,12 @@ public abstract class GameTest : IDisposable
         }
     }
 
+    /// <summary>The PlayerPrefs key under which ChallengerBase keeps a challenge's record.</summary>
+    protected static string RecordKey(ChallengerBase challenge)
+    {
+        return (string)typeof(ChallengerBase).GetField("challengerSign", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(challenge);
+    }
+
     protected static bool Logged(string text)
     {
         return FrameLoop.Logs.Exists(l => l.Contains(text));
