@@ -56,7 +56,8 @@ public class ChallengeFlightTests : LevelTest
         level.StartMission();
         Aircraft a = level.Aircraft;
         InputManager im = InputManager.ActiveInputManager;
-        a.SetPosition(a.transform.position + Vector3.up * 420f);
+        float threshold = a.transform.position.y;
+        a.SetPosition(a.transform.position + Vector3.up * 420f); // on a 3° path
         im.AnimLandingGearDown();
         im.Flaps = 40f;
         a.AutoPilot.hdgTarget = a.transform.eulerAngles.y;
@@ -65,7 +66,9 @@ public class ChallengeFlightTests : LevelTest
         im.setAutoPilot_SPD_On(true);
         a.AutoPilot.vsTarget = -4.5f;
         im.setAutoPilot_VS_On(true);
-        Assert.True(level.RunUntil(() => a.Stato != eAereoState.INVOLO, 150f));
+        Assert.True(level.RunUntil(() => a.transform.position.y < threshold + 10f, 150f));
+        a.AutoPilot.vsTarget = -1f; // flare: a firmer touch bounces off the wheel springs
+        Assert.True(level.RunUntil(() => a.Stato != eAereoState.INVOLO, 30f));
         Assert.Equal("LICJ", a.AtterratoIn);
         Assert.Equal(eGameState.PLAYING, Master.GameState);
         im.Potenza = 1f;
@@ -76,11 +79,11 @@ public class ChallengeFlightTests : LevelTest
 
         Assert.Equal(eGameState.WIN, Master.GameState);
         float result = challenge.targets.lastPlay;
-        Assert.InRange(result, 90f, 120f);
+        Assert.InRange(result, 100f, 120f); // bronze
         Assert.Equal(result, PlayerPrefs.GetFloat(RecordKey(challenge)));
         Assert.Equal(result, challenge.targets.userRecord);
-        Assert.Equal(result < 100f ? 2 : 1, challenge.starsAcquired);
-        Assert.Equal(challenge.starsAcquired, challenge.startsAcquiredForLastPlay);
+        Assert.Equal(1, challenge.starsAcquired);
+        Assert.Equal(1, challenge.startsAcquiredForLastPlay);
     }
 
     [Fact]

@@ -238,8 +238,11 @@ public class FlightTests : LevelTest
         Aircraft aircraft = level.Aircraft;
         Controls.AnimLandingGearDown();
         Controls.Flaps = 40f;
+        float threshold = aircraft.transform.position.y - 420f;
         Autopilot(aircraft, aircraft.transform.eulerAngles.y, 85f, -4.5f);
-        Assert.True(level.RunUntil(() => aircraft.Stato != eAereoState.INVOLO, 150f));
+        Assert.True(level.RunUntil(() => aircraft.transform.position.y < threshold + 10f, 150f));
+        aircraft.AutoPilot.vsTarget = -1f; // flare: a firmer touch bounces off the wheel springs
+        Assert.True(level.RunUntil(() => aircraft.Stato != eAereoState.INVOLO, 30f));
         Assert.Equal(eGearState.DOWN, aircraft.LandingGearState);
         Assert.Equal("LICJ", aircraft.AtterratoIn);
 
