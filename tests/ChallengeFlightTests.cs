@@ -56,19 +56,7 @@ public class ChallengeFlightTests : LevelTest
         level.StartMission();
         Aircraft a = level.Aircraft;
         InputManager im = InputManager.ActiveInputManager;
-        float threshold = a.transform.position.y;
-        a.SetPosition(a.transform.position + Vector3.up * 420f); // on a 3° path
-        im.AnimLandingGearDown();
-        im.Flaps = 40f;
-        a.AutoPilot.hdgTarget = a.transform.eulerAngles.y;
-        im.setAutoPilot_HDG_On(true);
-        a.AutoPilot.spdTarget = 85f;
-        im.setAutoPilot_SPD_On(true);
-        a.AutoPilot.vsTarget = -4.5f;
-        im.setAutoPilot_VS_On(true);
-        Assert.True(level.RunUntil(() => a.transform.position.y < threshold + 10f, 150f));
-        a.AutoPilot.vsTarget = -1f; // flare: a firmer touch bounces off the wheel springs
-        Assert.True(level.RunUntil(() => a.Stato != eAereoState.INVOLO, 30f));
+        Assert.True(level.LandStraightIn());
         Assert.Equal("LICJ", a.AtterratoIn);
         Assert.Equal(eGameState.PLAYING, Master.GameState);
         im.Potenza = 1f;

@@ -26,20 +26,7 @@ public class FastLandTests : LevelTest
         LevelScene level = BootStraightIn();
         Aircraft a = level.Aircraft;
         InputManager im = InputManager.ActiveInputManager;
-        // On a 3 degree path with the autopilot: gear and flaps down, 85 m/s, 4.5 m/s down.
-        float threshold = a.transform.position.y;
-        a.SetPosition(a.transform.position + Vector3.up * 420f);
-        im.AnimLandingGearDown();
-        im.Flaps = 40f;
-        a.AutoPilot.hdgTarget = a.transform.eulerAngles.y;
-        im.setAutoPilot_HDG_On(true);
-        a.AutoPilot.spdTarget = 85f;
-        im.setAutoPilot_SPD_On(true);
-        a.AutoPilot.vsTarget = -4.5f;
-        im.setAutoPilot_VS_On(true);
-        Assert.True(level.RunUntil(() => a.transform.position.y < threshold + 10f, 150f));
-        a.AutoPilot.vsTarget = -1f; // flare: a firmer touch bounces off the wheel springs
-        Assert.True(level.RunUntil(() => a.Stato != eAereoState.INVOLO, 30f));
+        Assert.True(level.LandStraightIn());
         Assert.Equal("LICJ", a.AtterratoIn);
         im.Potenza = 1f;
         im.Inversori = 1f;

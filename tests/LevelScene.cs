@@ -85,6 +85,31 @@ public sealed class LevelScene
     {
         return FrameLoop.RunUntil(condition, (int)(maxSeconds / FrameLoop.FrameTime));
     }
+
+    /// <summary>
+    /// From a start at the runway threshold's height on its axis (a catalogue approach), flies a 3°
+    /// path on the autopilot (gear and flaps down, 85 m/s, 4.5 m/s down) and flares 10 m up to 1 m/s
+    /// down, since a firmer touch bounces off the wheel springs. True once the wheels touch.
+    /// </summary>
+    public bool LandStraightIn()
+    {
+        Aircraft a = Aircraft;
+        InputManager im = InputManager.ActiveInputManager;
+        float threshold = a.transform.position.y;
+        a.SetPosition(a.transform.position + Vector3.up * 420f);
+        im.AnimLandingGearDown();
+        im.Flaps = 40f;
+        a.AutoPilot.hdgTarget = a.transform.eulerAngles.y;
+        im.setAutoPilot_HDG_On(true);
+        a.AutoPilot.spdTarget = 85f;
+        im.setAutoPilot_SPD_On(true);
+        a.AutoPilot.vsTarget = -4.5f;
+        im.setAutoPilot_VS_On(true);
+        if (!RunUntil(() => a.transform.position.y < threshold + 10f, 150f))
+            return false;
+        a.AutoPilot.vsTarget = -1f;
+        return RunUntil(() => a.Stato != eAereoState.INVOLO, 30f);
+    }
 }
 
 /// <summary>Base of the test classes that fly levels (see <see cref="LevelScene"/>).</summary>
