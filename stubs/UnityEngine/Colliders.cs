@@ -6,6 +6,7 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
+        public bool isTrigger;
 
         // The rigidbody this collider belongs to: the nearest one up the hierarchy.
         internal Rigidbody attachedBody
