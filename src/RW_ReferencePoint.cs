@@ -6,9 +6,16 @@ using System.Linq;
 /// </summary>
 public class RW_ReferencePoint
 {
+	/// <summary>The slope of the runways' approach path, in degrees.</summary>
+	public const float GlidePath = 3f;
+
+	/// <summary>
+	/// The mission reference: as below, pitched up the glide path, so that forward * distance is a
+	/// point on the approach path, distance along it from the threshold.
+	/// </summary>
 	public static Transform CreateLinkedToILS(string ident, bool reverse, string name)
 	{
-		return CreateLinkedToILS(ident, reverse, Vector3.zero, Vector3.zero, name);
+		return CreateLinkedToILS(ident, reverse, Vector3.zero, new Vector3(-GlidePath, 0, 0), name);
 	}
 
 	/// <summary>

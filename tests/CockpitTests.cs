@@ -12,12 +12,11 @@ public class CockpitTests : LevelTest
 {
     static InputManager Controls { get { return InputManager.ActiveInputManager; } }
 
-    /// <summary>Challenge 0,0 (LICJ): in flight 160 m/s toward the runway, raised 420 m.</summary>
+    /// <summary>Challenge 0,0 (LICJ): in flight 160 m/s toward the runway, 8 km out on its glide path.</summary>
     static LevelScene Flying()
     {
         LevelScene level = LevelScene.Boot(PlayBox.GetChallenger(0, 0));
         level.StartMission();
-        level.Aircraft.SetPosition(level.Aircraft.transform.position + Vector3.up * 420f);
         return level;
     }
 

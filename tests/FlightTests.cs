@@ -11,13 +11,12 @@ public class FlightTests : LevelTest
     static InputManager Controls { get { return InputManager.ActiveInputManager; } }
 
     /// <summary>
-    /// The approach of challenge 0,0 (LICJ, 8 km out on the runway axis at 160 m/s), raised onto a 3° path.
+    /// The approach of challenge 0,0 (LICJ, 8 km out on the runway axis and its 3° path at 160 m/s).
     /// </summary>
     static LevelScene Approach()
     {
         LevelScene level = LevelScene.Boot(PlayBox.GetChallenger(0, 0));
         level.StartMission();
-        level.Aircraft.SetPosition(level.Aircraft.transform.position + Vector3.up * 420f);
         return level;
     }
 
@@ -236,13 +235,7 @@ public class FlightTests : LevelTest
     {
         LevelScene level = Approach();
         Aircraft aircraft = level.Aircraft;
-        Controls.AnimLandingGearDown();
-        Controls.Flaps = 40f;
-        float threshold = aircraft.transform.position.y - 420f;
-        Autopilot(aircraft, aircraft.transform.eulerAngles.y, 85f, -4.5f);
-        Assert.True(level.RunUntil(() => aircraft.transform.position.y < threshold + 10f, 150f));
-        aircraft.AutoPilot.vsTarget = -1f; // flare: a firmer touch bounces off the wheel springs
-        Assert.True(level.RunUntil(() => aircraft.Stato != eAereoState.INVOLO, 30f));
+        Assert.True(level.LandStraightIn());
         Assert.Equal(eGearState.DOWN, aircraft.LandingGearState);
         Assert.Equal("LICJ", aircraft.AtterratoIn);
 

@@ -87,16 +87,15 @@ public sealed class LevelScene
     }
 
     /// <summary>
-    /// From a start at the runway threshold's height on its axis (a catalogue approach), flies a 3°
-    /// path on the autopilot (gear and flaps down, 85 m/s, 4.5 m/s down) and flares 10 m up to 1 m/s
-    /// down, since a firmer touch bounces off the wheel springs. True once the wheels touch.
+    /// From a catalogue approach (on the runway axis, on its 3° glide path), flies that path on the
+    /// autopilot (gear and flaps down, 85 m/s, 4.5 m/s down) and flares 10 m over the threshold to
+    /// 1 m/s down, since a firmer touch bounces off the wheel springs. True once the wheels touch.
     /// </summary>
     public bool LandStraightIn()
     {
         Aircraft a = Aircraft;
         InputManager im = InputManager.ActiveInputManager;
-        float threshold = a.transform.position.y;
-        a.SetPosition(a.transform.position + Vector3.up * 420f);
+        float threshold = Level.MissionReferencePoint.position.y;
         im.AnimLandingGearDown();
         im.Flaps = 40f;
         a.AutoPilot.hdgTarget = a.transform.eulerAngles.y;

@@ -81,4 +81,22 @@ public class LevelTests : LevelTest
         Assert.Equal(1, PlayerPrefs.GetInt(play.mission.keyTriedAlmostOne));
         Assert.Equal(0, PlayerPrefs.GetInt(play.mission.keySuccess));
     }
+
+    [Fact]
+    public void CatalogueApproachesStartOnTheGlidePathPlusTheirAltitudeAboveTheRunway()
+    {
+        PlayBox mission = PlayBox.GetMission(0, 0), challenge = PlayBox.GetChallenger(0, 0), fastLand = PlayBox.GetFastLand(1);
+        foreach (var (play, at) in new[] { (mission, mission.mission.scenario), (challenge, challenge.challenge.scenario), (fastLand, fastLand.fastland.scenario) })
+        {
+            LevelScene level = LevelScene.Boot(play);
+            Transform runway = level.Level.MissionReferencePoint; // on the threshold, level, looking out along the approach
+            float slope = RW_ReferencePoint.GlidePath * Mathf.Deg2Rad;
+            Vector3 expected = runway.position + Quaternion.AngleAxis(at.positionAngle, Vector3.up) * runway.forward * (at.distance * Mathf.Cos(slope))
+                + Vector3.up * (at.distance * Mathf.Sin(slope) + at.altitude);
+            Vector3 start = level.Aircraft.transform.position;
+            Assert.True((start - expected).magnitude < 5f, play.PlayID + " " + start + " " + expected); // a frame's flight at most
+            Assert.Equal(0f, Mathf.DeltaAngle(level.Aircraft.transform.eulerAngles.y, runway.eulerAngles.y + 180f + at.directionAngle), 1);
+            Assert.True(start.y > runway.position.y + 100f, play.PlayID + " not above the runway");
+        }
+    }
 }
