@@ -44,6 +44,11 @@ public static partial class Scenes
         skyDome.transform.parent = new GameObject("Terrains").transform;
         skyDome.GetComponent<TOD_Sky>().Components.Light = NewChild(skyDome, "Light", typeof(Light));
         skyDome.SetActive(true);
+        // The plain world's sea, a flat plane at height 0 on the water layer, named as the aircraft reads it.
+        GameObject ocean = FrameLoop.CreateSceneObject("Ocean", typeof(BoxCollider));
+        ocean.layer = RW_WorldManager.WaterLayer;
+        ocean.GetComponent<BoxCollider>().size = new Vector3(4000000f, 100f, 4000000f);
+        ocean.GetComponent<BoxCollider>().center = new Vector3(0f, -50f, 0f);
         FrameLoop.CreateSceneObject("innercockpitcamera", typeof(Camera), typeof(CameraCockpitTouch));
         FrameLoop.CreateSceneObject("CameraGroup", typeof(CameraSmooth), typeof(CameraTouch), typeof(RotateAR2));
         FrameLoop.CreateSceneObject("CockpitCamera", typeof(Camera));
@@ -105,6 +110,9 @@ public static partial class Scenes
         // turns them off itself) and the gear down on the levels that start on a runway
         // (setOverTakeoffTag); the catalogue plays set their own.
         levelScript.StartEngineState = Engine.EngineState.Started;
+        // The height of an in-flight start over the start coordinates (setForFly(), EL_Mission0003),
+        // above the sea; a runway or catalogue start puts the aircraft where it belongs.
+        levelScript.StartY = 1000f;
         if (Array.IndexOf(RunwayStartLevels, level) >= 0)
             levelScript.StartCarrello = eGearState.DOWN;
         Resources.Register("Levels/" + level, levelPrefab);
@@ -204,11 +212,25 @@ public static partial class Scenes
             defuel.gameObject.AddComponent<AudioSource>();
         }
 
-        NewChild(go, "Colliders_Physic");
-        NewChild(go, "Colliders_Trigger", typeof(Collisione));
-        NewChild(go, "NoseTrigger");
+        // The hull's colliders reach down to 1 m above the wheels' contact, so that only a landing
+        // without the wheels, or a tail strike past 20 degrees, touches the ground: the physical one
+        // and the trigger whose contacts Collisione reads. The nose's trigger meets hoops and zones.
+        Hull(NewChild(go, "Colliders_Physic"), false);
+        Hull(NewChild(go, "Colliders_Trigger", typeof(Collisione)), true);
+        GameObject nose = NewChild(go, "NoseTrigger");
+        nose.transform.localPosition = new Vector3(0f, 0f, 10f);
+        Hull(nose, true).size = new Vector3(2f, 2f, 2f);
         NewChild(go, "TailCamera", typeof(AircraftCamera));
         return go;
+    }
+
+    static BoxCollider Hull(GameObject go, bool trigger)
+    {
+        BoxCollider box = go.AddComponent<BoxCollider>();
+        box.center = new Vector3(0f, 0.5f, 2.5f);
+        box.size = new Vector3(4f, 3f, 15f);
+        box.isTrigger = trigger;
+        return box;
     }
 
     /// <summary>A wheel whose suspension (spring N/m, damper N s/m) holds its share of the aircraft's weight.</summary>

@@ -276,24 +276,63 @@ public class FlightTests : LevelTest
         Assert.Equal(eGameState.GAMEOVER, Master.GameState);
     }
 
+    [Theory]
+    [InlineData("runway")]
+    [InlineData("streettaxi")]
+    [InlineData("Ocean")]
+    public void AGearUpTouchdownOrADiveIntoTheGroundOrTheSeaWrecksTheAircraftAndSkipEndsInGameOver(string surface)
+    {
+        LevelScene level = Approach();
+        Aircraft aircraft = level.Aircraft;
+        Assert.Equal(eGearState.UP, aircraft.LandingGearState);
+        // The threshold, looking out along the approach: 4 m over the runway sinking at 2 m/s, or a
+        // 45° dive at 213 m/s from 300 m beside the runway or 20 km out over the sea.
+        Transform threshold = level.Level.MissionReferencePoint;
+        bool runway = surface == "runway";
+        aircraft.SetPosition(threshold.position + (runway ? threshold.forward * -500f + Vector3.up * 4f
+            : (surface == "Ocean" ? threshold.forward * 20000f : threshold.right * 600f) + Vector3.up * 300f));
+        aircraft.transform.rotation = Quaternion.LookRotation(-threshold.forward) * Quaternion.Euler(runway ? 0f : 45f, 0f, 0f);
+        aircraft.RigidBody.velocity = aircraft.transform.forward * (runway ? 80f : 213f) + Vector3.down * 2f;
+
+        Assert.True(level.RunUntil(() => aircraft.Stato == eAereoState.ESPLOSO, 10f));
+        Assert.Equal(surface, aircraft.CollisionName);
+        Assert.False(aircraft.transform.Find("Colliders_Physic").gameObject.activeSelf);
+        Assert.Same(aircraft.crashLookTarget.transform, level.Level.CameraGroup.GetComponent<RotateAR2>().target);
+        MenuViewInGame inGame = (MenuViewInGame)level.View;
+        Assert.True(inGame.SkipButton.activeSelf);
+        inGame.Skip();
+        level.Run(0.1f);
+        Assert.Equal(eGameState.GAMEOVER, Master.GameState);
+        Assert.Equal("End", level.View.name);
+        Assert.StartsWith("challenge_fail_collision", level.Level.EndMessage);
+        Assert.Equal(surface == "Ocean", level.Level.EndMessage.EndsWith("collision_ocean"));
+    }
+
     [Fact]
-    public void TheAircraftsTriggerWrecksItOnAnObstacleButOnlyNotesTheSurfaceOfAnOverTrigger()
+    public void TheAircraftsTriggerOnlyNotesTheSurfaceOfAnOverTriggerButWrecksItOnAnObstacle()
     {
         LevelScene level = LevelScene.Boot(PlayBox.GetChallenger(1, 1));
         level.StartMission();
         level.Run(1f);
         Aircraft aircraft = level.Aircraft;
-        GameObject trigger = aircraft.transform.Find("Colliders_Trigger").gameObject;
-        BoxCollider over = new GameObject("over_runway").AddComponent<BoxCollider>();
-        trigger.SendMessage("OnTriggerEnter", over);
+        BoxCollider over = Obstacle("over_runway", aircraft);
+        over.isTrigger = true;
+        level.Run(0.05f);
         Assert.Same(over, aircraft.AircraftOver);
         Assert.Equal(eAereoState.ATTERRATOBASE, aircraft.Stato);
 
-        trigger.SendMessage("OnTriggerEnter", new GameObject("tower").AddComponent<BoxCollider>());
+        Obstacle("tower", aircraft);
+        level.Run(0.05f);
         Assert.Equal(eAereoState.ESPLOSO, aircraft.Stato);
         Assert.Equal("tower", aircraft.CollisionName);
-        Assert.False(aircraft.transform.Find("Colliders_Physic").gameObject.activeSelf);
-        Assert.Same(aircraft.crashLookTarget.transform, level.Level.CameraGroup.GetComponent<RotateAR2>().target);
+    }
+
+    static BoxCollider Obstacle(string name, Aircraft aircraft)
+    {
+        BoxCollider box = new GameObject(name).AddComponent<BoxCollider>();
+        box.transform.position = aircraft.transform.position;
+        box.size = Vector3.one * 100f;
+        return box;
     }
 
     [Fact]

@@ -40,7 +40,7 @@ public class ReplayTests : LevelTest
         GameObject aircraft = level.Aircraft.gameObject;
         Assert.InRange(frames.Count, 45, 62);
         Assert.All(frames, f => Assert.Equal(replay.ReplayObjectList, f.ObjectFrames.Keys));
-        Camera("Tower", new Vector3(200f, -20f, 0f), important: true);
+        Camera("Tower", new Vector3(200f, 980f, 0f), important: true);
 
         MenuMaster.instance.LoadViewImmediate("Replay");
         MenuViewReplay view = (MenuViewReplay)level.View;
@@ -117,15 +117,15 @@ public class ReplayTests : LevelTest
     public void TheViewButtonTakesTheNextCameraThatSeesTheAircraftThenTheFollowCamera()
     {
         LevelScene level = FlyAndEnd(2f);
-        Camera("Near", new Vector3(200f, -20f, 0f), important: true);
-        Camera("Far", new Vector3(7000f, -20f, 0f));
-        Camera("FarButIncluded", new Vector3(0f, -20f, 9000f), alwaysInclude: true);
-        Camera("Hidden", new Vector3(0f, -20f, -400f));
+        Camera("Near", new Vector3(200f, 980f, 0f), important: true);
+        Camera("Far", new Vector3(7000f, 980f, 0f));
+        Camera("FarButIncluded", new Vector3(0f, 980f, 9000f), alwaysInclude: true);
+        Camera("Hidden", new Vector3(0f, 980f, -400f));
         GameObject wall = new GameObject("Wall");
         wall.layer = 15;
-        wall.transform.position = new Vector3(0f, -20f, -200f);
+        wall.transform.position = new Vector3(0f, 980f, -200f);
         wall.AddComponent<BoxCollider>().size = new Vector3(200f, 200f, 10f);
-        Camera("Behind", new Vector3(-400f, -20f, 0f));
+        Camera("Behind", new Vector3(-400f, 980f, 0f));
 
         MenuMaster.instance.LoadViewImmediate("Replay");
         MenuViewReplay view = (MenuViewReplay)level.View;

@@ -92,6 +92,7 @@ namespace UnityEngine
             s_PendingSceneOperation = null;
             Resources.ClearRegistrations();
             Input.ResetState();
+            Contacts.Reset();
             Scenes.Clear();
             SceneList.Clear();
             Logs.Clear();

@@ -14,7 +14,9 @@ namespace UnityEngine
         static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
         static Touch[] s_Touches = new Touch[0];
         static Vector3 s_MousePosition;
-        static Vector3 s_Acceleration;
+        // A device held still, upright in landscape: it reads 1 g of gravity along -x.
+        static readonly Vector3 HeldStill = new Vector3(-1f, 0f, 0f);
+        static Vector3 s_Acceleration = HeldStill;
 
         // ---- driver (stand-in only): the state holds until set again.
 
@@ -53,7 +55,7 @@ namespace UnityEngine
             s_Axes.Clear();
             s_Touches = new Touch[0];
             s_MousePosition = Vector3.zero;
-            s_Acceleration = Vector3.zero;
+            s_Acceleration = HeldStill;
         }
 
         // ---- engine API
@@ -78,7 +80,7 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get { return s_MousePosition; } }
 
-        // Zero, as on a machine without an accelerometer, unless the driver sets it.
+        // Gravity of a device held still, unless the driver sets it.
         public static Vector3 acceleration { get { return s_Acceleration; } }
 
         public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Physics: raycasts against enabled BoxColliders and the fixed-step simulation of rigidbodies, wheels and spring joints (plain physics, no collision solving).
+// Stand-in for Unity's Physics: raycasts against enabled BoxColliders and the fixed-step simulation of rigidbodies, wheels and spring joints, then the trigger and collision messages (Contacts.cs); plain physics, no collision solving.
 using System;
 using System.Collections.Generic;
 
@@ -27,7 +27,7 @@ namespace UnityEngine
         public Rigidbody rigidbody { get { return m_Collider != null ? m_Collider.attachedBody : null; } }
     }
 
-    // Contact data of a collision. The stand-in solves no collisions, so the engine never sends one.
+    // Contact data of a collision, as Contacts.cs reports it.
     public struct ContactPoint
     {
         internal Vector3 m_Point;
@@ -56,7 +56,8 @@ namespace UnityEngine
         }
 
         // Nearest hit of the ray on an enabled BoxCollider of an active object on a layer of the mask.
-        // Boxes whose attached rigidbody is `ignore`, and boxes that contain the origin, are skipped.
+        // Boxes whose attached rigidbody is `ignore`, and boxes that contain the origin, are skipped;
+        // a wheel's ray (`ignore` set) passes through triggers.
         internal static bool RaycastBoxes(Vector3 origin, Vector3 direction, float maxDistance, int layerMask, Rigidbody ignore, out RaycastHit hitInfo)
         {
             hitInfo = new RaycastHit();
@@ -73,7 +74,7 @@ namespace UnityEngine
                 GameObject go = box.gameObject;
                 if (go == null || !go.activeInHierarchy) continue;
                 if ((layerMask & (1 << go.layer)) == 0) continue;
-                if (ignore != null && box.attachedBody == ignore) continue;
+                if (ignore != null && (box.isTrigger || box.attachedBody == ignore)) continue;
                 float t;
                 Vector3 normal;
                 if (IntersectBox(box, origin, dir, out t, out normal) && t <= best)
@@ -155,6 +156,7 @@ namespace UnityEngine
             }
             moved.Sort((a, b) => Depth(a.transform).CompareTo(Depth(b.transform)));
             for (int i = 0; i < moved.Count; i++) moved[i].WritePose();
+            Contacts.Send();
         }
 
         static int Depth(Transform t)
