@@ -115,6 +115,7 @@ public static partial class Scenes
         GameObject panel1 = (GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel1");
         for (int i = 0; i < AircraftEngines; i++)
             NewChild(panel1, "EngineSwitch" + (i + 1), typeof(SingleControlManager_Switch)).GetComponent<SingleControlManager_Switch>().engine = i;
+        AutopilotKnobs((GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel3"));
         Resources.Register("Tutorials/Tutorial_GenericInfo", Prefab("Tutorial_GenericInfo", typeof(SingleControlManager)));
         // The campaign lessons' pointers, with the hints their steps show, and the flight path they draw.
         Resources.Register("Tutorials/Tutorial_Direction", Prefab("Tutorial_Direction", typeof(SingleControlManager)));
@@ -140,7 +141,7 @@ public static partial class Scenes
                 Resources.Register("aircrafts/" + model + "_Cockpit" + suffix, cockpit);
             }
             Resources.Register("aircrafts/" + model + "_Shadow", Prefab(model + "_Shadow", typeof(ShadowFollow)));
-            Resources.Register("aircrafts/" + model + "_CockpitInstrument", Prefab(model + "_CockpitInstrument"));
+            Resources.Register("aircrafts/" + model + "_CockpitInstrument", InstrumentPanel(model, aircraft));
         }
     }
 
@@ -209,6 +210,90 @@ public static partial class Scenes
         NewChild(go, "NoseTrigger");
         NewChild(go, "TailCamera", typeof(AircraftCamera));
         return go;
+    }
+
+    /// <summary>
+    /// The cockpit's instrument panel: the speed and altitude needles, the compass with the bearing
+    /// to the target and the ILS heading, the master alarm and the alarm lights; the aircraft holds
+    /// the artificial horizon, which its attitude turns, and the sonic boom under Audios; the boom and
+    /// the stall alarm get silent clips, so that they play.
+    /// </summary>
+    static GameObject InstrumentPanel(string model, GameObject aircraft)
+    {
+        GameObject panel = Prefab(model + "_CockpitInstrument", typeof(GUI_Alarm_Manager));
+        NewChild(panel, "AnalogicSpeed", typeof(AnalogicSpeed));
+        NewChild(panel, "AnalogicAlt", typeof(AnalogicAlt));
+        NewChild(panel, "Compass", typeof(GUI_Compass));
+        NewChild(panel, "CompassTarget", typeof(UISprite), typeof(GUI_Compass_Target));
+        NewChild(panel, "CompassTargetHeading", typeof(UISprite), typeof(GUI_Compass_Target_Heading));
+        NewChild(panel, "CompassTargetHeadingLabel", typeof(UILabel), typeof(GUI_Compass_Target_Heading_Label));
+        foreach (Type alarm in new[] { typeof(GUI_Alarm_Manager_Led), typeof(GUI_Alarm_ASM), typeof(GUI_Alarm_FlapMoving), typeof(GUI_Alarm_Fuel), typeof(GUI_Alarm_Fuel), typeof(GUI_Alarm_Fuel) })
+        {
+            GUI_Alarm_Base light = (GUI_Alarm_Base)NewChild(panel, alarm.Name, typeof(UISprite), alarm).GetComponent(alarm);
+            light.offColor = Color.black;
+            light.onColor = Color.red;
+        }
+        GUI_Alarm_Fuel[] fuel = panel.GetComponentsInChildren<GUI_Alarm_Fuel>(true);
+        for (int i = 0; i < fuel.Length; i++)
+            fuel[i].alarmType = (GUI_Alarm_Fuel.AlarmType)i;
+
+        NewChild(aircraft, "ArtificialHorizont", typeof(ArtificialHorizont));
+        GameObject boom = NewChild(NewChild(aircraft, "Audios"), "Audio_sonicboom", typeof(AudioSource), typeof(SonicBoom));
+        boom.GetComponent<AudioSource>().clip = AudioClip.Create("sonicboom", 44100, 1, 44100, false);
+        aircraft.GetComponent<Aircraft>().goAudioAlarm.GetComponent<AudioSource>().clip = AudioClip.Create("alarm", 44100, 1, 44100, false);
+        return panel;
+    }
+
+    /// <summary>The autopilot panel's knobs, one for each mode, named after it.</summary>
+    static void AutopilotKnobs(GameObject panel)
+    {
+        foreach (GUI_AutopilotRotor.AutopilotMode mode in Enum.GetValues(typeof(GUI_AutopilotRotor.AutopilotMode)))
+            NewChild(panel, mode.ToString(), typeof(GUI_AutopilotRotor)).GetComponent<GUI_AutopilotRotor>().mode = mode;
+    }
+
+    /// <summary>
+    /// The in-flight view's editors, off until it opens them: the weather editor with its eight
+    /// preset buttons (background "Sfondo" and icon "MeteoSprite"), the wind force and direction
+    /// dials and the current weather icon; the time editor with its clock dial.
+    /// </summary>
+    static void InGameEditors(MenuViewInGame view)
+    {
+        UnityEngine.Object.DestroyImmediate(view.MeteoEditor);
+        UnityEngine.Object.DestroyImmediate(view.TimeEditor);
+        InGameMeteoEditor meteo = EditorOf<InGameMeteoEditor>(view, "MeteoEditor");
+        view.MeteoEditor = meteo.gameObject;
+        UnityEngine.Object.DestroyImmediate(meteo.InGameView.gameObject);
+        meteo.InGameView = view;
+        meteo.CurrentWeatherSprite.gameObject.AddComponent<UISprite>();
+        meteo.MeteoButtonHandle = new Transform[8];
+        for (int i = 0; i < meteo.MeteoButtonHandle.Length; i++)
+        {
+            MeteoEditorSelectMeteo button = Child(meteo.gameObject, "Meteo" + i).AddComponent<MeteoEditorSelectMeteo>();
+            button.MeteoEditor = meteo;
+            button.meteoIndex = i;
+            Child(button.gameObject, "Sfondo").AddComponent<UISprite>();
+            Child(button.gameObject, "MeteoSprite").AddComponent<UISprite>();
+            meteo.MeteoButtonHandle[i] = button.transform;
+        }
+        MeteoEditorWindForceRotor force = Child(meteo.gameObject, "WindForceRotor").AddComponent<MeteoEditorWindForceRotor>();
+        force.editor = meteo;
+        force.sprite = force.gameObject.AddComponent<UISprite>();
+        MeteoEditorWindRotor direction = Child(meteo.gameObject, "WindRotor").AddComponent<MeteoEditorWindRotor>();
+        direction.editor = meteo;
+        direction.pivot = Child(direction.gameObject, "Pivot").transform;
+
+        InGameTimeEditor time = EditorOf<InGameTimeEditor>(view, "TimeEditor");
+        view.TimeEditor = time.gameObject;
+        UnityEngine.Object.DestroyImmediate(time.InGameView.gameObject);
+        time.InGameView = view;
+        Child(time.gameObject, "TimeRotor").AddComponent<TimeEditorRotor>().editor = time;
+    }
+
+    static T EditorOf<T>(MenuView view, string name) where T : Component
+    {
+        GameObject go = FrameLoop.CreateSceneObject(name, false, typeof(T));
+        go.transform.parent = view.transform;
+        return go.GetComponent<T>();
     }
 
     /// <summary>A wheel whose suspension (spring N/m, damper N s/m) holds its share of the aircraft's weight.</summary>

@@ -114,6 +114,8 @@ public static partial class Scenes
         Resources.Register("Menu/AircraftListItem", item);
         GameObject list = FrameLoop.CreateSceneObject("AircraftList", false, typeof(AircraftListManager));
         list.transform.parent = view.transform;
+        // Its carousel is the view's own, as the popup's view is the World view.
+        UnityEngine.Object.DestroyImmediate(list.GetComponent<AircraftListManager>().slideAircraft.gameObject);
         list.GetComponent<AircraftListManager>().slideAircraft = slide;
         list.GetComponent<AircraftListManager>().prefab = item;
         list.SetActive(true);
@@ -173,12 +175,15 @@ public static partial class Scenes
 
     /// <summary>
     /// The level's views with objects of their own: the blur behind the start view, off until the
-    /// view switches it on; the damage levels and the purchase box of the next-level view.
+    /// view switches it on; the damage levels and the purchase box of the next-level view; the
+    /// weather and time editors of the in-flight view.
     /// </summary>
     static void LevelViewParts(MenuView[] views)
     {
         foreach (MenuView view in views)
         {
+            if (view is MenuViewInGame)
+                InGameEditors((MenuViewInGame)view);
             MenuViewStart start = view as MenuViewStart;
             if (start != null)
                 start.Background.gameObject.AddComponent<ScreenBlurInGame>().enabled = false;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 /// <summary>
 /// Issue 9, jobs 4 to 8 on the level helper: failures and repairs, the cockpit instruments and
@@ -136,14 +137,12 @@ public class CockpitTests : LevelTest
         LevelScene level = Flying();
         Aircraft aircraft = level.Aircraft;
         level.Level.NextCameraView();
-        GameObject panel = level.Level.cockpit;
-        Transform speed = Add<AnalogicSpeed>(panel, "Speed").transform;
-        Transform altitude = Add<AnalogicAlt>(panel, "Altitude").transform;
-        Transform compass = Add<GUI_Compass>(panel, "Compass").transform;
-        Transform horizon = Add<ArtificialHorizont>(aircraft.gameObject, "Horizon").transform;
-        GUI_Alarm_ASM asm = Alarm<GUI_Alarm_ASM>(panel);
-        GUI_Alarm_Manager_Led led = Alarm<GUI_Alarm_Manager_Led>(panel);
-        Add<GUI_Alarm_Manager>(panel, "AlarmManager");
+        Transform speed = Object.FindObjectOfType<AnalogicSpeed>().transform;
+        Transform altitude = Object.FindObjectOfType<AnalogicAlt>().transform;
+        Transform compass = Object.FindObjectOfType<GUI_Compass>().transform;
+        Transform horizon = aircraft.GetComponentInChildren<ArtificialHorizont>().transform;
+        GUI_Alarm_ASM asm = Object.FindObjectOfType<GUI_Alarm_ASM>();
+        GUI_Alarm_Manager_Led led = Object.FindObjectOfType<GUI_Alarm_Manager_Led>();
         LevelScene.Tilt(0f, 10f);
         level.Run(4f);
 
@@ -161,32 +160,15 @@ public class CockpitTests : LevelTest
         Assert.Equal(led.onColor, led.GetComponent<UIWidget>().color);
     }
 
-    static T Alarm<T>(GameObject panel) where T : GUI_Alarm_Base
-    {
-        GameObject go = new GameObject(typeof(T).Name);
-        go.SetActive(false);
-        go.transform.parent = panel.transform;
-        go.AddComponent<UISprite>();
-        T alarm = go.AddComponent<T>();
-        alarm.offColor = Color.black;
-        alarm.onColor = Color.red;
-        go.SetActive(true);
-        return alarm;
-    }
-
     [Fact]
     public void TheMasterAlarmSoundsNearTheStallAndTheFuelAlarmsWatchLevelAndBalance()
     {
         LevelScene level = Flying();
         Aircraft aircraft = level.Aircraft;
         level.Level.NextCameraView();
-        GameObject panel = level.Level.cockpit;
-        GUI_Alarm_Fuel balance = Alarm<GUI_Alarm_Fuel>(panel);
-        balance.alarmType = GUI_Alarm_Fuel.AlarmType.asy;
-        GUI_Alarm_Fuel left = Alarm<GUI_Alarm_Fuel>(panel);
-        left.alarmType = GUI_Alarm_Fuel.AlarmType.left;
-        Add<GUI_Alarm_Manager>(panel, "AlarmManager");
-        aircraft.goAudioAlarm.GetComponent<AudioSource>().clip = AudioClip.Create("alarm", 44100, 1, 44100, false);
+        GUI_Alarm_Fuel[] fuel = Object.FindObjectsOfType<GUI_Alarm_Fuel>();
+        GUI_Alarm_Fuel balance = Array.Find(fuel, a => a.alarmType == GUI_Alarm_Fuel.AlarmType.asy);
+        GUI_Alarm_Fuel left = Array.Find(fuel, a => a.alarmType == GUI_Alarm_Fuel.AlarmType.left);
         aircraft.fuelManager.leftQuantity = 0.04f * aircraft.fuelManager.tankCapacity;
         level.Run(0.5f);
         Assert.Equal(left.onColor, left.GetComponent<UIWidget>().color);
@@ -270,14 +252,12 @@ public class CockpitTests : LevelTest
     {
         LevelScene level = Flying();
         MenuViewInGame view = (MenuViewInGame)level.View;
-        InGameMeteoEditor editor = MeteoEditor(view);
+        InGameMeteoEditor editor = view.MeteoEditor.GetComponent<InGameMeteoEditor>();
         view.ShowMeteoInterface();
+        Assert.True(editor.gameObject.activeSelf);
         Assert.Equal(0, editor.currentMeteoSelected);
 
-        GameObject button = new GameObject("Rain");
-        MeteoEditorSelectMeteo select = button.AddComponent<MeteoEditorSelectMeteo>();
-        select.MeteoEditor = editor;
-        select.meteoIndex = 5;
+        MeteoEditorSelectMeteo select = editor.MeteoButtonHandle[5].GetComponent<MeteoEditorSelectMeteo>();
         select.OnClick();
         RW_Weather weather = RW_WeatherSet.instance.currentWeather;
         Assert.Equal(RW_WeatherType.Rain, weather.WeatherType);
@@ -288,16 +268,11 @@ public class CockpitTests : LevelTest
         Assert.True(level.RunUntil(() => !editor.gameObject.activeSelf, 3f));
 
         view.ShowMeteoInterface();
-        MeteoEditorWindForceRotor force = Add<MeteoEditorWindForceRotor>(editor.gameObject, "Force");
-        force.editor = editor;
-        force.sprite = force.gameObject.AddComponent<UISprite>();
+        MeteoEditorWindForceRotor force = editor.GetComponentInChildren<MeteoEditorWindForceRotor>();
         force.SendMessage("OnRotate", 180f);
         Assert.Equal(InGameMeteoEditor.Mode.WindForce, editor.currentMode);
         Assert.Equal(15f, level.Level.WindForce, 3);
-        MeteoEditorWindRotor direction = Add<MeteoEditorWindRotor>(editor.gameObject, "Direction");
-        direction.editor = editor;
-        direction.pivot = new GameObject("pivot").transform;
-        direction.SendMessage("OnEnable");
+        MeteoEditorWindRotor direction = editor.GetComponentInChildren<MeteoEditorWindRotor>();
         float before = level.Level.WindWorldDirection;
         direction.SendMessage("OnRotate", 90f);
         Assert.Equal(Mathf.DeltaAngle(0f, before + 90f), Mathf.DeltaAngle(0f, level.Level.WindWorldDirection), 2);
@@ -310,35 +285,15 @@ public class CockpitTests : LevelTest
         Assert.True(editor.gameObject.activeSelf);
     }
 
-    static InGameMeteoEditor MeteoEditor(MenuViewInGame view)
-    {
-        GameObject go = FrameLoop.CreateSceneObject("MeteoEditor", false, typeof(InGameMeteoEditor));
-        InGameMeteoEditor editor = go.GetComponent<InGameMeteoEditor>();
-        editor.CurrentWeatherSprite.gameObject.AddComponent<UISprite>();
-        editor.InGameView = view;
-        editor.MeteoButtonHandle = new Transform[8];
-        for (int i = 0; i < 8; i++)
-        {
-            editor.MeteoButtonHandle[i] = new GameObject("Meteo" + i).transform;
-            Add<UISprite>(editor.MeteoButtonHandle[i].gameObject, "Sfondo");
-            Add<UISprite>(editor.MeteoButtonHandle[i].gameObject, "MeteoSprite");
-        }
-        view.MeteoEditor = go;
-        return editor;
-    }
-
     [Fact]
     public void TheTimeEditorsDialMovesTheSkysClockAndTheEditorClosesAfterTwoAndAHalfIdleSeconds()
     {
         LevelScene level = Flying();
         MenuViewInGame view = (MenuViewInGame)level.View;
-        GameObject go = FrameLoop.CreateSceneObject("TimeEditor", false, typeof(InGameTimeEditor));
+        GameObject go = view.TimeEditor;
         InGameTimeEditor editor = go.GetComponent<InGameTimeEditor>();
-        editor.InGameView = view;
-        view.TimeEditor = go;
-        TimeEditorRotor rotor = Add<TimeEditorRotor>(go, "Rotor");
-        rotor.editor = editor;
         view.ShowTimeInterface();
+        TimeEditorRotor rotor = go.GetComponentInChildren<TimeEditorRotor>();
         DateTime before = TOD_Sky.Instance.Cycle.DateTime;
 
         level.Run(2f);
@@ -380,9 +335,7 @@ public class CockpitTests : LevelTest
     {
         LevelScene level = Flying();
         Aircraft aircraft = level.Aircraft;
-        AudioSource boom = Add<AudioSource>(aircraft.gameObject, "Boom");
-        boom.clip = AudioClip.Create("boom", 44100, 1, 44100, false);
-        boom.gameObject.AddComponent<SonicBoom>();
+        AudioSource boom = aircraft.transform.Find("Audios/Audio_sonicboom").GetComponent<AudioSource>();
         level.Run(0.5f);
         Assert.False(boom.isPlaying);
         aircraft.RigidBody.velocity = aircraft.transform.forward * 340f;

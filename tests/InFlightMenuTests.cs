@@ -168,8 +168,7 @@ public class InFlightMenuTests : LevelTest
         InputKeys.Load(true);
         LevelScene level = LevelScene.Boot(PlayBox.GetMission(0, 3), typeof(Level_BaseMission));
         InputManager input = InputManager.ActiveInputManager;
-        GUI_AutopilotRotor hdg = FrameLoop.CreateSceneObject("HDG", typeof(GUI_AutopilotRotor)).GetComponent<GUI_AutopilotRotor>();
-        hdg.mode = GUI_AutopilotRotor.AutopilotMode.HDG;
+        GUI_AutopilotRotor hdg = level.Level.ControlPanels[3].transform.Find("HDG").GetComponent<GUI_AutopilotRotor>();
         GameObject selector = FrameLoop.CreateSceneObject("Selector", typeof(SingleControlManager_RotatingSwitch));
         GameObject binderObject = FrameLoop.CreateSceneObject("KeyBinder", false, typeof(KeyBinder));
         KeyBinder binder = binderObject.GetComponent<KeyBinder>();

@@ -191,6 +191,7 @@ public class MenuJobTests : GameTest
         FrameLoop.RunSeconds(1f);
         Assert.Equal("Home", MenuMaster.instance.ActiveMenuView.name);
         Assert.Equal("R138", Master.Aircraft);
+        Assert.False(Logged("Exception"));
     }
 
     [Fact]
