@@ -75,7 +75,48 @@ public static partial class Scenes
         timer.SetActive(false);
         NewChild(controls, "TimeButton", typeof(SingleControlManager_Hider));
         NewChild(controls, "MeteoButton", typeof(SingleControlManager_Hider));
+        KeyBinders(controls);
         manager.SetActive(true);
+    }
+
+    /// <summary>
+    /// The keyboard's bindings, kept only where the game takes keyboard input (OnlyStandAlone): the
+    /// Keys menu's actions on the InputManager, beside the controls, and the engine switches, on
+    /// panel 1 whose copy the level shows.
+    /// </summary>
+    static void KeyBinders(GameObject controls)
+    {
+        NewKeyBinder(controls,
+            Key("KeyThrottleUp", KeyMapping.KeyMappingType.Throotle, 0.5f), Key("KeyThrottleDown", KeyMapping.KeyMappingType.Throotle, -0.5f),
+            Key("KeyFlapsUp", KeyMapping.KeyMappingType.Flap, -1f), Key("KeyFlapsDown", KeyMapping.KeyMappingType.Flap, 1f),
+            Key("KeyGear", KeyMapping.KeyMappingType.Gear, 0f), Key("KeyBrake", KeyMapping.KeyMappingType.Brake, 0f),
+            Key("KeyRudderLeft", KeyMapping.KeyMappingType.Rudder, -0.5f), Key("KeyRudderRight", KeyMapping.KeyMappingType.Rudder, 0.5f));
+        Transform panel1 = ((GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel1")).transform;
+        KeyMapping[] switches = new KeyMapping[AircraftEngines];
+        for (int i = 0; i < AircraftEngines; i++)
+        {
+            switches[i] = Key("KeyEngineSwitch" + (i + 1), KeyMapping.KeyMappingType.Switch, 0f);
+            switches[i].target = panel1.Find("EngineSwitch" + (i + 1)).gameObject;
+            switches[i].target.AddComponent<BoxCollider>();
+        }
+        NewKeyBinder(panel1.gameObject, switches);
+    }
+
+    static KeyMapping Key(string action, KeyMapping.KeyMappingType type, float value)
+    {
+        return new KeyMapping { KeyCodeString = action, MapType = type, value = value };
+    }
+
+    static void NewKeyBinder(GameObject parent, params KeyMapping[] mappings)
+    {
+        GameObject go = FrameLoop.CreateSceneObject("KeyBinder", false, typeof(OnlyStandAlone), typeof(KeyBinder));
+        KeyBinder binder = go.GetComponent<KeyBinder>();
+        binder.keyMapping = mappings;
+        binder.HelpLabelReference.AddComponent<UILabel>();
+        binder.HelpLabelReference.AddComponent<UIAnchor>();
+        binder.HelpLabelReference.SetActive(false);
+        go.transform.parent = parent.transform;
+        go.SetActive(true);
     }
 
     // Made inactive and put under its parent before it is activated, so that it wakes with its parent.

@@ -283,7 +283,7 @@ public class Master {
         OriginalAds = Ads;
         LoadPrefs();
         RW_Main.Init();
-		InputKeys.Load(true);
+		InputKeys.Load();
         if (PlayerPrefs.GetString("ImmersiveMode", "0").Equals("1"))
         {
             ImmersiveMode.AddCurrentActivity();

@@ -173,7 +173,7 @@ public class KeyBinder : MonoBehaviour {
 			switch(kmap.MapType)
 			{
 			case KeyMapping.KeyMappingType.Brake:
-				if(Input.GetButton(kmap.KeyCodeString))
+				if(Input.GetKey(kmap.keyCode))
 				{
 					// Eases airbrake toward full or zero at rate 5 per second, so a tap gives only
 					// partial deflection.
@@ -185,13 +185,13 @@ public class KeyBinder : MonoBehaviour {
 				}
 				break;
 			case KeyMapping.KeyMappingType.Switch:
-				if(Input.GetButtonDown(kmap.KeyCodeString))
+				if(Input.GetKeyDown(kmap.keyCode))
 				{
 					kmap.target.SendMessage("OnClick",SendMessageOptions.DontRequireReceiver);
 				}
 				break;
 			case KeyMapping.KeyMappingType.Flap:
-				if(Input.GetButtonDown(kmap.KeyCodeString))
+				if(Input.GetKeyDown(kmap.keyCode))
 				{
 					if(kmap.value>0.0f)
 					{
@@ -238,7 +238,7 @@ public class KeyBinder : MonoBehaviour {
 				break;
 				
 			case KeyMapping.KeyMappingType.Gear:
-				if(Input.GetButtonDown(kmap.KeyCodeString))
+				if(Input.GetKeyDown(kmap.keyCode))
 				{
 					// Gear toggles only in the ATTERRATO state; lowering also needs speed under
 					// 150, otherwise a GearLimit notice is shown instead.
@@ -263,7 +263,7 @@ public class KeyBinder : MonoBehaviour {
 				}
 				break;
 			case KeyMapping.KeyMappingType.Rudder:
-				if(Input.GetButton(kmap.KeyCodeString))
+				if(Input.GetKey(kmap.keyCode))
 				{
 					if(kmap.value>0.0f)
 					{
@@ -289,7 +289,7 @@ public class KeyBinder : MonoBehaviour {
 				// moves one step, e.g. 4 steps gives 0.25 per press.
 				if(kmap.slider.numberOfSteps == 0)
 				{
-					if(Input.GetButton(kmap.KeyCodeString))
+					if(Input.GetKey(kmap.keyCode))
 					{
 						kmap.slider.SendMessage("KeyCommand",SendMessageOptions.DontRequireReceiver);
 						kmap.slider.transform.parent.gameObject.SendMessage("KeyCommand",SendMessageOptions.DontRequireReceiver);
@@ -303,7 +303,7 @@ public class KeyBinder : MonoBehaviour {
 				}
 				else
 				{
-					if(Input.GetButtonDown(kmap.KeyCodeString))
+					if(Input.GetKeyDown(kmap.keyCode))
 					{
 						if(kmap.value>0.0f)
 						{
@@ -319,14 +319,14 @@ public class KeyBinder : MonoBehaviour {
 			case KeyMapping.KeyMappingType.Throotle:
 				if(kmap.value>0.0f)
 				{
-					if(Input.GetButton(kmap.KeyCodeString))
+					if(Input.GetKey(kmap.keyCode))
 					{
 						InputManager.ActiveInputManager.Potenza = Mathf.Clamp01(InputManager.ActiveInputManager.Potenza + kmap.value*Time.deltaTime);
 					}
 				}
 				else
 				{
-					if(Input.GetButton(kmap.KeyCodeString))
+					if(Input.GetKey(kmap.keyCode))
 					{
 						InputManager.ActiveInputManager.Potenza = Mathf.Clamp01(InputManager.ActiveInputManager.Potenza + kmap.value*Time.deltaTime);
 						// Reversers only build up once throttle is already at zero while the
@@ -340,7 +340,7 @@ public class KeyBinder : MonoBehaviour {
 					{
                         // Reversers drain at 0.3 per second when the key is released or the
                         // aircraft is not in the ATERRA state.
-                        if (!Input.GetButton(kmap.KeyCodeString) || Level.ActiveLevel.ActiveAircraft.Stato != eAereoState.ATERRA)
+                        if (!Input.GetKey(kmap.keyCode) || Level.ActiveLevel.ActiveAircraft.Stato != eAereoState.ATERRA)
 						{
 							InputManager.ActiveInputManager.Inversori = Mathf.Clamp01(InputManager.ActiveInputManager.Inversori - 0.3f*Time.deltaTime);		
 						}
@@ -349,23 +349,23 @@ public class KeyBinder : MonoBehaviour {
 				
 				break;
 			case KeyMapping.KeyMappingType.Button:
-				if(Input.GetButtonDown(kmap.KeyCodeString))
+				if(Input.GetKeyDown(kmap.keyCode))
 				{
 					kmap.button.OnPress(true);
 				}
-				if(Input.GetButtonUp(kmap.KeyCodeString))
+				if(Input.GetKeyUp(kmap.keyCode))
 				{
 					kmap.button.OnPress(false);
 				}
 				break;
 			case KeyMapping.KeyMappingType.Selector:
-				if(Input.GetButtonDown(kmap.KeyCodeString))
+				if(Input.GetKeyDown(kmap.keyCode))
 				{
 					(kmap.button as SingleControlManager_RotatingSwitch).OnClick();
 				}
 				break;
 			case KeyMapping.KeyMappingType.UIButton:
-				if(Input.GetButtonDown(kmap.KeyCodeString))
+				if(Input.GetKeyDown(kmap.keyCode))
 				{
 					kmap.uibutton.SendMessage("OnClick");
 				}
@@ -373,14 +373,14 @@ public class KeyBinder : MonoBehaviour {
 			case KeyMapping.KeyMappingType.Rotor:
 				if(kmap.value == 0f)
 				{
-					if(Input.GetButtonDown(kmap.KeyCodeString))
+					if(Input.GetKeyDown(kmap.keyCode))
 					{
 						kmap.rotor.OnOff();
 					}
 				}
 				else
 				{
-					if(Input.GetButton(kmap.KeyCodeString))
+					if(Input.GetKey(kmap.keyCode))
 					{
 						// Rotation speed grows with hold time, capped at 11 times the base value.
 						kmap.rotor.KeyRotate(kmap.value*(1.0f+Mathf.Clamp(kmap.multiply,0.0f,10.0f)));

@@ -193,7 +193,7 @@ public class InFlightMenuTests : LevelTest
         level.Aircraft.AutoPilot.hdgTarget = 350f;
         eGearState gear = input.StatoLandingGear;
         foreach (string button in new[] { "KeyThrottleUp", "KeyFlapsDown", "KeyGear", "KeyAutoHDGUp", "KeyAutoHDGOn", "KeyAutoSelector" })
-            Input.SetButton(button, true);
+            Input.SetKey(InputKeys.getKeyCodeOf(button), true);
         Input.SetKey(KeyCode.H, true);
         level.Run(0.5f);
         Assert.True(binder.HelpObjects.activeSelf);
@@ -207,7 +207,7 @@ public class InFlightMenuTests : LevelTest
         Assert.Equal(0f, Mathf.DeltaAngle(-knob.knob.localEulerAngles.z, knob.customAngle), 3);
 
         Input.SetKey(KeyCode.H, false);
-        Input.SetButton("KeyAutoSelector", false);
+        Input.SetKey(KeyCode.Keypad0, false);
         level.Run(0.1f);
         Assert.False(binder.HelpObjects.activeSelf);
     }

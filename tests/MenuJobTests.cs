@@ -23,6 +23,7 @@ public class MenuJobTests : GameTest
         Master.Aircraft = Master.ShowedAircraft = "R340";
         Master.WeatherEngine = "settings";
         Master.Sensitivity = 0.5f;
+        Master.InputKeyboard = false;
     }
 
     static MenuMaster OpenMenu()
@@ -266,6 +267,57 @@ public class MenuJobTests : GameTest
         MenuMaster.instance.LoadView("Keys");
         FrameLoop.RunSeconds(1f);
         Assert.Equal(53, keys.grid.GetComponentsInChildren<InputKeyText>().Length);
+    }
+
+    static void Press(KeyCode key)
+    {
+        Input.SetKey(key, true);
+        FrameLoop.Step();
+        Input.SetKey(key, false);
+        FrameLoop.Step();
+    }
+
+    [Fact]
+    public void KeysReboundInTheMenuActInFlightAfterARestart()
+    {
+        Application.platform = RuntimePlatform.WindowsPlayer;
+        OpenMenu();
+        MenuViewSettings settings = Show<MenuViewSettings>("Settings");
+        settings.SldKeys.value = 1;
+        settings.SetupKeys();
+        FrameLoop.RunSeconds(1f);
+        InputKeyText[] rows = ((MenuViewKeys)MenuMaster.instance.ActiveMenuView).grid.GetComponentsInChildren<InputKeyText>();
+        InputKeyText brake = rows.Single(r => r.KeyPrefCode == "KeyBrake");
+        InputKeyText throttle = rows.Single(r => r.KeyPrefCode == "KeyThrottleUp");
+        brake.OnClick();
+        Press(KeyCode.Y);
+        throttle.OnClick();
+        Press(KeyCode.Mouse0);
+        Assert.Equal("?", throttle.LblKey.text);
+        Press(KeyCode.U);
+        Assert.Equal("U", throttle.LblKey.text);
+
+        FrameLoop.Reset();
+        Application.platform = RuntimePlatform.WindowsPlayer;
+        Launch game = LaunchToMenu();
+        System.Reflection.MethodInfo bound = game.Type("InputKeys").GetMethod("getKeyCodeOf");
+        Assert.Equal(KeyCode.Y, bound.Invoke(null, new object[] { "KeyBrake" }));
+        Assert.Equal(KeyCode.U, bound.Invoke(null, new object[] { "KeyThrottleUp" }));
+        // The flight runs here as in the restarted game, whose start took these bindings and keyboard input.
+        Master.InputKeyboard = true;
+        LevelScene level = LevelScene.Boot(PlayBox.GetMission(0, 3));
+        InputManager input = InputManager.ActiveInputManager;
+        input.Potenza = 0.2f;
+        Input.SetKey(KeyCode.B, true);
+        Input.SetKey(KeyCode.W, true);
+        level.Run(0.5f);
+        Assert.Equal(0f, input.Airbrake);
+        Assert.Equal(0.2f, input.Potenza);
+        Input.SetKey(KeyCode.Y, true);
+        Input.SetKey(KeyCode.U, true);
+        level.Run(0.5f);
+        Assert.InRange(input.Airbrake, 0.9f, 1f);
+        Assert.InRange(input.Potenza, 0.4f, 0.5f);
     }
 
     [Fact]
