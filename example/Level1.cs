@@ -75,6 +75,8 @@ public static partial class Scenes
         timer.SetActive(false);
         NewChild(controls, "TimeButton", typeof(SingleControlManager_Hider));
         NewChild(controls, "MeteoButton", typeof(SingleControlManager_Hider));
+        foreach (Type service in Services)
+            manager.AddComponent(service);
         manager.SetActive(true);
     }
 

@@ -1,8 +1,11 @@
 // The start: plays the engine's part for the game's scripts. It builds the objects of each scene the
 // game asks for (example/Scenes.cs) and runs frames on the stand-in's frame loop, printing what the
-// game logs and which menu view is open, until the game quits or the set time runs out.
+// game logs and which menu view is open, until the game quits or the set time runs out. Frames run at
+// the engine's pace, so that the game's fetches have the time they would have on a device.
 using System;
+using System.Diagnostics;
 using System.Globalization;
+using System.Threading;
 using UnityEngine;
 
 public static class Program
@@ -14,8 +17,12 @@ public static class Program
         Application.LoadLevel("first");
 
         string scene = null, view = null;
+        Stopwatch clock = Stopwatch.StartNew();
         FrameLoop.RunUntil(() =>
         {
+            int wait = (int)(Time.frameCount * FrameLoop.FrameTime * 1000 - clock.ElapsedMilliseconds);
+            if (wait > 0)
+                Thread.Sleep(wait);
             if (scene != Application.loadedLevelName)
             {
                 scene = Application.loadedLevelName;

@@ -9,13 +9,20 @@ public static partial class Scenes
     /// <summary>Length of the splash sound; the intro leaves for the menu when it ends.</summary>
     public const float IntroSoundSeconds = 3f;
 
+    /// <summary>
+    /// The app's services, on the Manager that the menu and the level scenes hold (the code has it made
+    /// in any scene without one): the reminders, push and the rating prompt.
+    /// </summary>
+    static readonly Type[] Services = { typeof(LocalNotificationsScript), typeof(OneSignalScript), typeof(UniRate), typeof(UnirateHandler) };
+
     public static void Register()
     {
-        FrameLoop.SceneList = new System.Collections.Generic.List<string> { "first", "intro", "menu", "level1" };
+        FrameLoop.SceneList = new System.Collections.Generic.List<string> { "first", "intro", "menu", "level1", "black" };
         FrameLoop.Scenes["first"] = First;
         FrameLoop.Scenes["intro"] = Intro;
         FrameLoop.Scenes["menu"] = Menu;
         FrameLoop.Scenes["level1"] = Level1;
+        FrameLoop.Scenes["black"] = Black;
     }
 
     /// <summary>The first scene of the Google build: the expansion-file check.</summary>
@@ -24,7 +31,10 @@ public static partial class Scenes
         FrameLoop.CreateSceneObject("OOBDownload", typeof(OOBDownload));
     }
 
-    /// <summary>The splash: a MenuMaster whose start view is the intro, which runs the Master set-up.</summary>
+    /// <summary>
+    /// The splash: a MenuMaster whose start view is the intro, which runs the Master set-up; the remote
+    /// banner over it and the remote config.
+    /// </summary>
     static void Intro()
     {
         MenuView intro = View("Intro", typeof(MenuViewIntro), true);
@@ -32,12 +42,27 @@ public static partial class Scenes
         sound.clip = AudioClip.Create("intro", (int)(IntroSoundSeconds * 44100), 1, 44100, false);
         sound.Play();
         NewMenuMaster(typeof(MenuMaster), "Intro", intro);
+
+        GameObject banner = FrameLoop.CreateSceneObject("Banner", false, typeof(UITexture), typeof(UIStretch), typeof(RemoteIntroAds));
+        banner.transform.parent = intro.transform;
+        banner.GetComponent<UITexture>().mainTexture = new Texture2D(8, 8) { name = "IntroBanner" };
+        banner.GetComponent<RemoteIntroAds>().UrlTarget = "http://www.studio.example";
+        banner.SetActive(true);
+
+        RemoteConfig config = FrameLoop.CreateSceneObject("RemoteConfig", typeof(RemoteConfig)).GetComponent<RemoteConfig>();
+        config.UpdateLaterButton.transform.parent = config.UpdatePopup.transform;
+        config.UpdatePopup.SetActive(false);
+    }
+
+    /// <summary>The empty scene where the remote config, which it survives into, shows its update popup.</summary>
+    static void Black()
+    {
     }
 
     /// <summary>The main menu: a MenuMasterMenu with the views the code loads by name.</summary>
     static void Menu()
     {
-        new GameObject("Manager");
+        FrameLoop.CreateSceneObject("Manager", Services);
         ShopRowPrefabs();
         LoadingPanel(NewMenuMaster(typeof(MenuMasterMenu), "Home",
             View("Home", typeof(MenuViewHome), false),
@@ -52,6 +77,7 @@ public static partial class Scenes
             View("Meteo", typeof(MenuViewMeteo), false),
             World(),
             View("ConsiglioAtterraOra", typeof(MenuViewConsiglioAtterraOra), false),
+            View("CyvavanAds", typeof(MenuViewCyvavanAds), false),
             View("Exit", typeof(MenuViewExit), false)));
     }
 

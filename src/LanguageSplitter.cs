@@ -24,12 +24,12 @@ public class LanguageSplitter : MonoBehaviour {
 			// split.
 			tot = tot.Replace(" "+item.Key+"=","\n" + item.Key+"=");
 			tot = tot.Replace(" "+item.Key+" =","\n" + item.Key+" =");
-			tot = tot.Replace("."+item.Key+"=","\n" + item.Key+"=");
-			tot = tot.Replace("."+item.Key+" =","\n" + item.Key+" =");
-			tot = tot.Replace("!"+item.Key+"=","\n" + item.Key+"=");
-			tot = tot.Replace("!"+item.Key+" =","\n" + item.Key+" =");
-			tot = tot.Replace("?"+item.Key+"=","\n" + item.Key+"=");
-			tot = tot.Replace("?"+item.Key+" =","\n" + item.Key+" =");		
+			tot = tot.Replace("."+item.Key+"=",".\n" + item.Key+"=");
+			tot = tot.Replace("."+item.Key+" =",".\n" + item.Key+" =");
+			tot = tot.Replace("!"+item.Key+"=","!\n" + item.Key+"=");
+			tot = tot.Replace("!"+item.Key+" =","!\n" + item.Key+" =");
+			tot = tot.Replace("?"+item.Key+"=","?\n" + item.Key+"=");
+			tot = tot.Replace("?"+item.Key+" =","?\n" + item.Key+" =");		
 			Debug.Log(item.Key);
 		}
 		

@@ -1,27 +1,28 @@
 using System.IO;
+using System.Linq;
 using Assets.SimpleAndroidNotifications;
 using GameAnalyticsSDK;
 using UnityEngine;
 using Xunit;
 
-public class DeviceServicesTests : GameTest
+public class DeviceServicesTests : ServicesTest
 {
     public DeviceServicesTests()
     {
         NotificationManager.CancelAll();
-        GameAnalytics.DesignEvents.Clear();
         GooglePlayDownloader.ExternalStorageAvailable = true;
     }
 
     [Fact]
-    public void LocalRemindersAreScheduledOnPauseOrQuitAndCancelledOnFocus()
+    public void LocalRemindersAreScheduledOnPauseOrQuitAndCancelledOnResuming()
     {
-        new GameObject("notifications", typeof(LocalNotificationsScript));
+        OpenMenu();
 
         FrameLoop.SendApplicationPause(true);
         Assert.Equal(3, NotificationManager.Scheduled.Count);
         Assert.Equal(System.TimeSpan.FromDays(15), NotificationManager.Scheduled[2].Delay);
 
+        FrameLoop.SendApplicationPause(false);
         FrameLoop.SendApplicationFocus(true);
         Assert.Empty(NotificationManager.Scheduled);
 
@@ -35,9 +36,7 @@ public class DeviceServicesTests : GameTest
     {
         OneSignal.Initialized = false;
         OneSignal.NotificationOpenedHandler = null;
-        new GameObject("push", typeof(OneSignalScript));
-
-        FrameLoop.Step();
+        OpenMenu();
 
         Assert.True(OneSignal.Initialized);
         Assert.Equal(OneSignalScript.APP_ID, OneSignal.AppId);
@@ -48,15 +47,15 @@ public class DeviceServicesTests : GameTest
     [Fact]
     public void EachRatingPromptAnswerBecomesItsAnalyticsEvent()
     {
-        GameObject go = new GameObject("rate", typeof(UniRate), typeof(UnirateHandler));
-        UniRate rate = go.GetComponent<UniRate>();
+        OpenMenu();
+        UniRate rate = Object.FindObjectOfType<UniRate>();
 
         rate.RaiseUserAttemptToRate();
         rate.RaiseUserDeclinedToRate();
         rate.RaiseUserWantReminderToRate();
 
         Assert.Equal(new[] { "POPUPRATE:Prompt", "POPUPRATE:AttemptToRate", "POPUPRATE:Prompt", "POPUPRATE:DeclinedToRate", "POPUPRATE:Prompt", "POPUPRATE:WantReminderToRate" },
-            GameAnalytics.DesignEvents);
+            GameAnalytics.DesignEvents.Where(e => e.StartsWith("POPUPRATE")));
     }
 
     [Fact]

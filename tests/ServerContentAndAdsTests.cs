@@ -9,25 +9,13 @@ using Xunit;
 
 public class ServerContentAndAdsTests : ServicesTest
 {
-    static RemoteConfig NewRemoteConfig()
+    /// <summary>The intro scene as the start builds it, and its object of type T.</summary>
+    static T OpenIntro<T>() where T : Component
     {
-        RemoteConfig config = FrameLoop.CreateSceneObject("RemoteConfig", typeof(RemoteConfig)).GetComponent<RemoteConfig>();
-        config.UpdatePopup.SetActive(false);
-        return config;
-    }
-
-    static RemoteIntroAds NewBanner(string urlTarget = null)
-    {
-        GameObject go = FrameLoop.CreateSceneObject("Banner", false, typeof(UITexture), typeof(UIStretch), typeof(RemoteIntroAds));
-        go.GetComponent<UITexture>().mainTexture = new Texture2D(8, 8) { name = "bundled" };
-        go.GetComponent<RemoteIntroAds>().UrlTarget = urlTarget;
-        go.SetActive(true);
-        return go.GetComponent<RemoteIntroAds>();
-    }
-
-    static MenuViewCyvavanAds NewPromoView()
-    {
-        return FrameLoop.CreateSceneObject("CyvavanAds", false, typeof(MenuViewCyvavanAds), typeof(UIPanel)).GetComponent<MenuViewCyvavanAds>();
+        Scenes.Register();
+        Application.LoadLevel("intro");
+        FrameLoop.Step();
+        return UnityEngine.Object.FindObjectOfType<T>();
     }
 
     [Fact]
@@ -38,7 +26,7 @@ public class ServerContentAndAdsTests : ServicesTest
         {
             server.Put("/f18/cfg_pro_google.txt", "POPUPNOADS_REPETITIONS=2;4\nno setting here\nREQUIRED_VERSION=1.2.0\n" +
                 "REQUIRED_VERSION_MANDATORY=YES\nRemote_Banner=http://promo.example/a;http://cdn.example/b=c.png\n");
-            config = NewRemoteConfig();
+            config = OpenIntro<RemoteConfig>();
             Assert.True(RunUntilFetched(() => PlayerPrefs.HasKey("REQUIRED_VERSION")));
         }
         FrameLoop.RunFrames(3);
@@ -53,21 +41,32 @@ public class ServerContentAndAdsTests : ServicesTest
 
         config.UpdateNow();
         Assert.Equal(Master.MarketUrl, FrameLoop.OpenedURLs.Single());
-        Assert.Equal(new[] { "POPUPUPDATE:View", "POPUPUPDATE:Ok" }, GameAnalytics.DesignEvents);
+        Assert.Equal(new[] { "POPUPUPDATE:View", "POPUPUPDATE:Ok" }, GameAnalytics.DesignEvents.Where(e => e.StartsWith("POPUPUPDATE")));
     }
 
     [Fact]
-    public void RemoteConfigWaitsItsIntervalAndOfflineStillPromptsFromTheStoredVersion()
+    public void RemoteConfigWaitsItsIntervalAndOfflineChangesNothingButPromptsFromTheStoredVersion()
     {
+        PlayerPrefs.SetString("POPUPNOADS_REPETITIONS", "3");
         PlayerPrefs.SetString("REQUIRED_VERSION", "2.0");
         PlayerPrefs.SetString("LastDownloadConfig", DateTime.Now.AddHours(-1).Ticks.ToString());
-        RemoteConfig waiting = NewRemoteConfig();
+        RemoteConfig waiting = OpenIntro<RemoteConfig>();
         FrameLoop.RunFrames(3);
         Assert.True(waiting != null && !waiting.UpdatePopup.activeSelf);
 
+        PlayerPrefs.SetString("REQUIRED_VERSION", DynamicBuildCode.VersionCode);
         PlayerPrefs.SetString("LastDownloadConfig", DateTime.Now.AddHours(-25).Ticks.ToString());
-        RemoteConfig config = NewRemoteConfig();
+        RemoteConfig upToDate = OpenIntro<RemoteConfig>();
+        FrameLoop.RunSeconds(Scenes.IntroSoundSeconds + 1f);
+        Assert.True(upToDate == null);
+        Assert.Equal("menu", Application.loadedLevelName);
+        Assert.Equal("3", PlayerPrefs.GetString("POPUPNOADS_REPETITIONS"));
+
+        PlayerPrefs.SetString("REQUIRED_VERSION", "2.0");
+        PlayerPrefs.SetString("LastDownloadConfig", DateTime.Now.AddHours(-25).Ticks.ToString());
+        RemoteConfig config = OpenIntro<RemoteConfig>();
         FrameLoop.RunFrames(3);
+        Assert.Equal("black", Application.loadedLevelName);
         Assert.True(config.UpdatePopup.activeSelf);
         Assert.True(config.UpdateLaterButton.activeSelf);
 
@@ -75,13 +74,7 @@ public class ServerContentAndAdsTests : ServicesTest
         FrameLoop.RunFrames(2);
         Assert.Equal("menu", Application.loadedLevelName);
         Assert.True(config.UpdatePopup == null);
-        Assert.Equal(new[] { "POPUPUPDATE:View", "POPUPUPDATE:Later" }, GameAnalytics.DesignEvents);
-
-        PlayerPrefs.SetString("REQUIRED_VERSION", DynamicBuildCode.VersionCode);
-        RemoteConfig upToDate = NewRemoteConfig();
-        upToDate.CheckHoursInterval = 0;
-        FrameLoop.RunFrames(3);
-        Assert.True(upToDate == null);
+        Assert.Equal(new[] { "POPUPUPDATE:View", "POPUPUPDATE:Later" }, GameAnalytics.DesignEvents.Where(e => e.StartsWith("POPUPUPDATE")));
     }
 
     [Fact]
@@ -92,7 +85,7 @@ public class ServerContentAndAdsTests : ServicesTest
         using (ContentServer server = new ContentServer())
         {
             server.Put("/img/promo.png", Png(6, 3));
-            banner = NewBanner();
+            banner = OpenIntro<RemoteIntroAds>();
             Assert.True(RunUntilFetched(() => banner.GetComponent<UITexture>().mainTexture.width == 6));
             Assert.Equal(new Vector2(6, 3), banner.GetComponent<UIStretch>().initialSize);
         }
@@ -105,7 +98,7 @@ public class ServerContentAndAdsTests : ServicesTest
         Assert.False(banner.enabled);
         Assert.Equal(2, GameAnalytics.DesignEvents.Count(e => e.StartsWith("BANNERONE:")));
 
-        RemoteIntroAds offline = NewBanner();
+        RemoteIntroAds offline = OpenIntro<RemoteIntroAds>();
         FrameLoop.RunFrames(2);
         Assert.Equal(6, offline.GetComponent<UITexture>().mainTexture.width);
     }
@@ -114,7 +107,7 @@ public class ServerContentAndAdsTests : ServicesTest
     public void ABannerSettingWithoutImageFallsBackToTheBundledImageAndLink()
     {
         PlayerPrefs.SetString("Remote_Banner", "http://promo.example/page");
-        NewBanner("http://studio.example");
+        OpenIntro<RemoteIntroAds>();
         Master.InputKeyboard = true;
         try
         {
@@ -126,8 +119,8 @@ public class ServerContentAndAdsTests : ServicesTest
             Master.InputKeyboard = false;
             Input.SetMouseButton(0, false);
         }
-        Assert.Equal("http://studio.example", FrameLoop.OpenedURLs.Single());
-        Assert.Equal(new[] { "BANNERONE:View:bundled", "BANNERONE:Choose:bundled" }, GameAnalytics.DesignEvents);
+        Assert.Equal("http://www.studio.example", FrameLoop.OpenedURLs.Single());
+        Assert.Equal(new[] { "BANNERONE:View:IntroBanner", "BANNERONE:Choose:IntroBanner" }, GameAnalytics.DesignEvents.Where(e => e.StartsWith("BANNERONE")));
     }
 
     [Fact]
@@ -139,12 +132,13 @@ public class ServerContentAndAdsTests : ServicesTest
         {
             server.Put("/el/ads_google.txt", promo);
             server.Put("/img/icon.png", Png(2, 2));
-            OpenMenu();
+            MenuMaster menu = OpenMenu();
             Assert.True(RunUntilFetched(() => PlayerPrefs.HasKey("CyvavanAds")));
 
-            view = NewPromoView();
-            view.InitView();
+            menu.LoadView("CyvavanAds");
+            view = (MenuViewCyvavanAds)menu.GetView("CyvavanAds");
             Assert.True(RunUntilFetched(() => view.BtnTexture.mainTexture != null));
+            Assert.Same(view, menu.ActiveMenuView);
         }
         Assert.Equal("7", PlayerPrefs.GetString("CyvavanAdsId"));
         Assert.Equal("Fly more", view.LblTitle.text);
@@ -157,7 +151,7 @@ public class ServerContentAndAdsTests : ServicesTest
     [Fact]
     public void APromoWithARepeatedKeyIsDroppedAndTheLanguageTextIsPreferred()
     {
-        MenuViewCyvavanAds view = NewPromoView();
+        MenuViewCyvavanAds view = (MenuViewCyvavanAds)OpenMenu().GetView("CyvavanAds");
         string language = Master.CurrentLanguage;
         Master.CurrentLanguage = "italian";
         try

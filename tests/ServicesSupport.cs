@@ -65,8 +65,8 @@ public sealed class ContentServer : IDisposable
 }
 
 /// <summary>
-/// Base of the shop, server content and ads tests: clears what the analytics and crash stand-ins
-/// recorded and puts back the build flags and choices a test changes.
+/// Base of the shop, server content, ads and device services tests: clears what the analytics and
+/// crash stand-ins recorded and puts back the build flags and choices a test changes.
 /// </summary>
 public abstract class ServicesTest : GameTest
 {

@@ -48,15 +48,15 @@ public class ToolsTests : GameTest
     }
 
     [Fact]
-    public void LanguageSplitterPutsEachKnownKeyOnItsOwnLine()
+    public void LanguageSplitterPutsEachKnownKeyOnItsOwnLineKeepingTheEndPunctuation()
     {
-        PlaceResource("French_full", "HELLO = Bonjour. BYE = Au revoir! THANKS=Merci");
-        PlaceResource("Italian_Reference", "HELLO = Ciao\nBYE = Arrivederci\nTHANKS = Grazie\n");
+        PlaceResource("French_full", "HELLO = Bonjour. BYE = Au revoir!THANKS=Merci?NIGHT =Bonne nuit");
+        PlaceResource("Italian_Reference", "HELLO = Ciao\nBYE = Arrivederci\nTHANKS = Grazie\nNIGHT = Notte\n");
 
         new GameObject("splitter", typeof(LanguageSplitter));
         FrameLoop.Step();
 
-        Assert.Equal("HELLO = Bonjour.\nBYE = Au revoir!\nTHANKS=Merci", File.ReadAllText("LANGUAGE_SPLIT"));
+        Assert.Equal("HELLO = Bonjour.\nBYE = Au revoir!\nTHANKS=Merci?\nNIGHT =Bonne nuit", File.ReadAllText("LANGUAGE_SPLIT"));
     }
 
     [Fact]
