@@ -81,6 +81,8 @@ public static partial class Scenes
         NewChild(controls, "TimeButton", typeof(SingleControlManager_Hider));
         NewChild(controls, "MeteoButton", typeof(SingleControlManager_Hider));
         KeyBinders(controls);
+        foreach (Type service in Services)
+            manager.AddComponent(service);
         manager.SetActive(true);
     }
 
