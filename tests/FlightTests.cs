@@ -366,23 +366,26 @@ public class FlightTests : LevelTest
         QualitySet.particleLevel = 1;
         try
         {
-            GameObject sea = new GameObject("sea");
-            sea.layer = RW_WorldManager.WaterLayer;
-            sea.transform.position = new Vector3(50000f, 0f, 0f);
-            sea.AddComponent<BoxCollider>().size = new Vector3(1000f, 1f, 1000f);
-            EmitOnCollisionHD overSea = Piece(new Vector3(50000f, 20f, 0f));
+            // 50 km out, sinking in the level's sea, and over the airport's ground under the aircraft.
+            EmitOnCollisionHD overSea = Piece(new Vector3(50000f, -1f, 0f));
             EmitOnCollisionHD overLand = Piece(level.Aircraft.transform.position + Vector3.up * 20f);
-            level.Run(1f);
+            level.Run(0.5f);
             Assert.True(overSea.water);
             Assert.False(overLand.water);
 
-            GameObject ground = new GameObject("ground");
-            ground.layer = RW_WorldManager.TerrainLayer;
+            // Each falls at 30 m/s onto the ground (layer 15) just under it, the sea's bed out there.
             foreach (EmitOnCollisionHD piece in new[] { overSea, overLand })
-                piece.SendMessage("OnCollisionEnter", new Collision { m_RelativeVelocity = Vector3.down * 30f, m_GameObject = ground, m_Contacts = new ContactPoint[1] });
-            Assert.Single(overSea.waterv.particles);
+            {
+                GameObject ground = new GameObject("ground");
+                ground.layer = RW_WorldManager.TerrainLayer;
+                ground.transform.position = piece.transform.position + Vector3.down * 1.5f;
+                ground.AddComponent<BoxCollider>();
+                piece.GetComponent<Rigidbody>().velocity = Vector3.down * 30f;
+            }
+            level.Run(0.2f);
+            Assert.NotEmpty(overSea.waterv.particles);
             Assert.Empty(overSea.dust.particles);
-            Assert.Single(overLand.dust.particles);
+            Assert.NotEmpty(overLand.dust.particles);
             Assert.Empty(overLand.waterv.particles);
         }
         finally
@@ -393,13 +396,12 @@ public class FlightTests : LevelTest
 
     static EmitOnCollisionHD Piece(Vector3 position)
     {
-        GameObject piece = FrameLoop.CreateSceneObject("piece", false, typeof(Rigidbody), typeof(ParticleSystem), typeof(EmitOnCollisionHD));
+        GameObject piece = FrameLoop.CreateSceneObject("piece", false, typeof(Rigidbody), typeof(BoxCollider), typeof(ParticleSystem), typeof(EmitOnCollisionHD));
         EmitOnCollisionHD emit = piece.GetComponent<EmitOnCollisionHD>();
         GameObject mesh = new GameObject("mesh");
         mesh.AddComponent<MeshRenderer>();
         mesh.transform.parent = piece.transform;
         piece.transform.position = position;
-        piece.GetComponent<Rigidbody>().isKinematic = true;
         piece.SetActive(true);
         return emit;
     }
