@@ -115,6 +115,21 @@ public static partial class Scenes
         GameObject panel1 = (GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel1");
         for (int i = 0; i < AircraftEngines; i++)
             NewChild(panel1, "EngineSwitch" + (i + 1), typeof(SingleControlManager_Switch)).GetComponent<SingleControlManager_Switch>().engine = i;
+        // Panel 4 holds the APU and anti-ice switches, panel 2 the gear switch with a repair button for each side.
+        GameObject panel4 = (GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel4");
+        Hinted(NewChild(panel4, "APU", typeof(SingleControlManager_Switch)), "click0").GetComponent<SingleControlManager_Switch>().function = SingleControlManager_Switch.Function.Apu;
+        Hinted(NewChild(panel4, "AntiICE", typeof(SingleControlManager_Switch)), "click0").GetComponent<SingleControlManager_Switch>().function = SingleControlManager_Switch.Function.AntiIce;
+        GameObject gearSwitch = Hinted(NewChild((GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel2"), "GearSwitch", typeof(SingleControlManager)), "click0", "clickr");
+        foreach (DamagesManager.GearInvolved side in new[] { DamagesManager.GearInvolved.Front, DamagesManager.GearInvolved.Right, DamagesManager.GearInvolved.Left })
+            NewChild(gearSwitch, "Repair" + side, typeof(SingleControlManager_GearRepair)).GetComponent<SingleControlManager_GearRepair>().gear = side;
+        // Each with the hints its Evidence shows, hidden.
+        static GameObject Hinted(GameObject control, params string[] hints)
+        {
+            GameObject evidence = NewChild(control, "Evidence");
+            foreach (string hint in hints)
+                NewChild(evidence, hint).SetActive(false);
+            return control;
+        }
         Resources.Register("Tutorials/Tutorial_GenericInfo", Prefab("Tutorial_GenericInfo", typeof(SingleControlManager)));
         // The campaign lessons' pointers, with the hints their steps show, and the flight path they draw.
         Resources.Register("Tutorials/Tutorial_Direction", Prefab("Tutorial_Direction", typeof(SingleControlManager)));

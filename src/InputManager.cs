@@ -175,6 +175,25 @@ public class InputManager
 		ActiveAircraft.AutoPilot.vsOn = on;
 	}
 
+	public void setApu(bool on)
+	{
+		ActiveAircraft.ApuOn = on;
+	}
+
+	public void setAntiIce(bool on)
+	{
+		ActiveAircraft.AntiIceOn = on;
+	}
+
+	/// <summary>
+	/// The repair of one side's gear; only the failed side, lowered, can be repaired
+	/// (AircraftBase.TryRepairGear).
+	/// </summary>
+	public void RepairGear(DamagesManager.GearInvolved gear)
+	{
+		ActiveAircraft.TryRepairGear(gear);
+	}
+
 	public void setAircraftOptionA(bool on)
 	{
 		ActiveAircraft.OptionA = on;

@@ -10,17 +10,29 @@ public class MissionFlightTests : LevelTest
 {
     static InputManager Controls { get { return InputManager.ActiveInputManager; } }
 
-    /// <summary>Runs until the mission waits at a step of type T with its message shown.</summary>
-    static void At<T>(LevelScene level, float seconds) where T : LevelStep
+    /// <summary>Runs until the mission waits at a step of type T with its message shown, the pilot (if any) flying each frame.</summary>
+    static void At<T>(LevelScene level, float seconds, System.Action pilot = null) where T : LevelStep
     {
         GUIMessage box = Manager.instance.GUIMessage;
-        Assert.True(level.RunUntil(() => level.Level.CurrentStep is T && box.Label.text != "" && !box.isProcessingAMessage(), seconds), typeof(T).Name);
+        Assert.True(level.RunUntil(() => { pilot?.Invoke(); return level.Level.CurrentStep is T && box.Label.text != "" && !box.isProcessingAMessage(); }, seconds), typeof(T).Name);
     }
 
     static void Press(SingleControlManager control)
     {
         control.OnPress(true);
         control.OnPress(false);
+    }
+
+    /// <summary>True while the control the missions name shows the hint of that name.</summary>
+    static bool Hinted(string control, string hint)
+    {
+        return Manager.instance.getControl(control).transform.Find("Evidence/" + hint).gameObject.activeSelf;
+    }
+
+    /// <summary>A tap on the control the missions name, as NGUI delivers it.</summary>
+    static void Click(string control)
+    {
+        Manager.instance.getControl(control).SendMessage("OnClick");
     }
 
     /// <summary>After the last step the end countdown leads to Win; the player skips to the summary.</summary>
@@ -152,5 +164,123 @@ public class MissionFlightTests : LevelTest
         Assert.False(play.mission.success);
         Assert.Equal(1, PlayerPrefs.GetInt("el_mission_0303_keyTriedAlmostOne"));
         Assert.False(PlayerPrefs.HasKey("el_mission_0303_Success"));
+    }
+
+    [Fact]
+    public void TheApuSwitchedOnThroughItsControlPassesTheApuStep()
+    {
+        LevelScene level = LevelScene.Boot(PlayBox.GetMission(1, 1));
+        level.StartMission();
+        Level mission = level.Level;
+        Aircraft aircraft = level.Aircraft;
+        At<LevelStep_TakeOff>(level, 30f);
+        Controls.Potenza = 1f;
+        Assert.True(level.RunUntil(() => aircraft.Velocita > 85f, 30f));
+        LevelScene.Tilt(-15f, 0f);
+        At<LevelStep_GearUp>(level, 60f);
+        LevelScene.Tilt(8f, 0f);
+        Controls.AnimLandingGearUp();
+        At<LevelStep_ELChangePanel>(level, 30f);
+        Press(mission.SwitchL);
+        Press(mission.SwitchL);
+        At<LevelStep_ApuOn>(level, 30f);
+        Assert.True(aircraft.damageManager.control.isCurrentyDamaged);
+        Assert.True(Hinted("4_APU", "click0"));
+        Click("4_APU");
+        level.Run(0.1f);
+        Assert.True(aircraft.ApuOn);
+        Assert.False(aircraft.damageManager.control.isCurrentyDamaged);
+        Assert.IsType<LevelStep_EngineStartAll>(mission.CurrentStep);
+    }
+
+    [Fact]
+    public void TheAntiIceSwitchedOnThroughItsControlPassesTheIceStepAndGivesTheWheelsGripOnIce()
+    {
+        LevelScene level = LevelScene.Boot(PlayBox.GetMission(2, 2));
+        level.StartMission();
+        Aircraft aircraft = level.Aircraft;
+        WheelCollider front = aircraft.goWheelFront.GetComponent<WheelCollider>();
+        WheelCollider back = aircraft.goWheelBack.GetComponent<WheelCollider>();
+        At<LevelStep_AntiIce_Ok>(level, 60f);
+        Assert.True(aircraft.damageManager.IceCondition);
+        Assert.Equal(0f, front.sidewaysFriction.stiffness);
+        Assert.Equal(0f, back.sidewaysFriction.stiffness);
+        Assert.True(Hinted("4_AntiICE", "click0"));
+        Click("4_AntiICE");
+        level.Run(0.1f);
+        Assert.True(aircraft.AntiIceOn);
+        Assert.Equal(0.9f, front.sidewaysFriction.stiffness);
+        Assert.Equal(0.7f, back.sidewaysFriction.stiffness);
+        Assert.IsType<LevelStep_ELLandingStopTutorial>(level.Level.CurrentStep);
+    }
+
+    [Fact]
+    public void AFailedGearIsRepairedThroughTheGearSwitchAndTheMissionWon()
+    {
+        PlayBox play = PlayBox.GetMission(0, 3);
+        LevelScene level = LevelScene.Boot(play);
+        level.StartMission();
+        Level mission = level.Level;
+        Aircraft aircraft = level.Aircraft;
+        DamagesManager damage = aircraft.damageManager;
+        // On the autopilot at 85 m/s, its track steered for the runway's axis 2 km ahead, up to the 3° glide
+        // path and down along it, flaring 10 m over the runway.
+        Transform runway = mission.MissionReferencePoint;
+        Vector3 last = runway.InverseTransformPoint(aircraft.transform.position);
+        System.Action pilot = () =>
+        {
+            // Where it is and where it went since the last frame, in the runway's frame (the wind moves it too).
+            Vector3 at = runway.InverseTransformPoint(aircraft.transform.position), track = at - last;
+            last = at;
+            if (track.z < 0f)
+                aircraft.AutoPilot.hdgTarget = aircraft.transform.eulerAngles.y + Mathf.DeltaAngle(Mathf.Atan2(track.x, track.z) * Mathf.Rad2Deg, Mathf.Atan2(-at.x, -2000f) * Mathf.Rad2Deg);
+            aircraft.AutoPilot.vsTarget = at.z < 1000f && at.y < 10f ? -1f : Mathf.Clamp(-4.5f - 0.03f * (at.y - 0.052f * at.z), -6f, 10f);
+        };
+        pilot();
+        aircraft.AutoPilot.spdTarget = 85f;
+        Controls.setAutoPilot_HDG_On(true);
+        Controls.setAutoPilot_SPD_On(true);
+        Controls.setAutoPilot_VS_On(true);
+
+        At<LevelStep_ELChangePanel>(level, 30f, pilot);
+        while (mission.CurrentPanelIndex != 2)
+            Press(mission.SwitchR);
+        At<LevelStep_FlapsDown>(level, 30f, pilot);
+        Controls.Flaps = 40f;
+        At<LevelStep_GearDown>(level, 30f, pilot);
+        Assert.True(Hinted("2_GearSwitch", "click0"));
+        Controls.AnimLandingGearDown();
+        At<LevelStep_GearRepair>(level, 30f, pilot);
+        Assert.Equal(eGearState.DOWN, aircraft.LandingGearState);
+        Assert.True(Hinted("2_GearSwitch", "clickr"));
+        // The sound side: nothing happens.
+        Click("2_RepairLeft");
+        level.Run(0.5f);
+        Assert.Equal(eGearState.DOWN, aircraft.LandingGearState);
+        Assert.Equal(3, damage.gear.numberOfAttemForRecovery);
+        Assert.IsType<LevelStep_GearRepair>(mission.CurrentStep);
+        // The failed side: the mission's gear gives in at the third attempt.
+        for (int i = 0; i < 3; i++)
+        {
+            Assert.True(damage.gear.isCurrentyDamaged);
+            Assert.True(level.RunUntil(() => { pilot(); return aircraft.LandingGearState == eGearState.DOWN; }, 10f));
+            Click("2_RepairRight");
+            Assert.Equal(eGearState.UNLOCK, aircraft.LandingGearState);
+        }
+        At<LevelStep_ELLandingAirbaseTutorial>(level, 30f, pilot);
+        Assert.False(damage.gear.isCurrentyDamaged);
+        Assert.True(level.RunUntil(() => { pilot(); return aircraft.Stato != eAereoState.INVOLO; }, 300f));
+        Assert.Equal("TNCM", aircraft.AtterratoIn);
+        Controls.Potenza = 1f;
+        Controls.Inversori = 1f;
+        // Held on the runway's heading, steering the nose wheel by the device's roll.
+        Assert.True(level.RunUntil(() =>
+        {
+            LevelScene.Tilt(0f, -Mathf.Clamp(Mathf.DeltaAngle(aircraft.transform.eulerAngles.y, runway.eulerAngles.y + 180f), -30f, 30f));
+            return aircraft.Stato == eAereoState.ATTERRATOBASE;
+        }, 60f));
+        Controls.Potenza = 0f;
+        EndsInWin(level, 30f);
+        Assert.True(play.mission.success);
     }
 }
