@@ -93,18 +93,12 @@ public class ChallengeFlightTests : LevelTest
     [Fact]
     public void ALandingChallengeOutOfTimeEndsInTheGameOverSummary()
     {
-        // Wheeling: land and roll on the main wheels, within 120 s; nobody lands here, the
-        // autopilot holds the start's height, heading and a cruise speed.
+        // Wheeling: land and roll on the main wheels, within 120 s; nobody lands here: the aircraft
+        // is held where it starts.
         PlayBox play = PlayBox.GetChallenger(7, 19);
         LevelScene level = LevelScene.Boot(play);
         level.StartMission();
-        AircraftAutopilot autopilot = level.Aircraft.AutoPilot;
-        autopilot.altTarget = StateManager.ActiveStateManager.Altitude;
-        autopilot.hdgTarget = level.Aircraft.transform.eulerAngles.y;
-        autopilot.spdTarget = 120f;
-        InputManager.ActiveInputManager.setAutoPilot_ALT_On(true);
-        InputManager.ActiveInputManager.setAutoPilot_HDG_On(true);
-        InputManager.ActiveInputManager.setAutoPilot_SPD_On(true);
+        level.Aircraft.RigidBody.isKinematic = true;
         Assert.True(level.RunUntil(() => Master.GameState != eGameState.PLAYING, 125f));
 
         Assert.Equal(eGameState.GAMEOVER, Master.GameState);
