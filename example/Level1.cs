@@ -166,8 +166,13 @@ public static partial class Scenes
         body.mass = 50000f;
         UnityEngine.Object.DestroyImmediate(aircraft.RigidBody.gameObject);
         aircraft.RigidBody = body;
-        // Thrust of all engines at full power, N: at half power it holds 160 m/s in level flight.
+        // Thrust of all engines at full power, N: at half power it holds 160 m/s in level flight
+        // against the drag of the base class's flap bands (95 to 160). The models that read their
+        // drag from an array hold those figures there, as an inspector would set them: the arrays'
+        // defaults are an eighth of that, which leaves those models unable to slow down to land.
         aircraft.MaxPower = 1200000f;
+        System.Reflection.FieldInfo drag = type.GetField("CoefficienteAerodinamicitaPerFlaps");
+        if (drag != null) drag.SetValue(aircraft, new float[] { 95f, 100f, 120f, 140f, 160f });
         // Pitch rate change per second of full stick on the ground (VelocityChange), rad/s.
         aircraft.TakeOffTorque = 0.2f;
         aircraft.steeringCurve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(100f, 0.1f));

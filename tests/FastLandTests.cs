@@ -5,14 +5,14 @@ using Xunit;
 /// <summary>Jobs 1 and 4: a fast landing won or failed, and the game-over screen.</summary>
 public class FastLandTests : LevelTest
 {
-    /// <summary>A level-0 fast landing made the straight-in approach to LICJ from 8 km in the R340, calm.</summary>
-    static LevelScene BootStraightIn()
+    /// <summary>A level-0 fast landing made the straight-in approach from 8 km (to LICJ in the R340), calm.</summary>
+    static LevelScene BootStraightIn(string model = "R340", string airport = "LICJ")
     {
         PlayBox play = PlayBox.GetFastLand(0);
         Assert.Equal(play.fastland.aircraft, Master.Aircraft);
-        Master.Aircraft = play.fastland.aircraft = "R340";
-        play.fastland.airport = RW_Main.getAirport("LICJ");
-        play.fastland.scenario = new ChallengerScenario("LICJ", false, new ChallengerRelativePosition(true, 0, 8000, 0, 0));
+        Master.Aircraft = play.fastland.aircraft = model;
+        play.fastland.airport = RW_Main.getAirport(airport);
+        play.fastland.scenario = new ChallengerScenario(airport, false, new ChallengerRelativePosition(true, 0, 8000, 0, 0));
         play.fastland.weatherCondition = RW_Weather.GetFromSettings();
         LevelScene level = LevelScene.Boot(play);
         level.StartMission();
@@ -47,6 +47,29 @@ public class FastLandTests : LevelTest
         Assert.Equal(fastLand.totalPoint + " pt", result.totalPointLabel.text);
         Assert.Equal("[7CFC00]01: [b]" + fastLand.totalPoint + "[/b] pts\n", result.lastLandsLabel1.text);
         Assert.True(result.newRecord.activeSelf);
+    }
+
+    /// <summary>
+    /// Issue 13: with spoilers out and full reverse, the roll stays on the runway to a stop, in the
+    /// R340 and in the R138, whose drag by flap band comes from an array, at KSEA.
+    /// </summary>
+    [Theory]
+    [InlineData("R340")]
+    [InlineData("R138")]
+    public void ALandingRollStaysOnTheRunwayToAStop(string model)
+    {
+        LevelScene level = BootStraightIn(model, "KSEA");
+        Aircraft a = level.Aircraft;
+        InputManager im = InputManager.ActiveInputManager;
+        Assert.True(level.LandStraightIn());
+        im.Airbrake = 1f;
+        im.Potenza = 1f;
+        im.Inversori = 1f;
+        level.RunUntil(() => a.Stato == eAereoState.ATTERRATOBASE || a.Stato == eAereoState.INVOLO, 60f);
+        Assert.Equal(eAereoState.ATTERRATOBASE, a.Stato);
+        WheelHit hit;
+        Assert.True(a.goWheelBack.GetComponent<WheelCollider>().GetGroundHit(out hit));
+        Assert.Equal("runway", hit.collider.name);
     }
 
     [Fact]
