@@ -271,14 +271,11 @@ public class MissionFlightTests : LevelTest
         Assert.False(damage.gear.isCurrentyDamaged);
         Assert.True(level.RunUntil(() => { pilot(); return aircraft.Stato != eAereoState.INVOLO; }, 300f));
         Assert.Equal("TNCM", aircraft.AtterratoIn);
+        // Spoilers out before full reverse, or the reversers' thrust lifts it off again.
+        Controls.Airbrake = 1f;
         Controls.Potenza = 1f;
         Controls.Inversori = 1f;
-        // Held on the runway's heading, steering the nose wheel by the device's roll.
-        Assert.True(level.RunUntil(() =>
-        {
-            LevelScene.Tilt(0f, -Mathf.Clamp(Mathf.DeltaAngle(aircraft.transform.eulerAngles.y, runway.eulerAngles.y + 180f), -30f, 30f));
-            return aircraft.Stato == eAereoState.ATTERRATOBASE;
-        }, 60f));
+        Assert.True(level.RunUntil(() => aircraft.Stato == eAereoState.ATTERRATOBASE, 60f));
         Controls.Potenza = 0f;
         EndsInWin(level, 30f);
         Assert.True(play.mission.success);
