@@ -1,7 +1,8 @@
 // The level scene of the start ("level1"): the objects that Level, its aircraft and the level's views
 // look up by name or inspector field, as the scene file holds them, and the prefabs the level loads
 // from Resources (the chosen level, each catalogue aircraft's aircraft, cockpit, shadow and
-// instrument prefabs, the six control panels and the generic tutorial pointer), all with blank art.
+// instrument prefabs, the six control panels, the generic tutorial pointer and the challenges' objects,
+// ChallengePrefabs.cs), all with blank art.
 // The scene's Manager is made last: its Awake instantiates Levels/<Master.currentPlayBox.SelectedLevelName>.
 using System;
 using UnityEngine;
@@ -125,6 +126,7 @@ public static partial class Scenes
         NewChild(hints, "rotate_help").SetActive(false);
         Resources.Register("Tutorials/Tutorial_Roll_And_Pitch", rollAndPitch);
         Resources.Register("Scene/NavigationManagerTutorial", Prefab("NavigationManagerTutorial"));
+        RegisterChallengePrefabs();
         // The weather effects follow the aircraft below the clouds.
         foreach (string effect in new[] { "Rain", "Storm", "Snow" })
             Resources.Register("Scene/" + effect, Prefab(effect, typeof(ParticleSystem), typeof(AudioSource), typeof(RainFollow)));

@@ -189,6 +189,10 @@ public static partial class Scenes
                     NewChild(next.FastLandSelectionGroup.gameObject, "Level" + i, typeof(UIToggle));
                 next.ButtonPurchase.transform.parent = Child(next.gameObject, "BoxPurchase").transform;
             }
+            // Level.EnableSkip shows it.
+            MenuViewInGame inGame = view as MenuViewInGame;
+            if (inGame != null)
+                inGame.SkipButton.SetActive(false);
         }
     }
 

@@ -23,6 +23,19 @@ public class ChallengeFlightTests : LevelTest
         return level;
     }
 
+    [Theory]
+    [InlineData(0, 1, "TargetCylinder(Clone)")]   // HitPoint
+    [InlineData(1, 3, "FlyPath0(Clone)")]         // FlyPath
+    [InlineData(6, 0, "StopHere0(Clone)")]        // StopHere
+    public void AChallengeWithWorldObjectsLoadsThemAndStarts(int scenario, int index, string worldObject)
+    {
+        LevelScene level = LevelScene.Boot(PlayBox.GetChallenger(scenario, index));
+        Assert.True(level.Level.Started);
+        Assert.Equal(eGameState.PLAYING, Master.GameState);
+        Assert.NotNull(GameObject.Find(worldObject));
+        Assert.False(((MenuViewInGame)level.View).SkipButton.activeSelf); // shown once the steps are done
+    }
+
     [Fact]
     public void AHeightChallengeEndsAtItsTimeLimitInWinAndSavesTheResult()
     {
