@@ -1,6 +1,6 @@
 // The challenge prefabs of the level scene, with blank art: what Level_StandardChallenger adds to
-// the world at the challenge's airport (RW_AdditionalLevelObject, placed in the frame of the ILS,
-// whose +z looks out along the approach the challenges start on), one for each subType the
+// the world at the challenge's airport (RW_AdditionalLevelObject, placed in the frame of the ILS on
+// the threshold, whose +z runs along the runway, the approach behind it), one for each subType the
 // catalogue names. The flight volumes are triggers tagged "Trajectory", which the aircraft's
 // Collisione does not take for a crash; the nose trigger entering them scores.
 using System;
@@ -21,29 +21,29 @@ public static partial class Scenes
         Box(Part(hedge, "Hedge", typeof(MeshRenderer)), new Vector3(200f, 4.4f, 2f), false);
         Resources.Register("HedgeHopping/HedgeHopping0", hedge);
 
-        // Hoops every 500 m (as PathRecorder lays them) on the 3° final to the ILS, from 7.5 km out,
-        // each linked to the next one flown.
+        // Hoops every 500 m (as PathRecorder lays them) on the 3° glide path to the threshold, from
+        // 7.5 km out, each linked to the next one flown.
         for (int sub = 0; sub <= 4; sub++)
         {
             GameObject path = Prefab(sub < 4 ? "FlyPath" + sub : "FlyPathLandingCompetition");
             FlyPathCollider next = null;
             for (int i = 1; i <= 15; i++)
             {
-                FlyPathCollider hoop = Gate(path, 15 - i, new Vector3(0f, 500f * i * Mathf.Tan(3f * Mathf.Deg2Rad), 500f * i)).AddComponent<FlyPathCollider>();
+                FlyPathCollider hoop = Gate(path, 15 - i, new Vector3(0f, 500f * i * Mathf.Tan(RW_ReferencePoint.GlidePath * Mathf.Deg2Rad), -500f * i)).AddComponent<FlyPathCollider>();
                 hoop.next = next;
                 next = hoop;
             }
             Resources.Register("Scene/" + path.name, path);
         }
 
-        // Ten gates a kilometre apart, 100 m either side of the line the slalom starts on (1 km
-        // right of the ILS, heading along the runway), 30 m up; counted from 1.
+        // Ten gates a kilometre apart, 100 m either side of the line the slalom starts on (1 km left
+        // of the threshold, 50 m up, heading out parallel to the approach); counted from 1.
         for (int sub = 0; sub <= 1; sub++)
         {
             GameObject path = Prefab("Slalom" + sub);
             for (int i = 1; i <= 10; i++)
             {
-                GameObject gate = Gate(path, i - 1, new Vector3(i % 2 == 0 ? 1100f : 900f, 30f, 1000f * i));
+                GameObject gate = Gate(path, i - 1, new Vector3(i % 2 == 0 ? -1100f : -900f, 50f, -1000f * i));
                 gate.AddComponent<AudioSource>();
                 SlalomPathCollider slalom = gate.AddComponent<SlalomPathCollider>();
                 slalom.index = i;
@@ -93,7 +93,9 @@ public static partial class Scenes
 
     static void Box(GameObject go, Vector3 size, bool trigger)
     {
-        go.AddComponent<BoxCollider>().size = size;
+        BoxCollider box = go.AddComponent<BoxCollider>();
+        box.size = size;
+        box.isTrigger = trigger;
         if (trigger)
             go.tag = "Trajectory";
     }
