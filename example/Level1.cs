@@ -45,6 +45,11 @@ public static partial class Scenes
         skyDome.transform.parent = new GameObject("Terrains").transform;
         skyDome.GetComponent<TOD_Sky>().Components.Light = NewChild(skyDome, "Light", typeof(Light));
         skyDome.SetActive(true);
+        // The plain world's sea, a flat plane at height 0 on the water layer, named as the aircraft reads it.
+        GameObject ocean = FrameLoop.CreateSceneObject("Ocean", typeof(BoxCollider));
+        ocean.layer = RW_WorldManager.WaterLayer;
+        ocean.GetComponent<BoxCollider>().size = new Vector3(4000000f, 100f, 4000000f);
+        ocean.GetComponent<BoxCollider>().center = new Vector3(0f, -50f, 0f);
         FrameLoop.CreateSceneObject("innercockpitcamera", typeof(Camera), typeof(CameraCockpitTouch));
         FrameLoop.CreateSceneObject("CameraGroup", typeof(CameraSmooth), typeof(CameraTouch), typeof(RotateAR2));
         FrameLoop.CreateSceneObject("CockpitCamera", typeof(Camera));
@@ -76,7 +81,50 @@ public static partial class Scenes
         timer.SetActive(false);
         NewChild(controls, "TimeButton", typeof(SingleControlManager_Hider));
         NewChild(controls, "MeteoButton", typeof(SingleControlManager_Hider));
+        KeyBinders(controls);
+        foreach (Type service in Services)
+            manager.AddComponent(service);
         manager.SetActive(true);
+    }
+
+    /// <summary>
+    /// The keyboard's bindings, kept only where the game takes keyboard input (OnlyStandAlone): the
+    /// Keys menu's actions on the InputManager, beside the controls, and the engine switches, on
+    /// panel 1 whose copy the level shows.
+    /// </summary>
+    static void KeyBinders(GameObject controls)
+    {
+        NewKeyBinder(controls,
+            Key("KeyThrottleUp", KeyMapping.KeyMappingType.Throotle, 0.5f), Key("KeyThrottleDown", KeyMapping.KeyMappingType.Throotle, -0.5f),
+            Key("KeyFlapsUp", KeyMapping.KeyMappingType.Flap, -1f), Key("KeyFlapsDown", KeyMapping.KeyMappingType.Flap, 1f),
+            Key("KeyGear", KeyMapping.KeyMappingType.Gear, 0f), Key("KeyBrake", KeyMapping.KeyMappingType.Brake, 0f),
+            Key("KeyRudderLeft", KeyMapping.KeyMappingType.Rudder, -0.5f), Key("KeyRudderRight", KeyMapping.KeyMappingType.Rudder, 0.5f));
+        Transform panel1 = ((GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel1")).transform;
+        KeyMapping[] switches = new KeyMapping[AircraftEngines];
+        for (int i = 0; i < AircraftEngines; i++)
+        {
+            switches[i] = Key("KeyEngineSwitch" + (i + 1), KeyMapping.KeyMappingType.Switch, 0f);
+            switches[i].target = panel1.Find("EngineSwitch" + (i + 1)).gameObject;
+            switches[i].target.AddComponent<BoxCollider>();
+        }
+        NewKeyBinder(panel1.gameObject, switches);
+    }
+
+    static KeyMapping Key(string action, KeyMapping.KeyMappingType type, float value)
+    {
+        return new KeyMapping { KeyCodeString = action, MapType = type, value = value };
+    }
+
+    static void NewKeyBinder(GameObject parent, params KeyMapping[] mappings)
+    {
+        GameObject go = FrameLoop.CreateSceneObject("KeyBinder", false, typeof(OnlyStandAlone), typeof(KeyBinder));
+        KeyBinder binder = go.GetComponent<KeyBinder>();
+        binder.keyMapping = mappings;
+        binder.HelpLabelReference.AddComponent<UILabel>();
+        binder.HelpLabelReference.AddComponent<UIAnchor>();
+        binder.HelpLabelReference.SetActive(false);
+        go.transform.parent = parent.transform;
+        go.SetActive(true);
     }
 
     // Made inactive and put under its parent before it is activated, so that it wakes with its parent.
@@ -106,6 +154,9 @@ public static partial class Scenes
         // turns them off itself) and the gear down on the levels that start on a runway
         // (setOverTakeoffTag); the catalogue plays set their own.
         levelScript.StartEngineState = Engine.EngineState.Started;
+        // The height of an in-flight start over the start coordinates (setForFly(), EL_Mission0003),
+        // above the sea; a runway or catalogue start puts the aircraft where it belongs.
+        levelScript.StartY = 1000f;
         if (Array.IndexOf(RunwayStartLevels, level) >= 0)
             levelScript.StartCarrello = eGearState.DOWN;
         Resources.Register("Levels/" + level, levelPrefab);
@@ -116,6 +167,7 @@ public static partial class Scenes
         GameObject panel1 = (GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel1");
         for (int i = 0; i < AircraftEngines; i++)
             NewChild(panel1, "EngineSwitch" + (i + 1), typeof(SingleControlManager_Switch)).GetComponent<SingleControlManager_Switch>().engine = i;
+        AutopilotKnobs((GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel3"));
         Resources.Register("Tutorials/Tutorial_GenericInfo", Prefab("Tutorial_GenericInfo", typeof(SingleControlManager)));
         // The campaign lessons' pointers, with the hints their steps show, and the flight path they draw.
         Resources.Register("Tutorials/Tutorial_Direction", Prefab("Tutorial_Direction", typeof(SingleControlManager)));
@@ -142,7 +194,7 @@ public static partial class Scenes
                 Resources.Register("aircrafts/" + model + "_Cockpit" + suffix, cockpit);
             }
             Resources.Register("aircrafts/" + model + "_Shadow", Prefab(model + "_Shadow", typeof(ShadowFollow)));
-            Resources.Register("aircrafts/" + model + "_CockpitInstrument", Prefab(model + "_CockpitInstrument"));
+            Resources.Register("aircrafts/" + model + "_CockpitInstrument", InstrumentPanel(model, aircraft));
         }
     }
 
@@ -206,11 +258,109 @@ public static partial class Scenes
             defuel.gameObject.AddComponent<AudioSource>();
         }
 
-        NewChild(go, "Colliders_Physic");
-        NewChild(go, "Colliders_Trigger", typeof(Collisione));
-        NewChild(go, "NoseTrigger");
+        // The hull's colliders reach down to 1 m above the wheels' contact, so that only a landing
+        // without the wheels, or a tail strike past 20 degrees, touches the ground: the physical one
+        // and the trigger whose contacts Collisione reads. The nose's trigger meets hoops and zones.
+        Hull(NewChild(go, "Colliders_Physic"), false);
+        Hull(NewChild(go, "Colliders_Trigger", typeof(Collisione)), true);
+        GameObject nose = NewChild(go, "NoseTrigger");
+        nose.transform.localPosition = new Vector3(0f, 0f, 10f);
+        Hull(nose, true).size = new Vector3(2f, 2f, 2f);
         NewChild(go, "TailCamera", typeof(AircraftCamera));
         return go;
+    }
+
+    static BoxCollider Hull(GameObject go, bool trigger)
+    {
+        BoxCollider box = go.AddComponent<BoxCollider>();
+        box.center = new Vector3(0f, 0.5f, 2.5f);
+        box.size = new Vector3(4f, 3f, 15f);
+        box.isTrigger = trigger;
+        return box;
+    }
+
+    /// <summary>
+    /// The cockpit's instrument panel: the speed and altitude needles, the compass with the bearing
+    /// to the target and the ILS heading, the master alarm and the alarm lights; the aircraft holds
+    /// the artificial horizon, which its attitude turns, and the sonic boom under Audios; the boom and
+    /// the stall alarm get silent clips, so that they play.
+    /// </summary>
+    static GameObject InstrumentPanel(string model, GameObject aircraft)
+    {
+        GameObject panel = Prefab(model + "_CockpitInstrument", typeof(GUI_Alarm_Manager));
+        NewChild(panel, "AnalogicSpeed", typeof(AnalogicSpeed));
+        NewChild(panel, "AnalogicAlt", typeof(AnalogicAlt));
+        NewChild(panel, "Compass", typeof(GUI_Compass));
+        NewChild(panel, "CompassTarget", typeof(UISprite), typeof(GUI_Compass_Target));
+        NewChild(panel, "CompassTargetHeading", typeof(UISprite), typeof(GUI_Compass_Target_Heading));
+        NewChild(panel, "CompassTargetHeadingLabel", typeof(UILabel), typeof(GUI_Compass_Target_Heading_Label));
+        foreach (Type alarm in new[] { typeof(GUI_Alarm_Manager_Led), typeof(GUI_Alarm_ASM), typeof(GUI_Alarm_FlapMoving), typeof(GUI_Alarm_Fuel), typeof(GUI_Alarm_Fuel), typeof(GUI_Alarm_Fuel) })
+        {
+            GUI_Alarm_Base light = (GUI_Alarm_Base)NewChild(panel, alarm.Name, typeof(UISprite), alarm).GetComponent(alarm);
+            light.offColor = Color.black;
+            light.onColor = Color.red;
+        }
+        GUI_Alarm_Fuel[] fuel = panel.GetComponentsInChildren<GUI_Alarm_Fuel>(true);
+        for (int i = 0; i < fuel.Length; i++)
+            fuel[i].alarmType = (GUI_Alarm_Fuel.AlarmType)i;
+
+        NewChild(aircraft, "ArtificialHorizont", typeof(ArtificialHorizont));
+        GameObject boom = NewChild(NewChild(aircraft, "Audios"), "Audio_sonicboom", typeof(AudioSource), typeof(SonicBoom));
+        boom.GetComponent<AudioSource>().clip = AudioClip.Create("sonicboom", 44100, 1, 44100, false);
+        aircraft.GetComponent<Aircraft>().goAudioAlarm.GetComponent<AudioSource>().clip = AudioClip.Create("alarm", 44100, 1, 44100, false);
+        return panel;
+    }
+
+    /// <summary>The autopilot panel's knobs, one for each mode, named after it.</summary>
+    static void AutopilotKnobs(GameObject panel)
+    {
+        foreach (GUI_AutopilotRotor.AutopilotMode mode in Enum.GetValues(typeof(GUI_AutopilotRotor.AutopilotMode)))
+            NewChild(panel, mode.ToString(), typeof(GUI_AutopilotRotor)).GetComponent<GUI_AutopilotRotor>().mode = mode;
+    }
+
+    /// <summary>
+    /// The in-flight view's editors, off until it opens them: the weather editor with its eight
+    /// preset buttons (background "Sfondo" and icon "MeteoSprite"), the wind force and direction
+    /// dials and the current weather icon; the time editor with its clock dial.
+    /// </summary>
+    static void InGameEditors(MenuViewInGame view)
+    {
+        UnityEngine.Object.DestroyImmediate(view.MeteoEditor);
+        UnityEngine.Object.DestroyImmediate(view.TimeEditor);
+        InGameMeteoEditor meteo = EditorOf<InGameMeteoEditor>(view, "MeteoEditor");
+        view.MeteoEditor = meteo.gameObject;
+        UnityEngine.Object.DestroyImmediate(meteo.InGameView.gameObject);
+        meteo.InGameView = view;
+        meteo.CurrentWeatherSprite.gameObject.AddComponent<UISprite>();
+        meteo.MeteoButtonHandle = new Transform[8];
+        for (int i = 0; i < meteo.MeteoButtonHandle.Length; i++)
+        {
+            MeteoEditorSelectMeteo button = Child(meteo.gameObject, "Meteo" + i).AddComponent<MeteoEditorSelectMeteo>();
+            button.MeteoEditor = meteo;
+            button.meteoIndex = i;
+            Child(button.gameObject, "Sfondo").AddComponent<UISprite>();
+            Child(button.gameObject, "MeteoSprite").AddComponent<UISprite>();
+            meteo.MeteoButtonHandle[i] = button.transform;
+        }
+        MeteoEditorWindForceRotor force = Child(meteo.gameObject, "WindForceRotor").AddComponent<MeteoEditorWindForceRotor>();
+        force.editor = meteo;
+        force.sprite = force.gameObject.AddComponent<UISprite>();
+        MeteoEditorWindRotor direction = Child(meteo.gameObject, "WindRotor").AddComponent<MeteoEditorWindRotor>();
+        direction.editor = meteo;
+        direction.pivot = Child(direction.gameObject, "Pivot").transform;
+
+        InGameTimeEditor time = EditorOf<InGameTimeEditor>(view, "TimeEditor");
+        view.TimeEditor = time.gameObject;
+        UnityEngine.Object.DestroyImmediate(time.InGameView.gameObject);
+        time.InGameView = view;
+        Child(time.gameObject, "TimeRotor").AddComponent<TimeEditorRotor>().editor = time;
+    }
+
+    static T EditorOf<T>(MenuView view, string name) where T : Component
+    {
+        GameObject go = FrameLoop.CreateSceneObject(name, false, typeof(T));
+        go.transform.parent = view.transform;
+        return go.GetComponent<T>();
     }
 
     /// <summary>A wheel whose suspension (spring N/m, damper N s/m) holds its share of the aircraft's weight.</summary>

@@ -276,24 +276,63 @@ public class FlightTests : LevelTest
         Assert.Equal(eGameState.GAMEOVER, Master.GameState);
     }
 
+    [Theory]
+    [InlineData("runway")]
+    [InlineData("streettaxi")]
+    [InlineData("Ocean")]
+    public void AGearUpTouchdownOrADiveIntoTheGroundOrTheSeaWrecksTheAircraftAndSkipEndsInGameOver(string surface)
+    {
+        LevelScene level = Approach();
+        Aircraft aircraft = level.Aircraft;
+        Assert.Equal(eGearState.UP, aircraft.LandingGearState);
+        // The threshold, looking out along the approach: 4 m over the runway sinking at 2 m/s, or a
+        // 45° dive at 213 m/s from 300 m beside the runway or 20 km out over the sea.
+        Transform threshold = level.Level.MissionReferencePoint;
+        bool runway = surface == "runway";
+        aircraft.SetPosition(threshold.position + (runway ? threshold.forward * -500f + Vector3.up * 4f
+            : (surface == "Ocean" ? threshold.forward * 20000f : threshold.right * 600f) + Vector3.up * 300f));
+        aircraft.transform.rotation = Quaternion.LookRotation(-threshold.forward) * Quaternion.Euler(runway ? 0f : 45f, 0f, 0f);
+        aircraft.RigidBody.velocity = aircraft.transform.forward * (runway ? 80f : 213f) + Vector3.down * 2f;
+
+        Assert.True(level.RunUntil(() => aircraft.Stato == eAereoState.ESPLOSO, 10f));
+        Assert.Equal(surface, aircraft.CollisionName);
+        Assert.False(aircraft.transform.Find("Colliders_Physic").gameObject.activeSelf);
+        Assert.Same(aircraft.crashLookTarget.transform, level.Level.CameraGroup.GetComponent<RotateAR2>().target);
+        MenuViewInGame inGame = (MenuViewInGame)level.View;
+        Assert.True(inGame.SkipButton.activeSelf);
+        inGame.Skip();
+        level.Run(0.1f);
+        Assert.Equal(eGameState.GAMEOVER, Master.GameState);
+        Assert.Equal("End", level.View.name);
+        Assert.StartsWith("challenge_fail_collision", level.Level.EndMessage);
+        Assert.Equal(surface == "Ocean", level.Level.EndMessage.EndsWith("collision_ocean"));
+    }
+
     [Fact]
-    public void TheAircraftsTriggerWrecksItOnAnObstacleButOnlyNotesTheSurfaceOfAnOverTrigger()
+    public void TheAircraftsTriggerOnlyNotesTheSurfaceOfAnOverTriggerButWrecksItOnAnObstacle()
     {
         LevelScene level = LevelScene.Boot(PlayBox.GetChallenger(1, 1));
         level.StartMission();
         level.Run(1f);
         Aircraft aircraft = level.Aircraft;
-        GameObject trigger = aircraft.transform.Find("Colliders_Trigger").gameObject;
-        BoxCollider over = new GameObject("over_runway").AddComponent<BoxCollider>();
-        trigger.SendMessage("OnTriggerEnter", over);
+        BoxCollider over = Obstacle("over_runway", aircraft);
+        over.isTrigger = true;
+        level.Run(0.05f);
         Assert.Same(over, aircraft.AircraftOver);
         Assert.Equal(eAereoState.ATTERRATOBASE, aircraft.Stato);
 
-        trigger.SendMessage("OnTriggerEnter", new GameObject("tower").AddComponent<BoxCollider>());
+        Obstacle("tower", aircraft);
+        level.Run(0.05f);
         Assert.Equal(eAereoState.ESPLOSO, aircraft.Stato);
         Assert.Equal("tower", aircraft.CollisionName);
-        Assert.False(aircraft.transform.Find("Colliders_Physic").gameObject.activeSelf);
-        Assert.Same(aircraft.crashLookTarget.transform, level.Level.CameraGroup.GetComponent<RotateAR2>().target);
+    }
+
+    static BoxCollider Obstacle(string name, Aircraft aircraft)
+    {
+        BoxCollider box = new GameObject(name).AddComponent<BoxCollider>();
+        box.transform.position = aircraft.transform.position;
+        box.size = Vector3.one * 100f;
+        return box;
     }
 
     [Fact]
@@ -327,23 +366,26 @@ public class FlightTests : LevelTest
         QualitySet.particleLevel = 1;
         try
         {
-            GameObject sea = new GameObject("sea");
-            sea.layer = RW_WorldManager.WaterLayer;
-            sea.transform.position = new Vector3(50000f, 0f, 0f);
-            sea.AddComponent<BoxCollider>().size = new Vector3(1000f, 1f, 1000f);
-            EmitOnCollisionHD overSea = Piece(new Vector3(50000f, 20f, 0f));
+            // 50 km out, sinking in the level's sea, and over the airport's ground under the aircraft.
+            EmitOnCollisionHD overSea = Piece(new Vector3(50000f, -1f, 0f));
             EmitOnCollisionHD overLand = Piece(level.Aircraft.transform.position + Vector3.up * 20f);
-            level.Run(1f);
+            level.Run(0.5f);
             Assert.True(overSea.water);
             Assert.False(overLand.water);
 
-            GameObject ground = new GameObject("ground");
-            ground.layer = RW_WorldManager.TerrainLayer;
+            // Each falls at 30 m/s onto the ground (layer 15) just under it, the sea's bed out there.
             foreach (EmitOnCollisionHD piece in new[] { overSea, overLand })
-                piece.SendMessage("OnCollisionEnter", new Collision { m_RelativeVelocity = Vector3.down * 30f, m_GameObject = ground, m_Contacts = new ContactPoint[1] });
-            Assert.Single(overSea.waterv.particles);
+            {
+                GameObject ground = new GameObject("ground");
+                ground.layer = RW_WorldManager.TerrainLayer;
+                ground.transform.position = piece.transform.position + Vector3.down * 1.5f;
+                ground.AddComponent<BoxCollider>();
+                piece.GetComponent<Rigidbody>().velocity = Vector3.down * 30f;
+            }
+            level.Run(0.2f);
+            Assert.NotEmpty(overSea.waterv.particles);
             Assert.Empty(overSea.dust.particles);
-            Assert.Single(overLand.dust.particles);
+            Assert.NotEmpty(overLand.dust.particles);
             Assert.Empty(overLand.waterv.particles);
         }
         finally
@@ -354,13 +396,12 @@ public class FlightTests : LevelTest
 
     static EmitOnCollisionHD Piece(Vector3 position)
     {
-        GameObject piece = FrameLoop.CreateSceneObject("piece", false, typeof(Rigidbody), typeof(ParticleSystem), typeof(EmitOnCollisionHD));
+        GameObject piece = FrameLoop.CreateSceneObject("piece", false, typeof(Rigidbody), typeof(BoxCollider), typeof(ParticleSystem), typeof(EmitOnCollisionHD));
         EmitOnCollisionHD emit = piece.GetComponent<EmitOnCollisionHD>();
         GameObject mesh = new GameObject("mesh");
         mesh.AddComponent<MeshRenderer>();
         mesh.transform.parent = piece.transform;
         piece.transform.position = position;
-        piece.GetComponent<Rigidbody>().isKinematic = true;
         piece.SetActive(true);
         return emit;
     }

@@ -168,8 +168,7 @@ public class InFlightMenuTests : LevelTest
         InputKeys.Load(true);
         LevelScene level = LevelScene.Boot(PlayBox.GetMission(0, 3), typeof(Level_BaseMission));
         InputManager input = InputManager.ActiveInputManager;
-        GUI_AutopilotRotor hdg = FrameLoop.CreateSceneObject("HDG", typeof(GUI_AutopilotRotor)).GetComponent<GUI_AutopilotRotor>();
-        hdg.mode = GUI_AutopilotRotor.AutopilotMode.HDG;
+        GUI_AutopilotRotor hdg = level.Level.ControlPanels[3].transform.Find("HDG").GetComponent<GUI_AutopilotRotor>();
         GameObject selector = FrameLoop.CreateSceneObject("Selector", typeof(SingleControlManager_RotatingSwitch));
         GameObject binderObject = FrameLoop.CreateSceneObject("KeyBinder", false, typeof(KeyBinder));
         KeyBinder binder = binderObject.GetComponent<KeyBinder>();
@@ -193,7 +192,7 @@ public class InFlightMenuTests : LevelTest
         level.Aircraft.AutoPilot.hdgTarget = 350f;
         eGearState gear = input.StatoLandingGear;
         foreach (string button in new[] { "KeyThrottleUp", "KeyFlapsDown", "KeyGear", "KeyAutoHDGUp", "KeyAutoHDGOn", "KeyAutoSelector" })
-            Input.SetButton(button, true);
+            Input.SetKey(InputKeys.getKeyCodeOf(button), true);
         Input.SetKey(KeyCode.H, true);
         level.Run(0.5f);
         Assert.True(binder.HelpObjects.activeSelf);
@@ -207,7 +206,7 @@ public class InFlightMenuTests : LevelTest
         Assert.Equal(0f, Mathf.DeltaAngle(-knob.knob.localEulerAngles.z, knob.customAngle), 3);
 
         Input.SetKey(KeyCode.H, false);
-        Input.SetButton("KeyAutoSelector", false);
+        Input.SetKey(KeyCode.Keypad0, false);
         level.Run(0.1f);
         Assert.False(binder.HelpObjects.activeSelf);
     }
