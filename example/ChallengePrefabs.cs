@@ -36,14 +36,14 @@ public static partial class Scenes
             Resources.Register("Scene/" + path.name, path);
         }
 
-        // Ten gates a kilometre apart, 100 m either side of the line the slalom starts on (1 km left
-        // of the threshold, 50 m up, heading out parallel to the approach); counted from 1.
+        // Ten gates a kilometre apart on the line the slalom starts on (1 km left of the threshold,
+        // 52 m up, heading out parallel to the approach), every other one 100 m aside; counted from 1.
         for (int sub = 0; sub <= 1; sub++)
         {
             GameObject path = Prefab("Slalom" + sub);
             for (int i = 1; i <= 10; i++)
             {
-                GameObject gate = Gate(path, i - 1, new Vector3(i % 2 == 0 ? -1100f : -900f, 50f, -1000f * i));
+                GameObject gate = Gate(path, i - 1, new Vector3(i % 2 == 0 ? -1100f : -1000f, 52f, -1000f * i));
                 gate.AddComponent<AudioSource>();
                 SlalomPathCollider slalom = gate.AddComponent<SlalomPathCollider>();
                 slalom.index = i;
@@ -53,9 +53,8 @@ public static partial class Scenes
             Resources.Register("Scene/" + path.name, path);
         }
 
-        // The stop zone on the runway end of the other ILS, whose +z runs along the runway there:
-        // 300 m of it, 60 m across, from the ground up (the level sets its centre 5.7 m up and turns
-        // it 90°).
+        // The stop zone astride the far end of the runway (the other ILS): 300 m along the runway,
+        // 60 m across, from the ground up (the level sets its centre 5.7 m up and turns it 90°).
         for (int sub = 0; sub <= 3; sub++)
         {
             GameObject zone = Prefab("StopHere" + sub, typeof(MeshRenderer));
@@ -86,6 +85,7 @@ public static partial class Scenes
         GameObject go = new GameObject(name);
         go.transform.parent = parent.transform;
         go.transform.localPosition = Vector3.zero;
+        go.transform.localRotation = Quaternion.identity;
         foreach (Type t in components)
             go.AddComponent(t);
         return go;

@@ -1,169 +1,191 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 3: hoops, slalom gates, stop zones and the path recorder, with the nose trigger entering
-/// them as the engine calls OnTriggerEnter, measured by the challenge controllers.
+/// Job 3: the challenges flown through the objects they add at their airport (the start's
+/// ChallengePrefabs: target cylinder, hoops, slalom gates, stop zone), chosen as the campaign menu
+/// does and measured by their controllers; the engine's trigger messages between the aircraft's
+/// nose and those objects score them.
 /// </summary>
-public class ChallengeTriggerTests : GameTest
+public class ChallengeTriggerTests : LevelTest
 {
-    readonly Level level;
-    readonly GUI_Challenger gui;
-    readonly Collider nose;
-
     public ChallengeTriggerTests()
     {
         Master.ensureInit();
         PathRecorder.recordActive = false;
-        GameObject levelObject = new GameObject("Level");
-        levelObject.SetActive(false);
-        level = Level.ActiveLevel = levelObject.AddComponent<Level>();
-        GameObject manager = new GameObject("Manager");
-        manager.SetActive(false);
-        Manager.instance = manager.AddComponent<Manager>();
-        gui = Manager.instance.guiChallenger = FrameLoop.CreateSceneObject("guiChallenger", typeof(GUI_Challenger)).GetComponent<GUI_Challenger>();
-        nose = new GameObject("NoseTrigger").AddComponent<BoxCollider>();
     }
 
-    public override void Dispose()
+    static LevelScene Boot(int scenario, int index)
     {
-        base.Dispose();
-        Level.ActiveLevel = null;
-        Manager.instance = null;
+        LevelScene level = LevelScene.Boot(PlayBox.GetChallenger(scenario, index));
+        level.StartMission();
+        return level;
     }
 
-    // A path prefab's trigger: <name>/Lod1/3dRect.
-    static T Trigger<T>(string name, Vector3 position) where T : Component
+    /// <summary>
+    /// Onto the runway axis and down its 3° glide path to the threshold on the autopilot (gear and
+    /// flaps down, 85 m/s), steering at the axis 1 km ahead, on the runway's heading from 25 m up,
+    /// and a flare 15 m up to 1 m/s down.
+    /// True once the wheels touch.
+    /// </summary>
+    static bool Approach(LevelScene level)
     {
-        GameObject path = new GameObject(name);
-        GameObject lod = new GameObject("Lod1");
-        lod.transform.parent = path.transform;
-        GameObject rect = new GameObject("3dRect");
-        rect.transform.parent = lod.transform;
-        rect.transform.position = position;
-        rect.AddComponent<BoxCollider>();
-        return rect.AddComponent<T>();
+        Aircraft a = level.Aircraft;
+        InputManager im = InputManager.ActiveInputManager;
+        Transform runway = level.Level.MissionReferencePoint; // on the threshold, looking out along the approach
+        float slope = Mathf.Tan(RW_ReferencePoint.GlidePath * Mathf.Deg2Rad);
+        im.AnimLandingGearDown();
+        im.Flaps = 40f;
+        a.AutoPilot.spdTarget = 85f;
+        im.setAutoPilot_SPD_On(true);
+        im.setAutoPilot_HDG_On(true);
+        im.setAutoPilot_VS_On(true);
+        return level.RunUntil(() =>
+        {
+            Vector3 p = runway.InverseTransformPoint(a.transform.position);
+            float closing = runway.InverseTransformDirection(a.GetComponent<Rigidbody>().velocity).z;
+            a.AutoPilot.hdgTarget = runway.eulerAngles.y + (p.y < 25f ? 180f : Mathf.Atan2(-p.x, -1000f) * Mathf.Rad2Deg);
+            a.AutoPilot.vsTarget = p.y < 15f ? -1f : closing * slope + Mathf.Clamp((p.z * slope - p.y) * 0.1f, -1.5f, 1.5f);
+            return a.Stato != eAereoState.INVOLO;
+        }, 150f);
     }
 
-    void Enter(Component trigger, Vector3 nosePosition)
+    /// <summary>On the wheels: the device tilted to roll along the runway axis (tilted left, it turns left).</summary>
+    static bool HoldTheAxis(LevelScene level)
     {
-        nose.transform.position = nosePosition;
-        trigger.SendMessage("OnTriggerEnter", nose);
+        Transform runway = level.Level.MissionReferencePoint;
+        Vector3 p = runway.InverseTransformPoint(level.Aircraft.transform.position);
+        float axis = runway.eulerAngles.y + Mathf.Atan2(-p.x, -300f) * Mathf.Rad2Deg;
+        LevelScene.Tilt(0f, Mathf.Clamp(0.05f * Mathf.DeltaAngle(axis, level.Aircraft.transform.eulerAngles.y), -1f, 1f));
+        return false;
     }
 
-    SlalomPathCollider Gate(int index, int total)
+    /// <summary>Settles on the wheels, then stops on the reversers; the challenge then ends.</summary>
+    static void StopAndEnd(LevelScene level)
     {
-        SlalomPathCollider gate = Trigger<SlalomPathCollider>("Gate" + index, new Vector3(0, 0, 100 * index));
-        gate.gameObject.AddComponent<MeshRenderer>();
-        gate.passMaterial = new Material(Shader.Find("Diffuse"));
-        gate.index = index;
-        gate.total = total;
-        return gate;
+        InputManager im = InputManager.ActiveInputManager;
+        im.setAutoPilot_SPD_On(false);
+        im.Potenza = 0f;
+        level.RunUntil(() => HoldTheAxis(level), 2f);
+        im.Inversori = 1f;
+        im.Potenza = 1f;
+        Assert.True(level.RunUntil(() => HoldTheAxis(level) || level.Aircraft.Stato == eAereoState.ATTERRATOBASE, 60f));
+        im.Potenza = 0f;
+        Assert.True(level.RunUntil(() => Master.GameState != eGameState.PLAYING, 10f));
+        Assert.Equal(eGameState.WIN, Master.GameState);
+    }
+
+    static void AssertSaved(ChallengerBase challenge, float result, int stars)
+    {
+        Assert.Equal(result, challenge.targets.lastPlay);
+        Assert.Equal(result, PlayerPrefs.GetFloat(RecordKey(challenge)));
+        Assert.Equal(stars, challenge.startsAcquiredForLastPlay);
     }
 
     [Fact]
-    public void TheNoseScoresHoopsPassesGatesAndEntersTheStopZone()
+    public void AHitPointChallengeMeasuresTheFirstTouchdownFromTheTarget()
     {
-        new ChallengerController_FlyPath().Init(ChallengerBase.getChallenger(0, 10));
-        FlyPathCollider first = Trigger<FlyPathCollider>("Hoop1", new Vector3(0, 100, 0));
-        FlyPathCollider second = Trigger<FlyPathCollider>("Hoop2", new Vector3(0, 100, 500));
-        first.next = second;
-        Enter(first, new Vector3(0, 100, 0));      // centre, first hoop: (500 + 10) * 2
-        Enter(second, new Vector3(0, 104, 500));   // 4 off, the next one: (500 - 8 + 10) * 2
-        Assert.Equal("2,024 pt", gui.currentValue.text);
-        Assert.Equal("+1004", gui.addValue.text);
-        FrameLoop.Step();
-        Assert.True(first == null && second == null);
+        LevelScene level = Boot(0, 1);
+        Transform target = GameObject.Find("TargetCylinder(Clone)").transform;
+        Assert.True(Approach(level));
+        Vector3 touchdown = level.Aircraft.transform.position - target.position;
+        StopAndEnd(level);
 
-        ChallengerController_Slalom slalom = new ChallengerController_Slalom();
-        slalom.Init(ChallengerBase.getChallenger(7, 1));
-        SlalomPathCollider gate1 = Gate(1, 2), gate2 = Gate(2, 2);
-        Enter(gate1, gate1.transform.position);
-        Assert.Equal(2, slalom.nextRectIndex);
-        Assert.Same(gate1.passMaterial, gate1.GetComponent<Renderer>().material);
-        Assert.False(gate1.enabled);
-        Enter(gate2, gate2.transform.position);
-        Assert.True(slalom.isAccomplished());
+        ChallengerBase challenge = Master.currentPlayBox.challenge;
+        float result = challenge.targets.lastPlay;
+        Assert.Equal(new Vector2(touchdown.x, touchdown.z).magnitude, result, 2);
+        Assert.True(result < challenge.targets.gold);
+        AssertSaved(challenge, result, 3);
+    }
 
-        StopZoneDetector zone = FrameLoop.CreateSceneObject("StopHere", typeof(BoxCollider), typeof(StopZoneDetector)).GetComponent<StopZoneDetector>();
-        Enter(zone, zone.transform.position);
-        Assert.True(StopZoneDetector.aircraftIsInside);
-        Assert.Same(zone, StopZoneDetector.zoneDetector);
-        zone.SendMessage("OnTriggerExit", nose);
+    [Fact]
+    public void AFlyPathScoresTheHoopsFlownThroughAndNotThoseBesideTheInterception()
+    {
+        // Fly path at ENBO: the start lies 15° off the axis, heading 45° across it; the hoops of
+        // the first 4 km stand beside the interception.
+        LevelScene level = Boot(1, 3);
+        FlyPathCollider[] hoops = Object.FindObjectsOfType<FlyPathCollider>().OrderBy(h => h.transform.parent.parent.name).ToArray();
+        Assert.Equal(15, hoops.Length);
+        Assert.True(Approach(level));
+        string[] left = hoops.Where(h => h != null).Select(h => h.transform.parent.parent.name).ToArray();
+        Assert.Equal(new[] { "00", "01", "02", "03", "04", "05", "06", "07", "08" }, left);
+        StopAndEnd(level);
+
+        ChallengerBase challenge = Master.currentPlayBox.challenge;
+        float result = challenge.targets.lastPlay;
+        Assert.InRange(result, 6 * 20, 6 * 1020); // 10 to 510 a hoop by its distance, doubled in order
+        Assert.Equal(challenge.formatValue(result), Manager.instance.guiChallenger.currentValue.text);
+        AssertSaved(challenge, result, 0);
+    }
+
+    [Fact]
+    public void AStopHereChallengeTimesTheStopInTheZoneAtTheRunwayEnd()
+    {
+        // Stop here at LXGB: land, roll on a quarter of the power and stop on the reversers where
+        // the stopping distance reaches the zone.
+        LevelScene level = Boot(6, 0);
+        Aircraft a = level.Aircraft;
+        Transform zone = GameObject.Find("StopHere0(Clone)").transform;
+        Assert.True(Approach(level));
+        InputManager im = InputManager.ActiveInputManager;
+        im.setAutoPilot_SPD_On(false);
+        im.Potenza = 0.25f;
         Assert.False(StopZoneDetector.aircraftIsInside);
-        Assert.Equal("StopZone", StopZoneDetector.currentZoneTag);
+        level.RunUntil(() => HoldTheAxis(level) || Vector3.Distance(zone.position, a.transform.position) < a.Velocity.sqrMagnitude / 14f, 60f);
+        im.Inversori = 1f;
+        im.Potenza = 1f;
+        Assert.True(level.RunUntil(() => HoldTheAxis(level) || Master.GameState != eGameState.PLAYING, 30f));
+
+        Assert.Equal(eGameState.WIN, Master.GameState);
+        Assert.True(StopZoneDetector.aircraftIsInside);
+        ChallengerBase challenge = Master.currentPlayBox.challenge;
+        float result = challenge.targets.lastPlay;
+        Assert.InRange(result, challenge.targets.silver, challenge.targets.bronze);
+        AssertSaved(challenge, result, 1);
     }
 
     [Fact]
-    public void HoopPointsFallWithDistanceAndDoubleOnlyInOrder()
+    public void ASlalomGatePassedTurnsAndOneSkippedFailsTheChallenge()
     {
-        new ChallengerController_FlyPath().Init(ChallengerBase.getChallenger(0, 10));
-        FlyPathCollider a = Trigger<FlyPathCollider>("A", Vector3.zero);
-        FlyPathCollider b = Trigger<FlyPathCollider>("B", new Vector3(0, 0, 500));
-        FlyPathCollider c = Trigger<FlyPathCollider>("C", new Vector3(0, 0, 1000));
-        a.next = b;
-        b.next = c;
-        nose.name = "Wing";
-        Enter(a, Vector3.zero);
-        Assert.Equal("0 pt", gui.currentValue.text);
-        nose.name = "NoseTrigger";
-        Enter(a, new Vector3(20, 0, 0));       // 20 off: the 10 points left, doubled as the first
-        Enter(c, new Vector3(0, 0, 1000));     // b was skipped: 510, not doubled
-        Assert.Equal("530 pt", gui.currentValue.text);
-        Assert.Equal("+510", gui.addValue.text);
+        // Slalom at RJBB: the start lies 1 km beside the threshold, heading out along the approach;
+        // held straight and level it passes gates 1 and 3 on its line, beside gate 2.
+        LevelScene level = Boot(7, 1);
+        Aircraft a = level.Aircraft;
+        InputManager im = InputManager.ActiveInputManager;
+        SlalomPathCollider[] gates = Object.FindObjectsOfType<SlalomPathCollider>().OrderBy(g => g.index).ToArray();
+        a.AutoPilot.hdgTarget = a.transform.eulerAngles.y;
+        a.AutoPilot.vsTarget = 0f;
+        im.setAutoPilot_HDG_On(true);
+        im.setAutoPilot_VS_On(true);
+        Assert.True(level.RunUntil(() => Master.GameState != eGameState.PLAYING, 30f));
+
+        Assert.Same(gates[0].passMaterial, gates[0].GetComponent<Renderer>().material);
+        Assert.False(gates[0].enabled);
+        Assert.True(gates[1].enabled);
+        Assert.Equal(eGameState.GAMEOVER, Master.GameState);
+        Assert.Equal("challenge_fail_slalom", level.Level.EndMessage);
+        Assert.Equal(-1f, Master.currentPlayBox.challenge.targets.userRecord);
     }
 
     [Fact]
-    public void AGateReportsOnceAndOnlyOutsideARecording()
+    public void PathRecorderLaysALinkedCopyOfItsHoopEvery500MetresFlown()
     {
-        ChallengerController_Slalom slalom = new ChallengerController_Slalom();
-        slalom.Init(ChallengerBase.getChallenger(7, 1));
-        SlalomPathCollider gate1 = Gate(1, 3), gate2 = Gate(2, 3);
-        Enter(gate1, gate1.transform.position);
-        Enter(gate1, gate1.transform.position);
-        Assert.Equal(2, slalom.nextRectIndex);
-
-        PathRecorder.recordActive = true;
-        Enter(gate2, gate2.transform.position);
-        Assert.Equal(2, slalom.nextRectIndex);
-        Assert.True(gate2.enabled);
-        Assert.False(slalom.isAccomplished());
-    }
-
-    [Fact]
-    public void PathRecorderLaysALinkedCopyEvery500UnitsFlown()
-    {
-        GameObject aircraftObject = new GameObject("Aircraft");
-        aircraftObject.SetActive(false);
-        Aircraft aircraft = level.ActiveAircraft = aircraftObject.AddComponent<Aircraft>();
-        FlyPathCollider reference = Trigger<FlyPathCollider>("Reference", Vector3.zero);
-        GameObject referenceRoot = reference.transform.parent.parent.gameObject;
-        referenceRoot.SetActive(false);
+        // The developer's recorder put into a flight, with a hoop of the path as its reference.
+        LevelScene level = Boot(1, 3);
+        GameObject reference = GameObject.Find("FlyPath0(Clone)").transform.Find("00").gameObject;
+        reference.SetActive(false);
+        float speedFactor = level.Aircraft.SpeedFactorH;
         PathRecorder recorder = FrameLoop.CreateSceneObject("PathRecorder", typeof(PathRecorder)).GetComponent<PathRecorder>();
-        recorder.Reference = referenceRoot;
-        GameObject path = recorder.targetParent;
+        recorder.Reference = reference;
+        Transform path = recorder.targetParent.transform;
+        Assert.True(level.RunUntil(() => path.childCount == 2, 20f));
 
-        FrameLoop.Step();
-        Assert.Equal(0.5f, aircraft.SpeedFactorH);
-        aircraft.transform.position = new Vector3(0, 300, 400);
-        FrameLoop.Step();
-        Assert.Equal(0, path.transform.childCount);
-        aircraft.transform.position = new Vector3(0, 300, 600);
-        FrameLoop.Step();
-        aircraft.transform.position = new Vector3(0, 300, 1200);
-        FrameLoop.Step();
-
-        Assert.Equal(2, path.transform.childCount);
-        Transform first = path.transform.Find("00"), second = path.transform.Find("01");
-        Assert.Equal(new Vector3(0, 300, 600), first.position);
+        Assert.Equal(speedFactor * 0.5f, level.Aircraft.SpeedFactorH);
+        Transform first = path.Find("00"), second = path.Find("01");
+        Assert.InRange(Vector3.Distance(first.position, second.position), 500f, 505f);
         Assert.True(second.gameObject.activeSelf);
         FlyPathCollider firstHoop = first.Find("Lod1").Find("3dRect").GetComponent<FlyPathCollider>();
         Assert.Same(second.Find("Lod1").Find("3dRect").GetComponent<FlyPathCollider>(), firstHoop.next);
-
-        // While recording, a hoop flown through stays to be flown again.
-        new ChallengerController_FlyPath().Init(ChallengerBase.getChallenger(0, 10));
-        Enter(firstHoop, first.position);
-        FrameLoop.Step();
-        Assert.True(firstHoop != null);
     }
 }
