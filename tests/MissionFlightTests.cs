@@ -224,7 +224,7 @@ public class MissionFlightTests : LevelTest
         Aircraft aircraft = level.Aircraft;
         DamagesManager damage = aircraft.damageManager;
         // On the autopilot at 85 m/s, its track steered for the runway's axis 2 km ahead, up to the 3° glide
-        // path and down along it, flaring 10 m over the runway.
+        // path and down along it.
         Transform runway = mission.MissionReferencePoint;
         Vector3 last = runway.InverseTransformPoint(aircraft.transform.position);
         System.Action pilot = () =>
@@ -234,7 +234,7 @@ public class MissionFlightTests : LevelTest
             last = at;
             if (track.z < 0f)
                 aircraft.AutoPilot.hdgTarget = aircraft.transform.eulerAngles.y + Mathf.DeltaAngle(Mathf.Atan2(track.x, track.z) * Mathf.Rad2Deg, Mathf.Atan2(-at.x, -2000f) * Mathf.Rad2Deg);
-            aircraft.AutoPilot.vsTarget = at.z < 1000f && at.y < 10f ? -1f : Mathf.Clamp(-4.5f - 0.03f * (at.y - 0.052f * at.z), -6f, 10f);
+            aircraft.AutoPilot.vsTarget = Mathf.Clamp(-4.5f - 0.03f * (at.y - 0.052f * at.z), -6f, 10f);
         };
         pilot();
         aircraft.AutoPilot.spdTarget = 85f;
