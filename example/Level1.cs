@@ -254,7 +254,7 @@ public static partial class Scenes
         }
 
         // The nose wheel carries about a tenth of the weight, each main wheel about a third.
-        aircraft.goWheelFront = Wheel(go, "WheelFront", new Vector3(0f, -2f, 8f), 1000000f, 30000f);
+        aircraft.goWheelFront = Wheel(go, "WheelFront", new Vector3(0f, -2f, 8f), 1000000f, 120000f);
         aircraft.goWheelBack = Wheel(go, "WheelBack", new Vector3(0f, -2f, -1f), 3000000f, 200000f);
         aircraft.goWheelLeft = Wheel(go, "WheelLeft", new Vector3(-3f, -2f, -1f), 3000000f, 200000f);
         aircraft.goWheelRight = Wheel(go, "WheelRight", new Vector3(3f, -2f, -1f), 3000000f, 200000f);
@@ -281,7 +281,10 @@ public static partial class Scenes
         // The hull's colliders reach down to 1 m above the wheels' contact, so that only a landing
         // without the wheels, or a tail strike past 20 degrees, touches the ground: the physical one
         // and the trigger whose contacts Collisione reads. The nose's trigger meets hoops and zones.
-        Hull(NewChild(go, "Colliders_Physic"), false);
+        // The physical one holds the wings too, 34 m across, so that the body rolls as hard as an airliner.
+        BoxCollider wings = Hull(NewChild(go, "Colliders_Physic"), false).gameObject.AddComponent<BoxCollider>();
+        wings.center = new Vector3(0f, 0.5f, 1f);
+        wings.size = new Vector3(34f, 0.5f, 5f);
         Hull(NewChild(go, "Colliders_Trigger", typeof(Collisione)), true);
         GameObject nose = NewChild(go, "NoseTrigger");
         nose.transform.localPosition = new Vector3(0f, 0f, 10f);

@@ -25,11 +25,12 @@ public class ChallengeTriggerTests : LevelTest
 
     /// <summary>
     /// Onto the runway axis and down its 3° glide path to the threshold on the autopilot (gear and
-    /// flaps down, 85 m/s), steering at the axis 1 km ahead, on the runway's heading from 25 m up,
-    /// and a flare 15 m up to 1 m/s down.
+    /// flaps down, the throttle held for overStall times the stall speed, as the speed hold swings it),
+    /// steering at the axis 1 km ahead, on the runway's heading from 25 m up, and a flare from 12 m
+    /// up that slows the descent to 1 m/s at the wheels.
     /// True once the wheels touch.
     /// </summary>
-    static bool Approach(LevelScene level)
+    static bool Approach(LevelScene level, float overStall = 1.3f)
     {
         Aircraft a = level.Aircraft;
         InputManager im = InputManager.ActiveInputManager;
@@ -37,16 +38,14 @@ public class ChallengeTriggerTests : LevelTest
         float slope = Mathf.Tan(RW_ReferencePoint.GlidePath * Mathf.Deg2Rad);
         im.AnimLandingGearDown();
         im.Flaps = 40f;
-        a.AutoPilot.spdTarget = 85f;
-        im.setAutoPilot_SPD_On(true);
         im.setAutoPilot_HDG_On(true);
         im.setAutoPilot_VS_On(true);
         return level.RunUntil(() =>
         {
             Vector3 p = runway.InverseTransformPoint(a.transform.position);
-            float closing = runway.InverseTransformDirection(a.GetComponent<Rigidbody>().velocity).z;
             a.AutoPilot.hdgTarget = runway.eulerAngles.y + (p.y < 25f ? 180f : Mathf.Atan2(-p.x, -1000f) * Mathf.Rad2Deg);
-            a.AutoPilot.vsTarget = p.y < 15f ? -1f : closing * slope + Mathf.Clamp((p.z * slope - p.y) * 0.1f, -1.5f, 1.5f);
+            im.Potenza = Mathf.Clamp01(0.3f + 0.05f * (overStall * a.StallSpeed - a.Velocita));
+            a.AutoPilot.vsTarget = p.y < 12f ? -1f - 0.3f * p.y : -overStall * a.StallSpeed * slope + Mathf.Clamp((p.z * slope - p.y) * 0.1f, -1.5f, 1.5f);
             return a.Stato != eAereoState.INVOLO;
         }, 150f);
     }
@@ -122,15 +121,15 @@ public class ChallengeTriggerTests : LevelTest
     [Fact]
     public void AStopHereChallengeTimesTheStopInTheZoneAtTheRunwayEnd()
     {
-        // Stop here at LXGB: land, roll on a quarter of the power and stop on the reversers where
+        // Stop here at LXGB: land fast, roll on 0.4 of the power and stop on the reversers where
         // the stopping distance reaches the zone.
         LevelScene level = Boot(6, 0);
         Aircraft a = level.Aircraft;
         Transform zone = GameObject.Find("StopHere0(Clone)").transform;
-        Assert.True(Approach(level));
+        Assert.True(Approach(level, 1.5f));
         InputManager im = InputManager.ActiveInputManager;
         im.setAutoPilot_SPD_On(false);
-        im.Potenza = 0.25f;
+        im.Potenza = 0.4f;
         Assert.False(StopZoneDetector.aircraftIsInside);
         level.RunUntil(() => HoldTheAxis(level) || Vector3.Distance(zone.position, a.transform.position) < a.Velocity.sqrMagnitude / 14f, 60f);
         im.Inversori = 1f;

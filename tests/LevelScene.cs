@@ -88,8 +88,9 @@ public sealed class LevelScene
 
     /// <summary>
     /// From a catalogue approach (on the runway axis, on its 3° glide path), flies that path on the
-    /// autopilot (gear and flaps down, 85 m/s, 4.5 m/s down) and flares 10 m over the threshold to
-    /// 1 m/s down, since a firmer touch bounces off the wheel springs. True once the wheels touch.
+    /// autopilot (gear and flaps down, 1.3 times the stall speed, 4.5 m/s down) and flares from 25 m
+    /// over the threshold, slowing the descent to 1 m/s at the wheels, since a firmer touch bounces off
+    /// the wheel springs. True once the wheels touch.
     /// </summary>
     public bool LandStraightIn()
     {
@@ -100,14 +101,15 @@ public sealed class LevelScene
         im.Flaps = 40f;
         a.AutoPilot.hdgTarget = a.transform.eulerAngles.y;
         im.setAutoPilot_HDG_On(true);
-        a.AutoPilot.spdTarget = 85f;
         im.setAutoPilot_SPD_On(true);
-        a.AutoPilot.vsTarget = -4.5f;
         im.setAutoPilot_VS_On(true);
-        if (!RunUntil(() => a.transform.position.y < threshold + 10f, 150f))
-            return false;
-        a.AutoPilot.vsTarget = -1f;
-        return RunUntil(() => a.Stato != eAereoState.INVOLO, 30f);
+        return RunUntil(() =>
+        {
+            float height = a.transform.position.y - threshold;
+            a.AutoPilot.spdTarget = 1.3f * a.StallSpeed;
+            a.AutoPilot.vsTarget = height < 25f ? -1f - 0.15f * height : -4.5f;
+            return a.Stato != eAereoState.INVOLO;
+        }, 180f);
     }
 }
 

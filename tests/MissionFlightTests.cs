@@ -215,7 +215,7 @@ public class MissionFlightTests : LevelTest
     }
 
     [Fact]
-    public void AFailedGearIsRepairedThroughTheGearSwitchAndTheMissionGoesOnToItsLanding()
+    public void AFailedGearIsRepairedThroughTheGearSwitchAndTheMissionWon()
     {
         PlayBox play = PlayBox.GetMission(0, 3);
         LevelScene level = LevelScene.Boot(play);
@@ -224,7 +224,7 @@ public class MissionFlightTests : LevelTest
         Aircraft aircraft = level.Aircraft;
         DamagesManager damage = aircraft.damageManager;
         // On the autopilot at 85 m/s, its track steered for the runway's axis 2 km ahead, up to the 3° glide
-        // path and down along it.
+        // path and down along it, flaring 10 m over the runway.
         Transform runway = mission.MissionReferencePoint;
         Vector3 last = runway.InverseTransformPoint(aircraft.transform.position);
         System.Action pilot = () =>
@@ -234,7 +234,7 @@ public class MissionFlightTests : LevelTest
             last = at;
             if (track.z < 0f)
                 aircraft.AutoPilot.hdgTarget = aircraft.transform.eulerAngles.y + Mathf.DeltaAngle(Mathf.Atan2(track.x, track.z) * Mathf.Rad2Deg, Mathf.Atan2(-at.x, -2000f) * Mathf.Rad2Deg);
-            aircraft.AutoPilot.vsTarget = Mathf.Clamp(-4.5f - 0.03f * (at.y - 0.052f * at.z), -6f, 10f);
+            aircraft.AutoPilot.vsTarget = at.z < 1000f && at.y < 10f ? -1f : Mathf.Clamp(-4.5f - 0.03f * (at.y - 0.052f * at.z), -6f, 10f);
         };
         pilot();
         aircraft.AutoPilot.spdTarget = 85f;
@@ -269,5 +269,15 @@ public class MissionFlightTests : LevelTest
         }
         At<LevelStep_ELLandingAirbaseTutorial>(level, 30f, pilot);
         Assert.False(damage.gear.isCurrentyDamaged);
+        Assert.True(level.RunUntil(() => { pilot(); return aircraft.Stato != eAereoState.INVOLO; }, 300f));
+        Assert.Equal("TNCM", aircraft.AtterratoIn);
+        // Spoilers out before full reverse, or the reversers' thrust lifts it off again.
+        Controls.Airbrake = 1f;
+        Controls.Potenza = 1f;
+        Controls.Inversori = 1f;
+        Assert.True(level.RunUntil(() => aircraft.Stato == eAereoState.ATTERRATOBASE, 60f));
+        Controls.Potenza = 0f;
+        EndsInWin(level, 30f);
+        Assert.True(play.mission.success);
     }
 }

@@ -119,9 +119,7 @@ namespace UnityEngine
             // The sideways grip acts at once, as an impulse that stops the slip at the contact (the
             // body's effective mass there, with its turn), so the wheels after it see the result.
             float maxSide = load * sidewaysFriction.stiffness * dt;
-            Vector3 arm = Vector3.Cross(ray.point - rb.worldCenterOfMass, side);
-            float effective = rb.mass / (1f + arm.sqrMagnitude);
-            rb.ApplyImpulseAtPosition(side * Mathf.Clamp(-vSide * effective, -maxSide, maxSide), ray.point);
+            rb.ApplyImpulseAtPosition(side * Mathf.Clamp(-vSide * rb.EffectiveMass(ray.point, side), -maxSide, maxSide), ray.point);
 
             rb.AddForceAtPosition(up * load + forward * longitudinal, ray.point);
         }

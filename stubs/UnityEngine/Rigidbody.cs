@@ -1,4 +1,4 @@
-// Stand-in for Unity's Rigidbody: integrates gravity, forces, torques, drag and velocities on each fixed step and moves the transform (plain physics; uniform inertia of mass x 1 m^2 about every axis).
+// Stand-in for Unity's Rigidbody: integrates gravity, forces, torques, drag and velocities on each fixed step and moves the transform (plain physics; the inertia about the body's own axes comes from its solid box colliders, as the engine derives it from the colliders).
 using System;
 
 namespace UnityEngine
@@ -16,6 +16,10 @@ namespace UnityEngine
         Vector3 m_ExplosionPoint;
         float m_ExplosionForce, m_ExplosionRadius;
         bool m_Explosion;
+
+        // Inertia per kilogram about the body's own axes, worked out on the first step that needs it.
+        Vector3 m_UnitInertia;
+        bool m_InertiaKnown;
 
         // Pose computed by the last step, written by WritePose.
         Vector3 m_NewPosition;
@@ -125,11 +129,52 @@ namespace UnityEngine
             m_Torque += Vector3.Cross(position - worldCenterOfMass, force);
         }
 
-        // Changes the velocities at once (inertia of mass x 1 m^2, as Integrate uses).
+        // Changes the velocities at once.
         internal void ApplyImpulseAtPosition(Vector3 impulse, Vector3 position)
         {
             m_Velocity += impulse / m_Mass;
-            m_AngularVelocity += Vector3.Cross(position - worldCenterOfMass, impulse) / m_Mass;
+            m_AngularVelocity += AngularChange(Vector3.Cross(position - worldCenterOfMass, impulse));
+        }
+
+        // The mass the body puts up against a push along direction (a unit vector) at position, with the turn it takes.
+        internal float EffectiveMass(Vector3 position, Vector3 direction)
+        {
+            Vector3 arm = Vector3.Cross(position - worldCenterOfMass, direction);
+            return 1f / (1f / m_Mass + Vector3.Dot(arm, AngularChange(arm)));
+        }
+
+        // The change of angular velocity an angular impulse (world axes) makes.
+        Vector3 AngularChange(Vector3 angularImpulse)
+        {
+            Vector3 local = Quaternion.Inverse(transform.rotation) * angularImpulse;
+            Vector3 inertia = UnitInertia() * m_Mass;
+            return transform.rotation * new Vector3(local.x / inertia.x, local.y / inertia.y, local.z / inertia.z);
+        }
+
+        // Each solid box collider of the body is a box of even density holding its share of the mass by its
+        // volume; its inertia about the body's axes is taken about the centre of mass. A body with none
+        // has 1 m^2 about every axis.
+        Vector3 UnitInertia()
+        {
+            if (m_InertiaKnown) return m_UnitInertia;
+            m_InertiaKnown = true;
+            m_UnitInertia = new Vector3(1f, 1f, 1f);
+            Transform tr = transform;
+            float total = 0f;
+            Vector3 sum = Vector3.zero;
+            foreach (BoxCollider box in GetComponentsInChildren<BoxCollider>(true))
+            {
+                if (box.isTrigger || box.attachedBody != this) continue;
+                Vector3 scale = box.transform.lossyScale, size = new Vector3(box.size.x * scale.x, box.size.y * scale.y, box.size.z * scale.z);
+                float volume = Math.Abs(size.x * size.y * size.z);
+                Vector3 c = tr.InverseTransformPoint(box.transform.TransformPoint(box.center)) - centerOfMass;
+                sum += volume * new Vector3((size.y * size.y + size.z * size.z) / 12f + c.y * c.y + c.z * c.z,
+                    (size.x * size.x + size.z * size.z) / 12f + c.x * c.x + c.z * c.z,
+                    (size.x * size.x + size.y * size.y) / 12f + c.x * c.x + c.y * c.y);
+                total += volume;
+            }
+            if (total > 1e-9f) m_UnitInertia = sum / total;
+            return m_UnitInertia;
         }
 
         void ClearAccumulators()
@@ -163,9 +208,8 @@ namespace UnityEngine
                 }
             }
 
-            float inertia = m_Mass; // mass x 1 m^2, the same about every axis
             m_Velocity += (Physics.gravity + m_Force / m_Mass + m_Acceleration) * dt + m_Impulse / m_Mass + m_VelocityChange;
-            m_AngularVelocity += (m_Torque / inertia + m_AngularAcceleration) * dt + m_AngularImpulse / inertia + m_AngularVelocityChange;
+            m_AngularVelocity += AngularChange(m_Torque * dt + m_AngularImpulse) + m_AngularAcceleration * dt + m_AngularVelocityChange;
             ClearAccumulators();
 
             m_Velocity *= Math.Max(0f, 1f - dt * drag);
