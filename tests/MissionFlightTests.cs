@@ -35,6 +35,16 @@ public class MissionFlightTests : LevelTest
         Manager.instance.getControl(control).SendMessage("OnClick");
     }
 
+    /// <summary>On the runway: full power on the reversers to a stop, then on to the Win summary.</summary>
+    static void StopsOnTheReversersAndWins(LevelScene level)
+    {
+        Controls.Potenza = 1f;
+        Controls.Inversori = 1f;
+        Assert.True(level.RunUntil(() => level.Aircraft.Stato == eAereoState.ATTERRATOBASE, 60f));
+        Controls.Potenza = 0f;
+        EndsInWin(level, 30f);
+    }
+
     /// <summary>After the last step the end countdown leads to Win; the player skips to the summary.</summary>
     static void EndsInWin(LevelScene level, float seconds)
     {
@@ -127,11 +137,7 @@ public class MissionFlightTests : LevelTest
         Assert.Equal(play.mission.airport.Ident, aircraft.AtterratoIn);
         Assert.IsType<LevelStep_ELLandingStopTutorial>(mission.CurrentStep);
         // No airbrake: the reversers stop it.
-        Controls.Potenza = 1f;
-        Controls.Inversori = 1f;
-        Assert.True(level.RunUntil(() => aircraft.Stato == eAereoState.ATTERRATOBASE, 60f));
-        Controls.Potenza = 0f;
-        EndsInWin(level, 30f);
+        StopsOnTheReversersAndWins(level);
 
         Assert.True(play.mission.success);
         Assert.Equal(1, PlayerPrefs.GetInt("el_mission_0302_Success"));
@@ -273,11 +279,7 @@ public class MissionFlightTests : LevelTest
         Assert.Equal("TNCM", aircraft.AtterratoIn);
         // Spoilers out before full reverse, or the reversers' thrust lifts it off again.
         Controls.Airbrake = 1f;
-        Controls.Potenza = 1f;
-        Controls.Inversori = 1f;
-        Assert.True(level.RunUntil(() => aircraft.Stato == eAereoState.ATTERRATOBASE, 60f));
-        Controls.Potenza = 0f;
-        EndsInWin(level, 30f);
+        StopsOnTheReversersAndWins(level);
         Assert.True(play.mission.success);
     }
 }

@@ -165,7 +165,7 @@ namespace UnityEngine
             foreach (BoxCollider box in GetComponentsInChildren<BoxCollider>(true))
             {
                 if (box.isTrigger || box.attachedBody != this) continue;
-                Vector3 scale = box.transform.lossyScale, size = new Vector3(box.size.x * scale.x, box.size.y * scale.y, box.size.z * scale.z);
+                Vector3 size = Vector3.Scale(box.size, box.transform.lossyScale);
                 float volume = Math.Abs(size.x * size.y * size.z);
                 Vector3 c = tr.InverseTransformPoint(box.transform.TransformPoint(box.center)) - centerOfMass;
                 sum += volume * new Vector3((size.y * size.y + size.z * size.z) / 12f + c.y * c.y + c.z * c.z,
