@@ -23,33 +23,6 @@ public class ChallengeTriggerTests : LevelTest
         return level;
     }
 
-    /// <summary>
-    /// Onto the runway axis and down its 3° glide path to the threshold on the autopilot (gear and
-    /// flaps down, the throttle held for overStall times the stall speed, as the speed hold swings it),
-    /// steering at the axis 1 km ahead, on the runway's heading from 25 m up, and a flare from 12 m
-    /// up that slows the descent to 1 m/s at the wheels.
-    /// True once the wheels touch.
-    /// </summary>
-    static bool Approach(LevelScene level, float overStall = 1.3f)
-    {
-        Aircraft a = level.Aircraft;
-        InputManager im = InputManager.ActiveInputManager;
-        Transform runway = level.Level.MissionReferencePoint; // on the threshold, looking out along the approach
-        float slope = Mathf.Tan(RW_ReferencePoint.GlidePath * Mathf.Deg2Rad);
-        im.AnimLandingGearDown();
-        im.Flaps = 40f;
-        im.setAutoPilot_HDG_On(true);
-        im.setAutoPilot_VS_On(true);
-        return level.RunUntil(() =>
-        {
-            Vector3 p = runway.InverseTransformPoint(a.transform.position);
-            a.AutoPilot.hdgTarget = runway.eulerAngles.y + (p.y < 25f ? 180f : Mathf.Atan2(-p.x, -1000f) * Mathf.Rad2Deg);
-            im.Potenza = Mathf.Clamp01(0.3f + 0.05f * (overStall * a.StallSpeed - a.Velocita));
-            a.AutoPilot.vsTarget = p.y < 12f ? -1f - 0.3f * p.y : -overStall * a.StallSpeed * slope + Mathf.Clamp((p.z * slope - p.y) * 0.1f, -1.5f, 1.5f);
-            return a.Stato != eAereoState.INVOLO;
-        }, 150f);
-    }
-
     /// <summary>On the wheels: the device tilted to roll along the runway axis (tilted left, it turns left).</summary>
     static bool HoldTheAxis(LevelScene level)
     {
@@ -87,7 +60,7 @@ public class ChallengeTriggerTests : LevelTest
     {
         LevelScene level = Boot(0, 1);
         Transform target = GameObject.Find("TargetCylinder(Clone)").transform;
-        Assert.True(Approach(level));
+        Assert.True(level.LandStraightIn());
         Vector3 touchdown = level.Aircraft.transform.position - target.position;
         StopAndEnd(level);
 
@@ -106,7 +79,7 @@ public class ChallengeTriggerTests : LevelTest
         LevelScene level = Boot(1, 3);
         FlyPathCollider[] hoops = Object.FindObjectsOfType<FlyPathCollider>().OrderBy(h => h.transform.parent.parent.name).ToArray();
         Assert.Equal(15, hoops.Length);
-        Assert.True(Approach(level));
+        Assert.True(level.LandStraightIn());
         string[] left = hoops.Where(h => h != null).Select(h => h.transform.parent.parent.name).ToArray();
         Assert.Equal(new[] { "00", "01", "02", "03", "04", "05", "06", "07", "08" }, left);
         StopAndEnd(level);
@@ -126,7 +99,7 @@ public class ChallengeTriggerTests : LevelTest
         LevelScene level = Boot(6, 0);
         Aircraft a = level.Aircraft;
         Transform zone = GameObject.Find("StopHere0(Clone)").transform;
-        Assert.True(Approach(level, 1.5f));
+        Assert.True(level.LandStraightIn(1.5f));
         InputManager im = InputManager.ActiveInputManager;
         im.setAutoPilot_SPD_On(false);
         im.Potenza = 0.4f;

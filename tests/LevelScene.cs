@@ -87,27 +87,28 @@ public sealed class LevelScene
     }
 
     /// <summary>
-    /// From a catalogue approach (on the runway axis, on its 3° glide path), flies that path on the
-    /// autopilot (gear and flaps down, 1.3 times the stall speed, 4.5 m/s down) and flares from 25 m
-    /// over the threshold, slowing the descent to 1 m/s at the wheels, since a firmer touch bounces off
-    /// the wheel springs. True once the wheels touch.
+    /// Onto the runway axis and down its 3° glide path to the threshold on the autopilot (gear and
+    /// flaps down, the throttle held for overStall times the stall speed, as the speed hold swings it),
+    /// steering at the axis 1 km ahead, on the runway's heading from 25 m up, and a flare from 12 m
+    /// up that slows the descent to 1 m/s at the wheels, since a firmer touch bounces off the wheel
+    /// springs. True once the wheels touch.
     /// </summary>
-    public bool LandStraightIn()
+    public bool LandStraightIn(float overStall = 1.3f)
     {
         Aircraft a = Aircraft;
         InputManager im = InputManager.ActiveInputManager;
-        float threshold = Level.MissionReferencePoint.position.y;
+        Transform runway = Level.MissionReferencePoint; // on the threshold, looking out along the approach
+        float slope = Mathf.Tan(RW_ReferencePoint.GlidePath * Mathf.Deg2Rad);
         im.AnimLandingGearDown();
         im.Flaps = 40f;
-        a.AutoPilot.hdgTarget = a.transform.eulerAngles.y;
         im.setAutoPilot_HDG_On(true);
-        im.setAutoPilot_SPD_On(true);
         im.setAutoPilot_VS_On(true);
         return RunUntil(() =>
         {
-            float height = a.transform.position.y - threshold;
-            a.AutoPilot.spdTarget = 1.3f * a.StallSpeed;
-            a.AutoPilot.vsTarget = height < 25f ? -1f - 0.15f * height : -4.5f;
+            Vector3 p = runway.InverseTransformPoint(a.transform.position);
+            a.AutoPilot.hdgTarget = runway.eulerAngles.y + (p.y < 25f ? 180f : Mathf.Atan2(-p.x, -1000f) * Mathf.Rad2Deg);
+            im.Potenza = Mathf.Clamp01(0.3f + 0.05f * (overStall * a.StallSpeed - a.Velocita));
+            a.AutoPilot.vsTarget = p.y < 12f ? -1f - 0.3f * p.y : -overStall * a.StallSpeed * slope + Mathf.Clamp((p.z * slope - p.y) * 0.1f, -1.5f, 1.5f);
             return a.Stato != eAereoState.INVOLO;
         }, 180f);
     }
