@@ -182,8 +182,13 @@ public static partial class Scenes
     {
         foreach (MenuView view in views)
         {
-            if (view is MenuViewInGame)
-                InGameEditors((MenuViewInGame)view);
+            MenuViewInGame inGame = view as MenuViewInGame;
+            if (inGame != null)
+            {
+                InGameEditors(inGame);
+                // Level.EnableSkip shows it.
+                inGame.SkipButton.SetActive(false);
+            }
             MenuViewStart start = view as MenuViewStart;
             if (start != null)
                 start.Background.gameObject.AddComponent<ScreenBlurInGame>().enabled = false;
@@ -194,10 +199,6 @@ public static partial class Scenes
                     NewChild(next.FastLandSelectionGroup.gameObject, "Level" + i, typeof(UIToggle));
                 next.ButtonPurchase.transform.parent = Child(next.gameObject, "BoxPurchase").transform;
             }
-            // Level.EnableSkip shows it.
-            MenuViewInGame inGame = view as MenuViewInGame;
-            if (inGame != null)
-                inGame.SkipButton.SetActive(false);
         }
     }
 
