@@ -100,6 +100,8 @@ public static partial class Scenes
             Key("KeyGear", KeyMapping.KeyMappingType.Gear, 0f), Key("KeyBrake", KeyMapping.KeyMappingType.Brake, 0f),
             Key("KeyRudderLeft", KeyMapping.KeyMappingType.Rudder, -0.5f), Key("KeyRudderRight", KeyMapping.KeyMappingType.Rudder, 0.5f));
         Transform panel1 = ((GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel1")).transform;
+        if (panel1.Find("KeyBinder") != null)
+            return; // the panel's prefab holds them since an earlier load
         KeyMapping[] switches = new KeyMapping[AircraftEngines];
         for (int i = 0; i < AircraftEngines; i++)
         {
@@ -143,11 +145,20 @@ public static partial class Scenes
         return FrameLoop.CreateSceneObject(name, false, components);
     }
 
+    /// <summary>The level prefab of the last load, released when the next load registers its own.</summary>
+    static GameObject levelPrefab;
+
+    /// <summary>
+    /// The chosen level's prefab at each load; the rest once a run, as the engine holds a project's
+    /// prefabs once (a reset of the frame loop clears them).
+    /// </summary>
     static void RegisterLevelPrefabs()
     {
         string level = Master.currentPlayBox.SelectedLevelName;
+        if (levelPrefab)
+            UnityEngine.Object.DestroyImmediate(levelPrefab);
         // Its inspector references stay unset (Ocean, missionTimer), as on the game's level prefabs.
-        GameObject levelPrefab = new GameObject(level);
+        levelPrefab = new GameObject(level);
         levelPrefab.SetActive(false);
         Level levelScript = (Level)levelPrefab.AddComponent(LevelClass ?? typeof(Level).Assembly.GetType(level));
         // Start values as the level prefabs hold them: engines running (the engine-start tutorial
@@ -160,6 +171,8 @@ public static partial class Scenes
         if (Array.IndexOf(RunwayStartLevels, level) >= 0)
             levelScript.StartCarrello = eGearState.DOWN;
         Resources.Register("Levels/" + level, levelPrefab);
+        if (Resources.Load("Aircrafts/Shared/Controls_Panel0") != null)
+            return;
 
         for (int i = 0; i < 6; i++)
             Resources.Register("Aircrafts/Shared/Controls_Panel" + i, Prefab("Controls_Panel" + i));

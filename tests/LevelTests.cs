@@ -99,4 +99,21 @@ public class LevelTests : LevelTest
             Assert.True(start.y > runway.position.y + 100f, play.PlayID + " not above the runway");
         }
     }
+
+    [Fact]
+    public void LevelsLoadedOneAfterAnotherLeaveTheEnginesObjectCountAsTheSecondLoadLeftIt()
+    {
+        int objects = 0, behaviours = 0;
+        for (int i = 0; i < 10; i++)
+        {
+            LevelScene.Boot(PlayBox.GetMission(0, i % 2));
+            if (i == 1)
+            {
+                objects = FrameLoop.s_Objects.Count;
+                behaviours = FrameLoop.s_Behaviours.Count;
+            }
+        }
+        Assert.Equal(objects, FrameLoop.s_Objects.Count);
+        Assert.Equal(behaviours, FrameLoop.s_Behaviours.Count);
+    }
 }
