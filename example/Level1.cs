@@ -104,7 +104,7 @@ public static partial class Scenes
         for (int i = 0; i < AircraftEngines; i++)
         {
             switches[i] = Key("KeyEngineSwitch" + (i + 1), KeyMapping.KeyMappingType.Switch, 0f);
-            switches[i].target = panel1.Find("EngineSwitch" + (i + 1)).gameObject;
+            switches[i].target = panel1.Find("EngineSwitch/EngineSwitch" + (i + 1)).gameObject;
             switches[i].target.AddComponent<BoxCollider>();
         }
         NewKeyBinder(panel1.gameObject, switches);
@@ -137,6 +137,15 @@ public static partial class Scenes
         return go;
     }
 
+    // Each with the hints its Evidence shows, hidden.
+    static GameObject Hinted(GameObject control, params string[] hints)
+    {
+        GameObject evidence = NewChild(control, "Evidence");
+        foreach (string hint in hints)
+            NewChild(evidence, hint).SetActive(false);
+        return control;
+    }
+
     /// <summary>A prefab: built inactive, so that nothing on it wakes until a copy is made.</summary>
     static GameObject Prefab(string name, params Type[] components)
     {
@@ -163,10 +172,11 @@ public static partial class Scenes
 
         for (int i = 0; i < 6; i++)
             Resources.Register("Aircrafts/Shared/Controls_Panel" + i, Prefab("Controls_Panel" + i));
-        // Panel 1 holds the engine switches.
+        // Panel 1 holds the engine switches, grouped under the control the lessons point at.
         GameObject panel1 = (GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel1");
+        GameObject engineSwitches = Hinted(NewChild(panel1, "EngineSwitch", typeof(SingleControlManager)), "click0");
         for (int i = 0; i < AircraftEngines; i++)
-            NewChild(panel1, "EngineSwitch" + (i + 1), typeof(SingleControlManager_Switch)).GetComponent<SingleControlManager_Switch>().engine = i;
+            NewChild(engineSwitches, "EngineSwitch" + (i + 1), typeof(SingleControlManager_Switch)).GetComponent<SingleControlManager_Switch>().engine = i;
         AutopilotKnobs((GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel3"));
         // Panel 4 holds the APU and anti-ice switches, panel 2 the gear switch with a repair button for each side.
         GameObject panel4 = (GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel4");
@@ -175,15 +185,9 @@ public static partial class Scenes
         GameObject gearSwitch = Hinted(NewChild((GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel2"), "GearSwitch", typeof(SingleControlManager)), "click0", "clickr");
         foreach (DamagesManager.GearInvolved side in new[] { DamagesManager.GearInvolved.Front, DamagesManager.GearInvolved.Right, DamagesManager.GearInvolved.Left })
             NewChild(gearSwitch, "Repair" + side, typeof(SingleControlManager_GearRepair)).GetComponent<SingleControlManager_GearRepair>().gear = side;
-        // Each with the hints its Evidence shows, hidden.
-        static GameObject Hinted(GameObject control, params string[] hints)
-        {
-            GameObject evidence = NewChild(control, "Evidence");
-            foreach (string hint in hints)
-                NewChild(evidence, hint).SetActive(false);
-            return control;
-        }
-        Resources.Register("Tutorials/Tutorial_GenericInfo", Prefab("Tutorial_GenericInfo", typeof(SingleControlManager)));
+        MissionControls();
+        // The notices shown outside the missions' steps: the gear key's above the gear speed (keyBinder).
+        Resources.Register("Tutorials/Tutorial_GenericInfo", Hinted(Prefab("Tutorial_GenericInfo", typeof(SingleControlManager)), "GearLimit"));
         // The campaign lessons' pointers, with the hints their steps show, and the flight path they draw.
         Resources.Register("Tutorials/Tutorial_Direction", Prefab("Tutorial_Direction", typeof(SingleControlManager)));
         Resources.Register("Tutorials/Tutorial_Engine_Start", Prefab("Tutorial_Engine_Start", typeof(SingleControlManager)));
@@ -334,11 +338,36 @@ public static partial class Scenes
         return panel;
     }
 
-    /// <summary>The autopilot panel's knobs, one for each mode, named after it.</summary>
+    /// <summary>The autopilot panel's knobs, one for each mode, named after it, with the hints to turn and to press it.</summary>
     static void AutopilotKnobs(GameObject panel)
     {
         foreach (GUI_AutopilotRotor.AutopilotMode mode in Enum.GetValues(typeof(GUI_AutopilotRotor.AutopilotMode)))
-            NewChild(panel, mode.ToString(), typeof(GUI_AutopilotRotor)).GetComponent<GUI_AutopilotRotor>().mode = mode;
+            Hinted(NewChild(panel, mode.ToString(), typeof(GUI_AutopilotRotor), typeof(SingleControlManager)), "rotation", "click0").GetComponent<GUI_AutopilotRotor>().mode = mode;
+    }
+
+    /// <summary>
+    /// The other controls the missions' steps point at, "{panel}_{name}", each with the hints they
+    /// show; the steps read the aircraft and the InputManager, not these controls.
+    /// </summary>
+    static void MissionControls()
+    {
+        string[][] controls =
+        {
+            new[] { "0", "Throttle", "up" },
+            new[] { "0", "Gear_And_AirBrakeBR", "brake" },
+            new[] { "1", "Engine3", "down" },
+            new[] { "2", "Flaps", "down", "up" },
+            new[] { "2", "Throttle", "up" },
+            new[] { "2", "PFD_Label_Speed", "pulse" },
+            new[] { "2", "Rudder", "slider" },
+            new[] { "2", "SimpleBrakeBR", "down" },
+            new[] { "4", "FuelPanel", "EvidenceQty", "EvidenceAsy", "EvidencePsiLeft" },
+            new[] { "4", "MoveFuel", "down" },
+            new[] { "4", "Pedana", "click0" },
+            new[] { "4", "Nose", "click0" },
+        };
+        foreach (string[] control in controls)
+            Hinted(NewChild((GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel" + control[0]), control[1], typeof(SingleControlManager)), control[2..]);
     }
 
     /// <summary>

@@ -128,6 +128,28 @@ public class CockpitTests : LevelTest
         Assert.Equal(eGearState.DOWN, aircraft.LandingGearState);
     }
 
+    [Fact]
+    public void TheGearKeyAboveTheGearSpeedLeavesTheGearUpAndShowsTheGearLimitNotice()
+    {
+        InputKeys.Load(true);
+        Master.InputKeyboard = true;
+        try
+        {
+            LevelScene level = Flying();
+            Assert.Equal(eGearState.UP, level.Aircraft.LandingGearState);
+            Assert.True(StateManager.ActiveStateManager.Speed >= 150f);
+            Input.SetKey(InputKeys.getKeyCodeOf("KeyGear"), true);
+            level.Run(0.1f);
+            Assert.Equal(eGearState.UP, level.Aircraft.LandingGearState);
+            GameObject notice = level.Level.SingleControls["Tutorial_GenericInfo"].gameObject;
+            Assert.True(notice.activeSelf && notice.transform.Find("Evidence/GearLimit").gameObject.activeSelf);
+        }
+        finally
+        {
+            Master.InputKeyboard = false;
+        }
+    }
+
     // ---------------------------------------------------------------- job 5: instruments and alarms
 
     [Fact]
