@@ -72,6 +72,7 @@ public class MissionFlightTests : LevelTest
         Assert.True(lesson.ControlPanels[1].activeSelf);
         Assert.Equal(1, lesson.SwitchR.SelectedIndex);
         At<LevelStep_EngineOneOn>(level, 30f);
+        Assert.True(Hinted("1_EngineSwitch", "click0"));
         Controls.setEngineSwitch(0, true);
         level.Run(0.1f);
         Assert.Equal(Engine.EngineState.Starting, engines[0].CurrentEngineState);
@@ -84,8 +85,10 @@ public class MissionFlightTests : LevelTest
         Assert.All(engines, e => Assert.Equal(Engine.EngineState.Started, e.CurrentEngineState));
         Press(lesson.SwitchR);
         At<LevelStep_FlapsDown>(level, 30f);
+        Assert.True(Hinted("2_Flaps", "down"));
         Controls.Flaps = 12.5f;
         At<LevelStep_ELThrottleUp>(level, 30f);
+        Assert.True(Hinted("2_Throttle", "up"));
         Controls.Potenza = 1f;
         At<LevelStep_TakeOff>(level, 30f);
         Assert.True(level.RunUntil(() => aircraft.Velocita > 85f, 30f));
@@ -103,6 +106,32 @@ public class MissionFlightTests : LevelTest
         Assert.True(MissionSummary.getMission(0, 1).success);
         // Taken off when asked: the lesson never had to catch up with an early take-off.
         Assert.DoesNotContain(lesson.Steps, s => s.message != null && s.message.text == "msg_mss_01_selftakeoff");
+        Assert.False(Logged("non trovato nel dizionario controlli"));
+    }
+
+    [Fact]
+    public void TheAutopilotLessonPointsAtTheKnobItNames()
+    {
+        LevelScene level = LevelScene.Boot(PlayBox.GetMission(5, 2));
+        level.StartMission();
+        At<LevelStep_TakeOff>(level, 30f);
+        Controls.Potenza = 1f;
+        Assert.True(level.RunUntil(() => level.Aircraft.Velocita > 85f, 30f));
+        LevelScene.Tilt(-15f, 0f);
+        At<LevelStep_GearUp>(level, 60f);
+        // Climbing away on the autopilot.
+        LevelScene.Tilt(0f, 0f);
+        level.Aircraft.AutoPilot.hdgTarget = level.Aircraft.transform.eulerAngles.y;
+        level.Aircraft.AutoPilot.vsTarget = 5f;
+        Controls.setAutoPilot_HDG_On(true);
+        Controls.setAutoPilot_VS_On(true);
+        Controls.AnimLandingGearUp();
+        At<LevelStep_FlapsDown>(level, 30f);
+        Controls.Flaps = 40f;
+        At<LevelStep_Autopilot_ALT>(level, 30f);
+        Assert.Equal(3, level.Level.CurrentPanelIndex);
+        Assert.True(Hinted("3_ALT", "rotation"));
+        Assert.False(Logged("non trovato nel dizionario controlli"));
     }
 
     [Fact]
