@@ -194,6 +194,7 @@ public static partial class Scenes
         Resources.Register("Tutorials/Tutorial_Roll_And_Pitch", rollAndPitch);
         Resources.Register("Scene/NavigationManagerTutorial", Prefab("NavigationManagerTutorial"));
         RegisterChallengePrefabs();
+        RegisterMissionPrefabs();
         // The weather effects follow the aircraft below the clouds.
         foreach (string effect in new[] { "Rain", "Storm", "Snow" })
             Resources.Register("Scene/" + effect, Prefab(effect, typeof(ParticleSystem), typeof(AudioSource), typeof(RainFollow)));

@@ -48,7 +48,7 @@ public sealed class LevelScene
 
     /// <summary>
     /// The level state of a new process: no aircraft of another test subscribed to the pause, no
-    /// level, not paused, no replay, in the menus, no play chosen.
+    /// level, not paused, no replay, in the menus, no play chosen, no runway of an earlier world.
     /// </summary>
     internal static void Reset()
     {
@@ -59,6 +59,7 @@ public sealed class LevelScene
         Master.GameState = eGameState.MENU;
         Master.currentPlayBox = null;
         Scenes.LevelClass = null;
+        RW_ILS.AllILSs.Clear();
     }
 
     public Level Level { get { return Level.ActiveLevel; } }

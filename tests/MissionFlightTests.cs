@@ -282,4 +282,61 @@ public class MissionFlightTests : LevelTest
         StopsOnTheReversersAndWins(level);
         Assert.True(play.mission.success);
     }
+
+    [Fact]
+    public void EachMissionTheCampaignListsLoadsItsWorldAndPlays()
+    {
+        var failed = new System.Collections.Generic.List<string>();
+        // The scenarios' missions as the campaign menu lists them (ScenarioMenuCampaign).
+        for (int scenario = 0; scenario < ProductScenarioInformations.getCampaignInformations().Length; scenario++)
+            foreach (MissionSummary mission in MissionSummary.getMissions(scenario))
+            {
+                FrameLoop.Reset();
+                LevelScene level = LevelScene.Boot(PlayBox.GetMission(scenario, mission.missionIndex));
+                level.Run(3f);
+                string exception = FrameLoop.Logs.Find(l => l.Contains("Exception"));
+                if (level.View.name == "LoadingTerrain" || !level.Level.Started || exception != null)
+                    failed.Add(mission.missionId + " " + level.View.name + " " + exception);
+            }
+        Assert.Empty(failed);
+    }
+
+    [Fact]
+    public void TheMissionsMeetTheObjectsTheyAddToTheWorld()
+    {
+        // 0204: the wreck lies on the threshold of the mission runway.
+        LevelScene level = LevelScene.Boot(PlayBox.GetMission(2, 4));
+        Vector3 wreck = GameObject.Find("Crash(Clone)").transform.position - level.Level.MissionReferencePoint.position;
+        Assert.True((wreck - Vector3.up * 0.75f).magnitude < 0.01f);
+
+        // 0600: taxied into its loading zone, which the mission hides once reached.
+        level = LevelScene.Boot(PlayBox.GetMission(6, 0));
+        Level mission = level.Level;
+        int reach = mission.Steps.FindIndex(s => s is LevelStep_ReachZone);
+        Controls.Potenza = 0.1f;
+        Assert.True(level.RunUntil(() => StopZoneDetector.aircraftIsInside, 60f));
+        Controls.Potenza = 0f;
+        Controls.Airbrake = 1f;
+        Assert.True(level.RunUntil(() => mission.CurrentStepIndex > reach + 1, 60f));
+        Assert.Equal("ZonaA", StopZoneDetector.currentZoneTag);
+        Assert.False(StopZoneDetector.zoneDetector.GetComponent<Renderer>().enabled);
+
+        // 0602: the net is the "rete" that brakes a slow aircraft, which goes on unharmed.
+        level = LevelScene.Boot(PlayBox.GetMission(6, 2));
+        Transform net = GameObject.Find("Rete").transform.Find("rete");
+        level.Aircraft.SetPosition(net.position);
+        level.Aircraft.RigidBody.velocity = level.Aircraft.transform.forward * 50f;
+        level.Run(1f);
+        Assert.True(net.GetComponent<BoxCollider>().isTrigger);
+        Assert.Equal(eAereoState.INVOLO, level.Aircraft.Stato);
+
+        // 0603: the landing traffic sets off from over the threshold out along the approach, coming down, the controls off meanwhile.
+        level = LevelScene.Boot(PlayBox.GetMission(6, 3));
+        Transform traffic = Object.FindObjectOfType<AircraftSimulate>().transform;
+        Vector3 start = traffic.position;
+        level.Run(2f);
+        Assert.True(Vector3.Dot(traffic.position - start, level.Level.MissionReferencePoint.forward) > 100f);
+        Assert.True(traffic.position.y < start.y);
+        Assert.True(level.Aircraft.ControlsDisabled);
+    }
 }
