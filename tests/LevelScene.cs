@@ -48,7 +48,8 @@ public sealed class LevelScene
 
     /// <summary>
     /// The level state of a new process: no aircraft of another test subscribed to the pause, no
-    /// level, not paused, no replay, in the menus, no play chosen, no runway of an earlier world.
+    /// level, not paused, no replay, in the menus, no play chosen, no runway or
+    /// stop zone of an earlier world.
     /// </summary>
     internal static void Reset()
     {
@@ -60,6 +61,8 @@ public sealed class LevelScene
         Master.currentPlayBox = null;
         Scenes.LevelClass = null;
         RW_ILS.AllILSs.Clear();
+        StopZoneDetector.aircraftIsInside = false;
+        StopZoneDetector.currentZoneTag = string.Empty;
     }
 
     public Level Level { get { return Level.ActiveLevel; } }

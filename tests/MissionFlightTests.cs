@@ -314,11 +314,10 @@ public class MissionFlightTests : LevelTest
         Level mission = level.Level;
         int reach = mission.Steps.FindIndex(s => s is LevelStep_ReachZone);
         Controls.Potenza = 0.1f;
-        Assert.True(level.RunUntil(() => StopZoneDetector.aircraftIsInside, 60f));
+        Assert.True(level.RunUntil(() => StopZoneDetector.aircraftIsInside && StopZoneDetector.currentZoneTag == "ZonaA", 60f));
         Controls.Potenza = 0f;
         Controls.Airbrake = 1f;
         Assert.True(level.RunUntil(() => mission.CurrentStepIndex > reach + 1, 60f));
-        Assert.Equal("ZonaA", StopZoneDetector.currentZoneTag);
         Assert.False(StopZoneDetector.zoneDetector.GetComponent<Renderer>().enabled);
 
         // 0602: the net is the "rete" that brakes a slow aircraft, which goes on unharmed.
