@@ -236,6 +236,11 @@ public static partial class Scenes
         if (drag != null) drag.SetValue(aircraft, new float[] { 95f, 100f, 120f, 140f, 160f });
         // Pitch rate change per second of full stick on the ground (VelocityChange), rad/s.
         aircraft.TakeOffTorque = 0.2f;
+        // Wheel brakes: at idle each main wheel's brake torque is (10 + 0.35/v²) x 0.75 (spoilers in)
+        // x (1 - 0.85 x tank ratio) x GearBrake x 1e-9 N m; on the two main wheels' 0.5 m radius,
+        // at half tank, 8.7e12 gives 2 x 7.5 x 0.575 x 8700 / 0.5 = 150 kN, 3 m/s² on the 50 t: an
+        // airliner's medium autobrake, which stops a landing roll without reversers on a long runway.
+        aircraft.GearBrake = 8.7e12f;
         aircraft.steeringCurve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(100f, 0.1f));
 
         Transform engines = aircraft.goEngineManager.transform;
@@ -278,9 +283,11 @@ public static partial class Scenes
             defuel.gameObject.AddComponent<AudioSource>();
         }
 
-        // The hull's colliders reach down to 1 m above the wheels' contact, so that only a landing
-        // without the wheels, or a tail strike past 20 degrees, touches the ground: the physical one
-        // and the trigger whose contacts Collisione reads. The nose's trigger meets hoops and zones.
+        // The hull's colliders reach down to 1 m above the wheels' centres, which stay above the ground
+        // while a wheel touches it, and end 2 m past the nose wheel and 4 m behind the main wheels: at
+        // any attitude and suspension travel of a landing on the wheels (to 26° nose down, 14° nose up;
+        // the wings' tips to 9° of bank) only a landing without the wheels, or a tail strike, touches
+        // the ground: the physical one and the trigger whose contacts Collisione reads. The nose's trigger meets hoops and zones.
         // The physical one holds the wings too, 34 m across, so that the body rolls as hard as an airliner.
         BoxCollider wings = Hull(NewChild(go, "Colliders_Physic"), false).gameObject.AddComponent<BoxCollider>();
         wings.center = new Vector3(0f, 0.5f, 1f);

@@ -167,6 +167,7 @@ public static partial class Scenes
         loading.startPanelManager.gameObject.SetActive(false);
         for (int i = 0; i < 6; i++)
             NewChild(loading.FastLandSelectionGroup.gameObject, "Level" + i, typeof(UIToggle), typeof(UIButtonKeysE));
+        LevelToggles(loading.FastLandSelectionGroup, loading, 1);
         KeyLinks(loading.startButton.gameObject, loading.backButton.gameObject);
         loading.ButtonPurchase.transform.parent = Child(go, "BoxPurchase").transform;
         // As in the scene, it is active when the scene loads, so that its fade hides it at once.
@@ -197,8 +198,22 @@ public static partial class Scenes
             {
                 for (int i = 0; i < 6; i++)
                     NewChild(next.FastLandSelectionGroup.gameObject, "Level" + i, typeof(UIToggle));
+                LevelToggles(next.FastLandSelectionGroup, next, 2);
                 next.ButtonPurchase.transform.parent = Child(next.gameObject, "BoxPurchase").transform;
             }
+        }
+    }
+
+    /// <summary>
+    /// The damage-level toggles under a fast landing's selection group: one radio group, each change
+    /// handed to the view's FastLandLevelChangeLevel, as the scene wires them.
+    /// </summary>
+    static void LevelToggles(Transform selection, MonoBehaviour view, int group)
+    {
+        foreach (UIToggle toggle in selection.GetComponentsInChildren<UIToggle>(true))
+        {
+            toggle.group = group;
+            toggle.onChange.Add(new EventDelegate(view, "FastLandLevelChangeLevel"));
         }
     }
 

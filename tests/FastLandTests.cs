@@ -72,6 +72,35 @@ public class FastLandTests : LevelTest
         Assert.Equal("runway", hit.collider.name);
     }
 
+    /// <summary>
+    /// Issue 23: with the reversers failed, the wheel brakes stop a fast landing on LFMN's runway
+    /// (2960 m); with the brakes failed too, as mission 0602 fails them, the roll does not slow on them.
+    /// </summary>
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void WithTheReversersFailedTheWheelBrakesStopTheRollUnlessTheyFailToo(bool brakesFailed)
+    {
+        LevelScene level = BootStraightIn("R340", "LFMN");
+        Aircraft a = level.Aircraft;
+        InputManager im = InputManager.ActiveInputManager;
+        Assert.True(level.LandStraightIn());
+        a.damageManager.inversor.isCurrentyDamaged = true;
+        if (brakesFailed)
+        {
+            a.damageManager.brake.isCurrentyDamaged = true;
+            a.FattorePotenzaFreni = 0.000001f;
+        }
+        im.Potenza = 0f;
+        im.Inversori = 1f;
+        Assert.Equal(!brakesFailed, level.RunUntil(() => a.Stato == eAereoState.ATTERRATOBASE, 30f));
+        WheelHit hit;
+        Assert.True(a.goWheelBack.GetComponent<WheelCollider>().GetGroundHit(out hit));
+        Assert.Equal("runway", hit.collider.name);
+        if (brakesFailed)
+            Assert.True(a.Velocita > 20f);
+    }
+
     [Fact]
     public void ACrashFailsTheLandingWithNoPoints()
     {

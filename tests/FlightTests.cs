@@ -276,6 +276,32 @@ public class FlightTests : LevelTest
         Assert.Equal(eGameState.GAMEOVER, Master.GameState);
     }
 
+    /// <summary>
+    /// Issue 23: in the R138 over the runway with the gear down, a touchdown on the nose wheel first,
+    /// 3° nose down, and a firm one on the main wheels, 6° nose up sinking at 8 m/s, which drops the
+    /// nose onto its wheel, roll on as landings.
+    /// </summary>
+    [Theory]
+    [InlineData(-3f, 2f)]
+    [InlineData(6f, 8f)]
+    public void ANoseWheelFirstOrAFirmTouchdownRollsOnAsALanding(float pitch, float sink)
+    {
+        Master.Aircraft = "R138";
+        LevelScene level = Approach();
+        Aircraft aircraft = level.Aircraft;
+        Controls.AnimLandingGearDown();
+        Controls.Flaps = 40f;
+        Assert.True(level.RunUntil(() => aircraft.LandingGearState == eGearState.DOWN, 30f));
+        Transform threshold = level.Level.MissionReferencePoint;
+        aircraft.SetPosition(threshold.position + threshold.forward * -500f + Vector3.up * 3.5f);
+        aircraft.transform.rotation = Quaternion.LookRotation(-threshold.forward) * Quaternion.Euler(-pitch, 0f, 0f);
+        aircraft.RigidBody.velocity = -threshold.forward * (1.25f * aircraft.StallSpeed) + Vector3.down * sink;
+
+        level.Run(6f);
+        Assert.Equal(eAereoState.ATERRA, aircraft.Stato);
+        Assert.Equal("LICJ", aircraft.AtterratoIn);
+    }
+
     [Theory]
     [InlineData("runway")]
     [InlineData("streettaxi")]

@@ -385,6 +385,25 @@ public class MenuJobTests : GameTest
         Assert.Equal("FlightSimulator", MenuMaster.instance.ActiveMenuView.name);
     }
 
+    /// <summary>Issue 23: the fast landing's start panel checks one damage level at a time, and the one chosen is the landing's.</summary>
+    [Fact]
+    public void ChoosingADamageLevelOnTheStartPanelChecksOnlyItAndSetsTheLandingsLevel()
+    {
+        Master.ensureInit();
+        foreach (MissionSummary mission in MissionSummary.getMissions(0).Take(3))
+            mission.SaveSuccess();
+        OpenMenu();
+        ((MenuViewHome)MenuMaster.instance.ActiveMenuView).FastLand();
+        FrameLoop.RunSeconds(1f);
+        UIToggle[] levels = MenuMaster.instance.Loading.GetComponent<Loading>().FastLandSelectionGroup.GetComponentsInChildren<UIToggle>();
+        Assert.True(levels[0].value);
+
+        levels[2].SendMessage("OnClick");
+        Assert.Equal(new[] { false, false, true, false, false, false }, levels.Select(t => t.value));
+        Assert.Equal(2, Master.currentPlayBox.fastland.DamageLevel);
+        Assert.Equal(2, PlayerPrefs.GetInt("fastland_selectedlevel"));
+    }
+
     [Fact]
     public void TheSmallViewsConfirmQuittingAdviseTrainingAndGoHome()
     {

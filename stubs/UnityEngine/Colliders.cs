@@ -88,7 +88,10 @@ namespace UnityEngine
             float compression = length - ray.distance;
             float rest = (1f - suspensionSpring.targetPosition) * suspensionDistance;
             Vector3 pointVelocity = rb.GetPointVelocity(ray.point);
-            float compressionSpeed = -Vector3.Dot(pointVelocity, up);
+            // The rate the ray's hit distance shrinks: the approach to the ground along its normal,
+            // over the ray's slant, so that rolling on with the wheel tilted neither compresses nor
+            // extends it.
+            float compressionSpeed = -Vector3.Dot(pointVelocity, ray.normal) / Mathf.Max(Vector3.Dot(up, ray.normal), 0.1f);
             float load = suspensionSpring.spring * (compression - rest) + suspensionSpring.damper * compressionSpeed;
             if (load < 0f) load = 0f;
 
