@@ -61,7 +61,8 @@ public class ChallengeFlightTests : LevelTest
     [Fact]
     public void ALandingChallengeEndsStandingStillInWinAndSavesItsTime()
     {
-        // Fast land at LICJ: the time from 8 km out to standing still, flown on the autopilot.
+        // Fast land at LICJ: the time from 8 km out to standing still, flown on the autopilot and
+        // stopped on the wheel brakes at idle.
         PlayBox play = PlayBox.GetChallenger(0, 0);
         ChallengerBase challenge = play.challenge;
         LevelScene level = LevelScene.Boot(play);
@@ -72,10 +73,8 @@ public class ChallengeFlightTests : LevelTest
         Assert.True(level.LandStraightIn());
         Assert.Equal("LICJ", a.AtterratoIn);
         Assert.Equal(eGameState.PLAYING, Master.GameState);
-        im.Potenza = 1f;
-        im.Inversori = 1f;
-        Assert.True(level.RunUntil(() => a.Stato == eAereoState.ATTERRATOBASE, 60f));
         im.Potenza = 0f;
+        Assert.True(level.RunUntil(() => a.Stato == eAereoState.ATTERRATOBASE, 60f));
         Assert.True(level.RunUntil(() => Master.GameState != eGameState.PLAYING, 10f));
 
         Assert.Equal(eGameState.WIN, Master.GameState);

@@ -104,7 +104,7 @@ public class ChallengeTriggerTests : LevelTest
         im.setAutoPilot_SPD_On(false);
         im.Potenza = 0.4f;
         Assert.False(StopZoneDetector.aircraftIsInside);
-        level.RunUntil(() => HoldTheAxis(level) || Vector3.Distance(zone.position, a.transform.position) < a.Velocity.sqrMagnitude / 14f, 60f);
+        level.RunUntil(() => HoldTheAxis(level) || Vector3.Distance(zone.position, a.transform.position) < a.Velocity.sqrMagnitude / 20f, 60f);
         im.Inversori = 1f;
         im.Potenza = 1f;
         Assert.True(level.RunUntil(() => HoldTheAxis(level) || Master.GameState != eGameState.PLAYING, 30f));
