@@ -137,6 +137,15 @@ public static partial class Scenes
         return go;
     }
 
+    /// <summary>A control with the hints its Evidence shows, hidden.</summary>
+    static GameObject Hinted(GameObject control, params string[] hints)
+    {
+        GameObject evidence = NewChild(control, "Evidence");
+        foreach (string hint in hints)
+            NewChild(evidence, hint).SetActive(false);
+        return control;
+    }
+
     /// <summary>A prefab: built inactive, so that nothing on it wakes until a copy is made.</summary>
     static GameObject Prefab(string name, params Type[] components)
     {
@@ -175,14 +184,7 @@ public static partial class Scenes
         GameObject gearSwitch = Hinted(NewChild((GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel2"), "GearSwitch", typeof(SingleControlManager)), "click0", "clickr");
         foreach (DamagesManager.GearInvolved side in new[] { DamagesManager.GearInvolved.Front, DamagesManager.GearInvolved.Right, DamagesManager.GearInvolved.Left })
             NewChild(gearSwitch, "Repair" + side, typeof(SingleControlManager_GearRepair)).GetComponent<SingleControlManager_GearRepair>().gear = side;
-        // Each with the hints its Evidence shows, hidden.
-        static GameObject Hinted(GameObject control, params string[] hints)
-        {
-            GameObject evidence = NewChild(control, "Evidence");
-            foreach (string hint in hints)
-                NewChild(evidence, hint).SetActive(false);
-            return control;
-        }
+        Displays();
         Resources.Register("Tutorials/Tutorial_GenericInfo", Prefab("Tutorial_GenericInfo", typeof(SingleControlManager)));
         // The campaign lessons' pointers, with the hints their steps show, and the flight path they draw.
         Resources.Register("Tutorials/Tutorial_Direction", Prefab("Tutorial_Direction", typeof(SingleControlManager)));
@@ -234,6 +236,11 @@ public static partial class Scenes
         aircraft.MaxPower = 1200000f;
         System.Reflection.FieldInfo drag = type.GetField("CoefficienteAerodinamicitaPerFlaps");
         if (drag != null) drag.SetValue(aircraft, new float[] { 95f, 100f, 120f, 140f, 160f });
+        // The microburst below the clouds of a stormy weather (Aircraft.UpdateVolo) moves it down by an
+        // effect eased, at each 0.02 s step, toward MicroBurstForce * risk * Random(0, 1) * dt with the
+        // chance risk, else toward MicroBurstForce * Random(-0.4, 0.3) * dt; at the thunderstorm's risk
+        // 0.2 it settles about 0.02 * MicroBurstForce * dt: 4 m/s down, in gusts up to 10 to 15 m/s.
+        aircraft.MicroBurstForce = 10000f;
         // Pitch rate change per second of full stick on the ground (VelocityChange), rad/s.
         aircraft.TakeOffTorque = 0.2f;
         aircraft.steeringCurve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(100f, 0.1f));
@@ -332,6 +339,33 @@ public static partial class Scenes
         boom.GetComponent<AudioSource>().clip = AudioClip.Create("sonicboom", 44100, 1, 44100, false);
         aircraft.GetComponent<Aircraft>().goAudioAlarm.GetComponent<AudioSource>().clip = AudioClip.Create("alarm", 44100, 1, 44100, false);
         return panel;
+    }
+
+    /// <summary>
+    /// The displays that mission 0203's lightning strike turns off: the radar, speed and altitude of
+    /// panel 0 (with the hints of mission 0000), the horizon and its mask on panel 2, the navigation
+    /// display (with the approach and wind hints of missions 0002, 0003 and 0300) and the flight
+    /// display on panel 5; and the LCD panels, whose second child, hidden, is the backup the strike
+    /// turns on.
+    /// </summary>
+    static void Displays()
+    {
+        GameObject panel0 = (GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel0");
+        GameObject panel2 = (GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel2");
+        GameObject panel5 = (GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel5");
+        Hinted(NewChild(panel0, "Radar", typeof(SingleControlManager)), "Radar");
+        Hinted(NewChild(panel0, "Speed", typeof(SingleControlManager)), "Value");
+        Hinted(NewChild(panel0, "Altitude", typeof(SingleControlManager)), "Value");
+        Hinted(NewChild(panel5, "02_ND_MaskAndInfo", typeof(SingleControlManager)), "Evidence", "EvidenceWind");
+        foreach (string display in new[] { "01_ND_Radar", "01_PFD_HorizontalDisplay", "02_PFD_MaskAndInfo" })
+            NewChild(panel5, display, typeof(SingleControlManager));
+        foreach (string display in new[] { "01_HorizontalDisplay", "01_MaskAndInfo" })
+            NewChild(panel2, display, typeof(SingleControlManager));
+        foreach (GameObject lcd in new[] { NewChild(panel5, "00_PFD_LCD_Panel", typeof(SingleControlManager)), NewChild(panel5, "00_ND_LCD_Panel", typeof(SingleControlManager)), NewChild(panel2, "00_LCD_Panel", typeof(SingleControlManager)) })
+        {
+            NewChild(lcd, "Display");
+            NewChild(lcd, "Backup").SetActive(false);
+        }
     }
 
     /// <summary>The autopilot panel's knobs, one for each mode, named after it.</summary>

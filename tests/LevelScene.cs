@@ -91,7 +91,9 @@ public sealed class LevelScene
     /// flaps down, the throttle held for overStall times the stall speed, as the speed hold swings it),
     /// steering at the axis 1 km ahead, on the runway's heading from 25 m up, and a flare from 12 m
     /// up that slows the descent to 1 m/s at the wheels, since a firmer touch bounces off the wheel
-    /// springs. True once the wheels touch.
+    /// springs. In a weather's downdrafts (WeatherManager.targetRisk), which stir the vertical-speed
+    /// hold to swing the nose by tens of degrees, the tilt flies the nose instead, toward a pitch set
+    /// by the sink rate's error and its sum over time, and is left level. True once the wheels touch.
     /// </summary>
     public bool LandStraightIn(float overStall = 1.3f)
     {
@@ -102,15 +104,28 @@ public sealed class LevelScene
         im.AnimLandingGearDown();
         im.Flaps = 40f;
         im.setAutoPilot_HDG_On(true);
-        im.setAutoPilot_VS_On(true);
-        return RunUntil(() =>
+        bool downdrafts = a.weatherManager.targetRisk > 0f;
+        im.setAutoPilot_VS_On(!downdrafts);
+        float trim = 0f;
+        bool landed = RunUntil(() =>
         {
             Vector3 p = runway.InverseTransformPoint(a.transform.position);
             a.AutoPilot.hdgTarget = runway.eulerAngles.y + (p.y < 25f ? 180f : Mathf.Atan2(-p.x, -1000f) * Mathf.Rad2Deg);
             im.Potenza = Mathf.Clamp01(0.3f + 0.05f * (overStall * a.StallSpeed - a.Velocita));
             a.AutoPilot.vsTarget = p.y < 12f ? -1f - 0.3f * p.y : -overStall * a.StallSpeed * slope + Mathf.Clamp((p.z * slope - p.y) * 0.1f, -1.5f, 1.5f);
+            if (downdrafts)
+            {
+                // Degrees of pitch, nose down above 0 as the Euler angle: up for a sink faster than wanted.
+                float error = StateManager.ActiveStateManager.VerticalSpeed - a.AutoPilot.vsTarget;
+                trim = Mathf.Clamp(trim + 0.5f * error * Time.deltaTime, -10f, 10f);
+                float pitch = Mathf.Clamp(trim + 1.5f * error, -10f, 10f);
+                Tilt(18f * Mathf.Clamp(Mathf.DeltaAngle(a.transform.eulerAngles.x, pitch) / 10f, -1f, 1f), 0f);
+            }
             return a.Stato != eAereoState.INVOLO;
         }, 180f);
+        if (downdrafts)
+            Tilt(0f, 0f);
+        return landed;
     }
 }
 

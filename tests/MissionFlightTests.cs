@@ -144,6 +144,35 @@ public class MissionFlightTests : LevelTest
     }
 
     [Fact]
+    public void TheLightningStrikeMissionIsFlownThroughItsMicroburstAndBlackoutToItsSuccess()
+    {
+        // 17 km out over the sea, below a thunderstorm's clouds: its microbursts push the aircraft down.
+        PlayBox play = PlayBox.GetMission(2, 3);
+        LevelScene level = LevelScene.Boot(play);
+        level.StartMission();
+        Level mission = level.Level;
+        Assert.Equal(0.2f, level.Aircraft.weatherManager.targetRisk);
+        Assert.Equal(5, mission.CurrentPanelIndex);
+
+        // The strike, after the briefing: the displays go dark, the LCD panels' backups come on.
+        string[] displays = { "5_01_ND_Radar", "5_02_ND_MaskAndInfo", "5_01_PFD_HorizontalDisplay", "5_02_PFD_MaskAndInfo", "2_01_HorizontalDisplay", "2_01_MaskAndInfo", "0_Radar", "0_Speed", "0_Altitude" };
+        string[] lcds = { "5_00_PFD_LCD_Panel", "5_00_ND_LCD_Panel", "2_00_LCD_Panel" };
+        Assert.All(lcds, c => Assert.False(Manager.instance.getControl(c).transform.GetChild(1).gameObject.activeSelf));
+        Assert.True(level.RunUntil(() => mission.CurrentStep.message?.text == "msg_mss_23_thunder", 90f));
+        Assert.All(displays, c => Assert.False(Manager.instance.getControl(c).gameObject.activeSelf));
+        Assert.All(lcds, c => Assert.True(Manager.instance.getControl(c).transform.GetChild(1).gameObject.activeSelf));
+        Assert.Equal(eAereoState.INVOLO, level.Aircraft.Stato);
+
+        Assert.True(level.LandStraightIn());
+        Assert.Equal("SPIM", level.Aircraft.AtterratoIn);
+        Assert.IsType<LevelStep_ELLandingStopTutorial>(mission.CurrentStep);
+        Controls.Airbrake = 1f;
+        StopsOnTheReversersAndWins(level);
+        Assert.True(play.mission.success);
+        Assert.Equal(1, PlayerPrefs.GetInt("el_mission_0203_Success"));
+    }
+
+    [Fact]
     public void ATimedMissionOutOfTimeEndsInACrashWhoseSummarySavesOnlyTheTry()
     {
         // Cabin smoke over KLAS: two minutes from the smoke message to land; nobody lands here.
