@@ -164,7 +164,7 @@ public class MissionFlightTests : LevelTest
         Assert.Equal(eAereoState.INVOLO, level.Aircraft.Stato);
 
         Assert.True(level.LandStraightIn());
-        Assert.Equal("SPIM", level.Aircraft.AtterratoIn);
+        Assert.Equal(play.mission.airport.Ident, level.Aircraft.AtterratoIn);
         Assert.IsType<LevelStep_ELLandingStopTutorial>(mission.CurrentStep);
         Controls.Airbrake = 1f;
         StopsOnTheReversersAndWins(level);
