@@ -139,7 +139,7 @@ public static partial class Scenes
         return go;
     }
 
-    // Each with the hints its Evidence shows, hidden.
+    /// <summary>A control with the hints its Evidence shows, hidden.</summary>
     static GameObject Hinted(GameObject control, params string[] hints)
     {
         GameObject evidence = NewChild(control, "Evidence");
@@ -199,6 +199,7 @@ public static partial class Scenes
         foreach (DamagesManager.GearInvolved side in new[] { DamagesManager.GearInvolved.Front, DamagesManager.GearInvolved.Right, DamagesManager.GearInvolved.Left })
             NewChild(gearSwitch, "Repair" + side, typeof(SingleControlManager_GearRepair)).GetComponent<SingleControlManager_GearRepair>().gear = side;
         MissionControls();
+        LcdPanels();
         // The notices shown outside the missions' steps: the gear key's above the gear speed (keyBinder).
         Resources.Register("Tutorials/Tutorial_GenericInfo", Hinted(Prefab("Tutorial_GenericInfo", typeof(SingleControlManager)), "GearLimit"));
         // The campaign lessons' pointers, with the hints their steps show, and the flight path they draw.
@@ -252,6 +253,11 @@ public static partial class Scenes
         aircraft.MaxPower = 1200000f;
         System.Reflection.FieldInfo drag = type.GetField("CoefficienteAerodinamicitaPerFlaps");
         if (drag != null) drag.SetValue(aircraft, new float[] { 95f, 100f, 120f, 140f, 160f });
+        // The microburst below the clouds of a stormy weather (Aircraft.UpdateVolo) moves it down by an
+        // effect eased, at each 0.02 s step, toward MicroBurstForce * risk * Random(0, 1) * dt with the
+        // chance risk, else toward MicroBurstForce * Random(-0.4, 0.3) * dt; at the thunderstorm's risk
+        // 0.2 it settles about 0.02 * MicroBurstForce * dt: 4 m/s down, in gusts up to 10 to 15 m/s.
+        aircraft.MicroBurstForce = 10000f;
         // Pitch rate change per second of full stick on the ground (VelocityChange), rad/s.
         aircraft.TakeOffTorque = 0.2f;
         // Wheel brakes: at idle each main wheel's brake torque is (10 + 0.35/v²) x 0.75 (spoilers in)
@@ -359,6 +365,21 @@ public static partial class Scenes
         return panel;
     }
 
+    /// <summary>
+    /// The LCD panels that mission 0203's lightning strike turns on, whose second child, hidden, is
+    /// the backup of the displays it turns off.
+    /// </summary>
+    static void LcdPanels()
+    {
+        GameObject panel2 = (GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel2");
+        GameObject panel5 = (GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel5");
+        foreach (GameObject lcd in new[] { NewChild(panel5, "00_PFD_LCD_Panel", typeof(SingleControlManager)), NewChild(panel5, "00_ND_LCD_Panel", typeof(SingleControlManager)), NewChild(panel2, "00_LCD_Panel", typeof(SingleControlManager)) })
+        {
+            NewChild(lcd, "Display");
+            NewChild(lcd, "Backup").SetActive(false);
+        }
+    }
+
     /// <summary>The autopilot panel's knobs, one for each mode, named after it, with the hints to turn and to press it.</summary>
     static void AutopilotKnobs(GameObject panel)
     {
@@ -367,7 +388,7 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// The other controls the missions' steps point at, "{panel}_{name}", each with the hints they
+    /// The other controls the missions' steps point at or turn off, "{panel}_{name}", each with the hints they
     /// show; the steps read the aircraft and the InputManager, not these controls.
     /// </summary>
     static void MissionControls()
@@ -386,6 +407,16 @@ public static partial class Scenes
             new[] { "4", "MoveFuel", "down" },
             new[] { "4", "Pedana", "click0" },
             new[] { "4", "Nose", "click0" },
+            // The displays that mission 0203's lightning strike turns off.
+            new[] { "0", "Radar", "Radar" },
+            new[] { "0", "Speed", "Value" },
+            new[] { "0", "Altitude", "Value" },
+            new[] { "2", "01_HorizontalDisplay" },
+            new[] { "2", "01_MaskAndInfo" },
+            new[] { "5", "01_ND_Radar" },
+            new[] { "5", "02_ND_MaskAndInfo", "Evidence", "EvidenceWind" },
+            new[] { "5", "01_PFD_HorizontalDisplay" },
+            new[] { "5", "02_PFD_MaskAndInfo" },
         };
         foreach (string[] control in controls)
             Hinted(NewChild((GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel" + control[0]), control[1], typeof(SingleControlManager)), control[2..]);
