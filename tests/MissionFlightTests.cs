@@ -352,7 +352,7 @@ public class MissionFlightTests : LevelTest
                 FrameLoop.Reset();
                 LevelScene level = LevelScene.Boot(PlayBox.GetMission(scenario, mission.missionIndex));
                 level.Run(3f);
-                string exception = FrameLoop.Logs.Find(l => l.Contains("Exception"));
+                string exception = FrameLoop.Logs.Find(l => l.Contains("Exception") || l.Contains("non trovato"));
                 if (level.View.name == "LoadingTerrain" || !level.Level.Started || exception != null)
                     failed.Add(mission.missionId + " " + level.View.name + " " + exception);
             }
