@@ -4,6 +4,7 @@
 // catalogue names. The flight volumes are triggers tagged "Trajectory", which the aircraft's
 // Collisione does not take for a crash; the nose trigger entering them scores.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public static partial class Scenes
@@ -21,20 +22,15 @@ public static partial class Scenes
         Box(Part(hedge, "Hedge", typeof(MeshRenderer)), new Vector3(200f, 4.4f, 2f), false);
         Resources.Register("HedgeHopping/HedgeHopping0", hedge);
 
-        // Hoops every 500 m (as PathRecorder lays them) on the 3° glide path to the threshold, from
-        // 7.5 km out, each linked to the next one flown.
-        for (int sub = 0; sub <= 4; sub++)
-        {
-            GameObject path = Prefab(sub < 4 ? "FlyPath" + sub : "FlyPathLandingCompetition");
-            FlyPathCollider next = null;
-            for (int i = 1; i <= 15; i++)
-            {
-                FlyPathCollider hoop = Gate(path, 15 - i, new Vector3(0f, 500f * i * Mathf.Tan(RW_ReferencePoint.GlidePath * Mathf.Deg2Rad), -500f * i)).AddComponent<FlyPathCollider>();
-                hoop.next = next;
-                next = hoop;
-            }
-            Resources.Register("Scene/" + path.name, path);
-        }
+        // The fly paths from the start of their subType (angle about the ILS, heading, height over
+        // the glide path, as ChallengerBase sets them), as many hoops as the catalogue's highest gold
+        // of the subType needs at 966 points a hoop flown through its middle: 16,000, 23,000 and
+        // 30,000 points; the landing competition's 15 leave the rest of its 18,000 to the landing.
+        FlyPath("FlyPath0", 17, 15f, 45f, 0f);
+        FlyPath("FlyPath1", 24, 15f, 130f, 0f);
+        FlyPath("FlyPath2", 32, 38f, 200f, 5000f);
+        FlyPath("FlyPath3", 17, 15f, 45f, 0f);
+        FlyPath("FlyPathLandingCompetition", 15, 38f, 200f, 5000f);
 
         // Ten gates a kilometre apart on the line the slalom starts on (1 km left of the threshold,
         // 52 m up, heading out parallel to the approach), every other one 100 m aside; counted from 1.
@@ -63,6 +59,42 @@ public static partial class Scenes
             detector.renderes = zone.GetComponentsInChildren<Renderer>(true);
             Resources.Register("Scene/" + zone.name, zone);
         }
+    }
+
+    /// <summary>
+    /// Hoops evenly along the flight from a start 8 km out along the glide path, turned about the
+    /// ILS by angle, with heading and height over it: 1 km straight on, then turning, tighter over
+    /// 500 m to a 1.5 km radius, toward the runway axis 1 km ahead; descending ever steeper over
+    /// the first 2 km, to 0.6 m a metre, and easing onto the 3° glide path (1% of the height over
+    /// it every 10 m), down to 500 m out. Each hoop faces the flight and is linked to the next.
+    /// </summary>
+    static void FlyPath(string name, int hoops, float angle, float heading, float height)
+    {
+        float glide = RW_ReferencePoint.GlidePath * Mathf.Deg2Rad;
+        Vector3 p = Quaternion.Euler(0f, angle, 0f) * new Vector3(0f, 8000f * Mathf.Sin(glide), -8000f * Mathf.Cos(glide)) + Vector3.up * height;
+        List<Vector3> track = new List<Vector3> { p };
+        for (float s = 0f; p.z < -500f; s += 10f)
+        {
+            float turn = Mathf.Clamp01(s / 500f - 2f) * 10f / 1500f * Mathf.Rad2Deg;
+            heading += Mathf.Clamp(Mathf.DeltaAngle(heading, Mathf.Atan2(-p.x, 1000f) * Mathf.Rad2Deg), -turn, turn);
+            p += Quaternion.Euler(0f, heading, 0f) * new Vector3(0f, 0f, 10f);
+            float over = p.y + p.z * Mathf.Tan(glide);
+            p.y -= Mathf.Clamp(Mathf.Min(0.003f * s, 0.01f * over), 0f, 6f);
+            track.Add(p);
+        }
+        GameObject path = Prefab(name);
+        FlyPathCollider last = null;
+        for (int i = 0; i < hoops; i++)
+        {
+            int k = (i + 1) * (track.Count - 1) / hoops;
+            GameObject rect = Gate(path, i, track[k]);
+            rect.transform.parent.parent.localRotation = Quaternion.Inverse(PathRotation) * Quaternion.LookRotation(track[k] - track[k - 1]);
+            FlyPathCollider hoop = rect.AddComponent<FlyPathCollider>();
+            if (last != null)
+                last.next = hoop;
+            last = hoop;
+        }
+        Resources.Register("Scene/" + name, path);
     }
 
     /// <summary>

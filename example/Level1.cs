@@ -288,7 +288,9 @@ public static partial class Scenes
         Hull(NewChild(go, "Colliders_Trigger", typeof(Collisione)), true);
         GameObject nose = NewChild(go, "NoseTrigger");
         nose.transform.localPosition = new Vector3(0f, 0f, 10f);
-        Hull(nose, true).size = new Vector3(2f, 2f, 2f);
+        BoxCollider noseBox = Hull(nose, true);
+        noseBox.center = Vector3.zero;
+        noseBox.size = new Vector3(2f, 2f, 2f);
         NewChild(go, "TailCamera", typeof(AircraftCamera));
         return go;
     }

@@ -71,24 +71,80 @@ public class ChallengeTriggerTests : LevelTest
         AssertSaved(challenge, result, 3);
     }
 
-    [Fact]
-    public void AFlyPathScoresTheHoopsFlownThroughAndNotThoseBesideTheInterception()
+    /// <summary>
+    /// Flies through the middle of the path's first count hoops, 25 m over the one numbered over,
+    /// flaps out at 80 m/s: the heading hold banks for a pure pursuit of a point 250 m ahead on the
+    /// arc into the next hoop along its facing (curved as from the previous hoop, or the start), the
+    /// vertical speed aims at the hoop's line 300 m ahead; both trimmed by their errors summed.
+    /// </summary>
+    static void FlyThroughTheHoops(LevelScene level, int count, int over)
     {
-        // Fly path at ENBO: the start lies 15° off the axis, heading 45° across it; the hoops of
-        // the first 4 km stand beside the interception.
-        LevelScene level = Boot(1, 3);
+        Aircraft a = level.Aircraft;
+        InputManager im = InputManager.ActiveInputManager;
+        Transform nose = a.transform.Find("NoseTrigger");
+        Rigidbody body = a.GetComponent<Rigidbody>();
+        Transform[] hoops = Object.FindObjectsOfType<FlyPathCollider>().OrderBy(h => h.transform.parent.parent.name).Select(h => h.transform).ToArray();
+        Vector3 lastFacing = body.velocity, last = nose.position;
+        float side = 0f, height = 0f;
+        im.Flaps = 40f;
+        im.setAutoPilot_VS_On(true);
+        for (int i = 0; i < count; i++)
+        {
+            Vector3 n = hoops[i].forward, centre = hoops[i].position + (i == over ? Vector3.up * 25f : Vector3.zero);
+            Vector3 along = new Vector3(n.x, 0f, n.z).normalized, right = new Vector3(along.z, 0f, -along.x);
+            float climb = n.y / new Vector2(n.x, n.z).magnitude;
+            float curve = Mathf.DeltaAngle(Heading(lastFacing), Heading(n)) * Mathf.Deg2Rad / Vector3.Distance(last, centre);
+            lastFacing = n;
+            last = centre;
+            Assert.True(level.RunUntil(() =>
+            {
+                Vector3 to = centre - nose.position, v = body.velocity;
+                float ahead = Vector3.Dot(to, along), b = ahead - 250f, vh = new Vector2(v.x, v.z).magnitude;
+                Vector3 c = to - along * b + right * (curve * b * b / 2f);
+                side = Mathf.Clamp(side + (Vector3.Dot(to, right) + curve * ahead * ahead / 2f) * Time.fixedDeltaTime, -600f, 600f);
+                height = Mathf.Clamp(height + (to.y - climb * ahead) * Time.fixedDeltaTime, -200f, 200f);
+                float bank = Mathf.Atan(vh * vh * 2f * Mathf.Sin(Mathf.DeltaAngle(Heading(v), Heading(c)) * Mathf.Deg2Rad) / (new Vector2(c.x, c.z).magnitude * 9.81f));
+                a.AutoPilot.hdgTarget = a.transform.eulerAngles.y + bank * Mathf.Rad2Deg + 0.05f * side;
+                a.AutoPilot.vsTarget = Mathf.Clamp(vh * (to.y - climb * (ahead - 300f)) / 300f + 0.02f * height, -60f, 30f);
+                im.setAutoPilot_HDG_On(true);
+                im.Potenza = Mathf.Clamp01(0.3f + 0.05f * (80f - a.Velocita));
+                im.Airbrake = Mathf.Clamp01((a.Velocita - 80f) / 10f);
+                return Vector3.Dot(to, n) < 0f;
+            }, 60f));
+        }
+        im.Airbrake = 0f;
+    }
+
+    static float Heading(Vector3 v)
+    {
+        return Mathf.Atan2(v.x, v.z) * Mathf.Rad2Deg;
+    }
+
+    [Theory]
+    [InlineData(0, 10, 16)] // subType 1 at LXGB: heading out across the axis, turned back onto it
+    [InlineData(4, 27, -1)] // subType 2 at HKJK: from 5 km above the glide path, heading away
+    public void AFlyPathFlownThroughItsHoopsReachesGoldAndAHoopFlownOverIsNotCounted(int scenario, int index, int over)
+    {
+        LevelScene level = Boot(scenario, index);
         FlyPathCollider[] hoops = Object.FindObjectsOfType<FlyPathCollider>().OrderBy(h => h.transform.parent.parent.name).ToArray();
-        Assert.Equal(15, hoops.Length);
+        FlyThroughTheHoops(level, hoops.Length, over);
+        Assert.Equal(hoops.Where((h, i) => i == over).ToArray(), hoops.Where(h => h != null).ToArray());
         Assert.True(level.LandStraightIn());
-        string[] left = hoops.Where(h => h != null).Select(h => h.transform.parent.parent.name).ToArray();
-        Assert.Equal(new[] { "00", "01", "02", "03", "04", "05", "06", "07", "08" }, left);
         StopAndEnd(level);
 
         ChallengerBase challenge = Master.currentPlayBox.challenge;
         float result = challenge.targets.lastPlay;
-        Assert.InRange(result, 6 * 20, 6 * 1020); // 10 to 510 a hoop by its distance, doubled in order
-        Assert.Equal(challenge.formatValue(result), Manager.instance.guiChallenger.currentValue.text);
-        AssertSaved(challenge, result, 0);
+        Assert.InRange(result, challenge.targets.gold, (hoops.Length - (over < 0 ? 0 : 1)) * 1020f);
+        AssertSaved(challenge, result, 3);
+    }
+
+    [Fact]
+    public void AHoopFlownThroughItsMiddleScoresCloseToTheBest()
+    {
+        // Fly path at ENBO: the second hoop, the one expected after the first, 510 points doubled at its centre.
+        LevelScene level = Boot(1, 3);
+        FlyThroughTheHoops(level, 2, -1);
+        Assert.InRange(int.Parse(Manager.instance.guiChallenger.addValue.text), 960, 1020);
     }
 
     [Fact]
