@@ -63,7 +63,7 @@ public static partial class Scenes
 
     /// <summary>
     /// Hoops evenly along the flight from a start 8 km out along the glide path, turned about the
-    /// ILS by angle, with heading and height over it: 1 km straight on, then turning, tighter over
+    /// ILS by angle, with heading and height over it: 500 m straight on, then turning, tighter over
     /// 500 m to a 1.5 km radius, toward the runway axis 1 km ahead; descending ever steeper over
     /// the first 2 km, to 0.6 m a metre, and easing onto the 3° glide path (1% of the height over
     /// it every 10 m), down to 500 m out. Each hoop faces the flight and is linked to the next.
@@ -75,7 +75,7 @@ public static partial class Scenes
         List<Vector3> track = new List<Vector3> { p };
         for (float s = 0f; p.z < -500f; s += 10f)
         {
-            float turn = Mathf.Clamp01(s / 500f - 2f) * 10f / 1500f * Mathf.Rad2Deg;
+            float turn = Mathf.Clamp01(s / 500f - 1f) * 10f / 1500f * Mathf.Rad2Deg;
             heading += Mathf.Clamp(Mathf.DeltaAngle(heading, Mathf.Atan2(-p.x, 1000f) * Mathf.Rad2Deg), -turn, turn);
             p += Quaternion.Euler(0f, heading, 0f) * new Vector3(0f, 0f, 10f);
             float over = p.y + p.z * Mathf.Tan(glide);
