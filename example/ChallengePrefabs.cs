@@ -65,8 +65,9 @@ public static partial class Scenes
     /// Hoops evenly along the flight from a start 8 km out along the glide path, turned about the
     /// ILS by angle, with heading and height over it: 500 m straight on, then turning, tighter over
     /// 500 m to a 1.5 km radius, toward the runway axis 1 km ahead; descending ever steeper over
-    /// the first 2 km, to 0.6 m a metre, and easing onto the 3° glide path (1% of the height over
-    /// it every 10 m), down to 500 m out. Each hoop faces the flight and is linked to the next.
+    /// the first 2 km, to 0.6 m a metre, and easing onto the 3° glide path (its descent and 1% of
+    /// the height over it every 10 m), on it by the last hoop, 500 m out. Each hoop faces the
+    /// flight and is linked to the next.
     /// </summary>
     static void FlyPath(string name, int hoops, float angle, float heading, float height)
     {
@@ -79,7 +80,7 @@ public static partial class Scenes
             heading += Mathf.Clamp(Mathf.DeltaAngle(heading, Mathf.Atan2(-p.x, 1000f) * Mathf.Rad2Deg), -turn, turn);
             p += Quaternion.Euler(0f, heading, 0f) * new Vector3(0f, 0f, 10f);
             float over = p.y + p.z * Mathf.Tan(glide);
-            p.y -= Mathf.Clamp(Mathf.Min(0.003f * s, 0.01f * over), 0f, 6f);
+            p.y -= Mathf.Clamp(Mathf.Min(0.003f * s, 0.01f * over + 10f * Mathf.Tan(glide)), 0f, 6f);
             track.Add(p);
         }
         GameObject path = Prefab(name);

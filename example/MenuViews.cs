@@ -109,9 +109,13 @@ public static partial class Scenes
         slide.lockIcon.gameObject.AddComponent<UIWidget>();
         view.lockerHider.gameObject.AddComponent<UIWidget>();
 
-        GameObject item = FrameLoop.CreateSceneObject("AircraftListItem", false, typeof(AircraftListItem));
-        item.GetComponent<AircraftListItem>().button.gameObject.AddComponent<UISprite>();
-        Resources.Register("Menu/AircraftListItem", item);
+        GameObject item = (GameObject)Resources.Load("Menu/AircraftListItem");
+        if (item == null) // else the engine holds it since an earlier load
+        {
+            item = FrameLoop.CreateSceneObject("AircraftListItem", false, typeof(AircraftListItem));
+            item.GetComponent<AircraftListItem>().button.gameObject.AddComponent<UISprite>();
+            Resources.Register("Menu/AircraftListItem", item);
+        }
         GameObject list = FrameLoop.CreateSceneObject("AircraftList", false, typeof(AircraftListManager));
         list.transform.parent = view.transform;
         // Its carousel is the view's own, as the popup's view is the World view.

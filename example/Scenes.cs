@@ -119,6 +119,8 @@ public static partial class Scenes
         world.airportPopup.menuViewWorld = world;
         world.airportPopup.gameObject.AddComponent<SingleControlManager_Hider>();
 
+        if (Resources.Load("Menu/mapline") != null)
+            return world; // the engine holds them since an earlier load
         foreach (string pin in new[] { "PinSelection", "CityBlack", "AirportLabel", "RoutePointStart", "RoutePointMiddle", "RoutePointEnd", "RoutePointWaypoint" })
             Resources.Register("Menu/" + pin, FrameLoop.CreateSceneObject(pin, false, typeof(UILabel)));
         Resources.Register("Menu/mapline", FrameLoop.CreateSceneObject("mapline", false, typeof(MeshRenderer)));
@@ -139,6 +141,8 @@ public static partial class Scenes
     /// <summary>The row prefabs the shop and the other games add: Menu/StoreItem[Purchased|Space], Menu/MoreItem.</summary>
     static void ShopRowPrefabs()
     {
+        if (Resources.Load("Menu/MoreItem") != null)
+            return; // the engine holds them since an earlier load
         Resources.Register("Menu/StoreItem", FrameLoop.CreateSceneObject("StoreItem", false, typeof(StoreBox), typeof(UIButtonKeysE)));
         Resources.Register("Menu/StoreItemPurchased", FrameLoop.CreateSceneObject("StoreItemPurchased", false, typeof(StoreBox), typeof(UIButtonKeysE)));
         GameObject space = FrameLoop.CreateSceneObject("StoreItemSpace", false, typeof(StoreSpace));

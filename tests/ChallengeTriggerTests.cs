@@ -127,6 +127,8 @@ public class ChallengeTriggerTests : LevelTest
     {
         LevelScene level = Boot(scenario, index);
         FlyPathCollider[] hoops = Object.FindObjectsOfType<FlyPathCollider>().OrderBy(h => h.transform.parent.parent.name).ToArray();
+        Vector3 end = level.Level.MissionReferencePoint.InverseTransformPoint(hoops[hoops.Length - 1].transform.position);
+        Assert.InRange(end.y - end.z * Mathf.Tan(RW_ReferencePoint.GlidePath * Mathf.Deg2Rad), -5f, 5f); // on the glide path
         FlyThroughTheHoops(level, hoops.Length, over);
         Assert.Equal(hoops.Where((h, i) => i == over).ToArray(), hoops.Where(h => h != null).ToArray());
         Assert.True(level.LandStraightIn());

@@ -116,4 +116,21 @@ public class LevelTests : LevelTest
         Assert.Equal(objects, FrameLoop.s_Objects.Count);
         Assert.Equal(behaviours, FrameLoop.s_Behaviours.Count);
     }
+
+    [Fact]
+    public void TripsBetweenAChallengeAndTheMenuLeaveTheEnginesObjectCountAsTheSecondTripLeftIt()
+    {
+        int objects = 0;
+        for (int i = 0; i < 10; i++)
+        {
+            LevelScene level = LevelScene.Boot(PlayBox.GetChallenger(1, 3));
+            level.StartMission();
+            ((MenuViewInGame)level.View).Pause();
+            ((MenuViewPause)level.View).Home();
+            Assert.True(FrameLoop.RunUntil(() => Application.loadedLevelName == "menu" && MenuMaster.instance.ActiveMenuView != null, 600));
+            if (i == 1)
+                objects = FrameLoop.s_Objects.Count;
+        }
+        Assert.Equal(objects, FrameLoop.s_Objects.Count);
+    }
 }
