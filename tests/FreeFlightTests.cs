@@ -65,4 +65,22 @@ public class FreeFlightTests : LevelTest
         Assert.Equal("LIPX", aircraft.AtterratoIn);
         Assert.True(level.RunUntil(() => Master.GameState == eGameState.WIN, 5f));
     }
+
+    [Fact]
+    public void AFlightAtLevelZeroAfterOneWhoseGearFailedStartsWithNoFailure()
+    {
+        Master.Aircraft = "R340";
+        RW_Main.Init();
+        Master.WeatherEngine = "settings";
+        // A failure at each step until the gear fails, then a take-off at level 0 in another copy of the prefab.
+        PlayerPrefs.SetInt("AircraftSetup_DamageR340", 10000);
+        LevelScene level = LevelScene.Boot(PlayBox.GetFlightSimulator(FlightSimulator.FlightSimulatorType.Land, false));
+        level.StartMission();
+        Assert.True(level.RunUntil(() => level.Aircraft.damageManager.gear.isCurrentyDamaged, 5f));
+
+        PlayerPrefs.SetInt("AircraftSetup_DamageR340", 0);
+        level = LevelScene.Boot(PlayBox.GetFlightSimulator(FlightSimulator.FlightSimulatorType.TakeOff, false));
+        level.StartMission();
+        Assert.False(level.Aircraft.damageManager.gear.isCurrentyDamaged);
+    }
 }

@@ -396,4 +396,17 @@ public class MissionFlightTests : LevelTest
         Assert.True(traffic.position.y < start.y);
         Assert.True(level.Aircraft.ControlsDisabled);
     }
+
+    [Fact]
+    public void TheMissionAfterTheFailedGearMissionStartsWithItsGearSoundAndPlays()
+    {
+        // 0003 fails the right gear of its R340; 0004's R340, another copy of the same prefab, starts sound.
+        LevelScene.Boot(PlayBox.GetMission(0, 3)).StartMission();
+        Assert.True(Level.ActiveLevel.ActiveAircraft.damageManager.gear.isCurrentyDamaged);
+        LevelScene level = LevelScene.Boot(PlayBox.GetMission(0, 4));
+        level.StartMission();
+        Assert.False(level.Aircraft.damageManager.gear.isCurrentyDamaged);
+        level.Run(10f);
+        Assert.Equal(eAereoState.ATTERRATOBASE, level.Aircraft.Stato);
+    }
 }

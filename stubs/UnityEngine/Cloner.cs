@@ -13,6 +13,7 @@ namespace UnityEngine
 
         static readonly MethodInfo s_MemberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
         static readonly Dictionary<Type, FieldInfo[]> s_Fields = new Dictionary<Type, FieldInfo[]>();
+        static readonly object s_Unserialized = new object();
 
         sealed class RefComparer : IEqualityComparer<Object>
         {
@@ -33,7 +34,7 @@ namespace UnityEngine
             {
                 Object copy = original.CloneShallow();
                 copy.m_Name = original.name + "(Clone)";
-                CopyFields(copy, new Dictionary<Object, Object>(new RefComparer()));
+                CopyFields(copy, new Dictionary<Object, Object>(new RefComparer()), 0);
                 return copy;
             }
 
@@ -52,7 +53,7 @@ namespace UnityEngine
                 root.m_Transform.m_LocalRotation = sourceGo.m_Transform.rotation;
             }
 
-            foreach (Component c in copies) CopyFields(c, map);
+            foreach (Component c in copies) CopyFields(c, map, 0);
 
             if (root.activeInHierarchy) FrameLoop.ActivateTree(root);
 
@@ -102,15 +103,25 @@ namespace UnityEngine
         }
 
         // Every field below the engine's own base classes: references into the copied tree are
-        // remapped, arrays and lists get copies of their own, [Serializable] classes are copied.
-        static void CopyFields(object target, Dictionary<Object, Object> map)
+        // remapped, arrays and lists get copies of their own, [Serializable] classes are copied; a
+        // field holding a class the engine does not serialize gets what a new instance gives it.
+        static void CopyFields(object target, Dictionary<Object, Object> map, int depth)
         {
+            object fresh = null;
             foreach (FieldInfo f in FieldsOf(target.GetType()))
             {
                 object value = f.GetValue(target);
-                object copied = CopyValue(value, map, 0);
+                object copied = CopyValue(value, map, depth);
+                if (ReferenceEquals(copied, s_Unserialized)) copied = f.GetValue(fresh ?? (fresh = NewInstance(target)));
                 if (!ReferenceEquals(value, copied)) f.SetValue(target, copied);
             }
+        }
+
+        // The stand-in's own components keep their state (ResetForCopy); a script is made anew.
+        static object NewInstance(object target)
+        {
+            Type type = target.GetType();
+            return type.Assembly == typeof(Object).Assembly ? target : Activator.CreateInstance(type, true);
         }
 
         static FieldInfo[] FieldsOf(Type type)
@@ -160,7 +171,11 @@ namespace UnityEngine
                 if (!element.IsValueType && element != typeof(string))
                 {
                     for (int i = 0; i < copy.Length; i++)
-                        copy.SetValue(CopyValue(copy.GetValue(i), map, depth + 1), i);
+                    {
+                        object c = CopyValue(copy.GetValue(i), map, depth + 1);
+                        if (ReferenceEquals(c, s_Unserialized)) return c;
+                        copy.SetValue(c, i);
+                    }
                 }
                 return copy;
             }
@@ -169,26 +184,22 @@ namespace UnityEngine
             {
                 IList source = (IList)value;
                 IList copy = (IList)Activator.CreateInstance(type, source.Count);
-                foreach (object item in source) copy.Add(CopyValue(item, map, depth + 1));
+                foreach (object item in source)
+                {
+                    object c = CopyValue(item, map, depth + 1);
+                    if (ReferenceEquals(c, s_Unserialized)) return c;
+                    copy.Add(c);
+                }
                 return copy;
             }
 
             if (IsCopiedClass(type))
             {
                 object copy = s_MemberwiseClone.Invoke(value, null);
-                for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
-                {
-                    foreach (FieldInfo f in t.GetFields(Declared))
-                    {
-                        if (f.IsLiteral || f.IsStatic) continue;
-                        object v = f.GetValue(copy);
-                        object c = CopyValue(v, map, depth + 1);
-                        if (!ReferenceEquals(v, c)) f.SetValue(copy, c);
-                    }
-                }
+                CopyFields(copy, map, depth + 1);
                 return copy;
             }
-            return value;
+            return s_Unserialized;
         }
 
         // A [Serializable] class of the game or the stand-ins (not a framework collection).
