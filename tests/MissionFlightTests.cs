@@ -231,6 +231,34 @@ public class MissionFlightTests : LevelTest
     }
 
     [Fact]
+    public void TheVolcanicAshFollowsTheAircraftFromItsTakeOffAndItsEnginesFail()
+    {
+        LevelScene level = LevelScene.Boot(PlayBox.GetMission(2, 5));
+        level.StartMission();
+        Aircraft aircraft = level.Aircraft;
+        At<LevelStep_TakeOff>(level, 30f);
+        Controls.Potenza = 1f;
+        Assert.True(level.RunUntil(() => aircraft.Velocita > 85f, 30f));
+        LevelScene.Tilt(-15f, 0f);
+        Assert.True(level.RunUntil(() => aircraft.Stato == eAereoState.INVOLO && aircraft.Altitude > 30f, 30f));
+        // Climbing away on the autopilot to the 914 m, 2 km out, that the take-off asks.
+        LevelScene.Tilt(0f, 0f);
+        Controls.AnimLandingGearUp();
+        aircraft.AutoPilot.hdgTarget = aircraft.transform.eulerAngles.y;
+        aircraft.AutoPilot.vsTarget = 15f;
+        Controls.setAutoPilot_HDG_On(true);
+        Controls.setAutoPilot_VS_On(true);
+        Assert.True(level.RunUntil(() => GameObject.Find("VulcanoEffect(Clone)") != null, 120f));
+        Transform ash = GameObject.Find("VulcanoEffect(Clone)").transform;
+        level.Run(5f);
+        Assert.Same(aircraft.transform, ash.parent);
+        Assert.True((ash.position - aircraft.transform.position).magnitude < 0.01f);
+        // On past it: the engines broken and on fire.
+        At<LevelStep_EngineFire>(level, 30f);
+        Assert.False(Logged("Exception"));
+    }
+
+    [Fact]
     public void TheApuSwitchedOnThroughItsControlPassesTheApuStep()
     {
         LevelScene level = LevelScene.Boot(PlayBox.GetMission(1, 1));
@@ -386,14 +414,42 @@ public class MissionFlightTests : LevelTest
         level.Run(1f);
         Assert.True(net.GetComponent<BoxCollider>().isTrigger);
         Assert.Equal(eAereoState.INVOLO, level.Aircraft.Stato);
+    }
 
-        // 0603: the landing traffic sets off from over the threshold out along the approach, coming down, the controls off meanwhile.
-        level = LevelScene.Boot(PlayBox.GetMission(6, 3));
+    [Fact]
+    public void TheLandingTrafficOf0603PassesOverThePlayerDuringTheLookUpAndLiesOnTheRunwayBeforeTheCrashMessages()
+    {
+        LevelScene level = LevelScene.Boot(PlayBox.GetMission(6, 3));
+        Level mission = level.Level;
         Transform traffic = Object.FindObjectOfType<AircraftSimulate>().transform;
-        Vector3 start = traffic.position;
-        level.Run(2f);
-        Assert.True(Vector3.Dot(traffic.position - start, level.Level.MissionReferencePoint.forward) > 100f);
-        Assert.True(traffic.position.y < start.y);
-        Assert.True(level.Aircraft.ControlsDisabled);
+        // Looking up from 8 to 13 s, the controls off: it passes right over the player, a few hundred metres up.
+        float nearest = float.MaxValue, above = 0f;
+        bool disabled = false;
+        Assert.True(level.RunUntil(() =>
+        {
+            Vector3 over = traffic.position - level.Aircraft.transform.position;
+            float across = new Vector2(over.x, over.z).magnitude;
+            if (mission.LevelTime >= 8f && across < nearest)
+            {
+                nearest = across;
+                above = over.y;
+                disabled = level.Aircraft.ControlsDisabled;
+            }
+            return mission.LevelTime >= 13f;
+        }, 20f));
+        Assert.True(disabled);
+        Assert.InRange(nearest, 0f, 50f);
+        Assert.InRange(above, 100f, 500f);
+
+        // Down on the runway where it falls (its hull across the strip's top), before the crash messages at 70 s.
+        Rigidbody body = traffic.GetComponent<Rigidbody>();
+        Assert.True(level.RunUntil(() => !body.isKinematic, 60f));
+        Assert.True(mission.LevelTime < 70f);
+        BoxCollider runway = GameObject.Find(Master.currentPlayBox.mission.airport.Ident).GetComponentsInChildren<BoxCollider>().Single(b => b.name == "runway");
+        BoxCollider hull = traffic.GetComponent<BoxCollider>();
+        Vector3 on = runway.transform.InverseTransformPoint(traffic.position);
+        Assert.InRange(on.y, -hull.size.y / 2f, hull.size.y / 2f);
+        Assert.InRange(Mathf.Abs(on.x), 0f, (runway.size.x + hull.size.x) / 2f);
+        Assert.InRange(Mathf.Abs(on.z), 0f, runway.size.z / 2f);
     }
 }
