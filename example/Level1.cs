@@ -395,13 +395,14 @@ public static partial class Scenes
     /// </summary>
     static void MissionControls()
     {
+        // The throttle levers: the power and, pulled past idle, the reversers.
+        foreach (string panel in new[] { "0", "2" })
+            Hinted(NewChild((GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel" + panel), "Throttle", typeof(SingleControlManager_Throttle)), "up");
         string[][] controls =
         {
-            new[] { "0", "Throttle", "up" },
             new[] { "0", "Gear_And_AirBrakeBR", "brake" },
             new[] { "1", "Engine3", "down" },
             new[] { "2", "Flaps", "down", "up" },
-            new[] { "2", "Throttle", "up" },
             new[] { "2", "PFD_Label_Speed", "pulse" },
             new[] { "2", "Rudder", "slider" },
             new[] { "2", "SimpleBrakeBR", "down" },

@@ -342,6 +342,42 @@ public class MissionFlightTests : LevelTest
     }
 
     [Fact]
+    public void TheReversersEngagedInFlightThroughTheThrottlePassTheReverserStep()
+    {
+        // A desktop player's: the keyboard's throttle binding drains the reversers in flight.
+        InputKeys.Load(true);
+        Master.InputKeyboard = true;
+        try
+        {
+            LevelScene level = LevelScene.Boot(PlayBox.GetMission(5, 1));
+            level.StartMission();
+            Level mission = level.Level;
+            At<LevelStep_ELThrottleUp>(level, 30f);
+            Assert.True(Hinted("0_Throttle", "up"));
+            // Dragged up half the screen's height, as NGUI delivers it: full power.
+            GameObject throttle = Manager.instance.getControl("0_Throttle").gameObject;
+            throttle.SendMessage("OnPress", true);
+            throttle.SendMessage("OnDrag", new Vector2(0f, Screen.height / 2f));
+            throttle.SendMessage("OnPress", false);
+            Assert.False(Hinted("0_Throttle", "up"));
+            Assert.Equal(1f, Controls.Potenza);
+            // Past the mission's speeds, then down a screen's height to full reverse, held while it slows.
+            Rigidbody body = level.Aircraft.RigidBody;
+            At<LevelStep_UseInversor>(level, 30f, () => body.velocity = body.transform.forward * 490f);
+            throttle.SendMessage("OnPress", true);
+            throttle.SendMessage("OnDrag", new Vector2(0f, -Screen.height));
+            Assert.Equal(0f, Controls.Potenza);
+            Assert.True(level.RunUntil(() => !(mission.CurrentStep is LevelStep_UseInversor), 30f));
+            Assert.Equal((int)EL_Mission0501.Phases.FLYTO, mission.CurrentStep.levelPhaseID);
+            Assert.InRange(StateManager.ActiveStateManager.Speed, 345f, 346f);
+        }
+        finally
+        {
+            Master.InputKeyboard = false;
+        }
+    }
+
+    [Fact]
     public void EachMissionTheCampaignListsLoadsItsWorldAndPlays()
     {
         var failed = new System.Collections.Generic.List<string>();
