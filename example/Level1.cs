@@ -89,8 +89,9 @@ public static partial class Scenes
 
     /// <summary>
     /// The keyboard's bindings, kept only where the game takes keyboard input (OnlyStandAlone): the
-    /// Keys menu's actions on the InputManager, beside the controls, and the engine switches, on
-    /// panel 1 whose copy the level shows.
+    /// Keys menu's actions on the InputManager, beside the controls, and those on a panel's controls
+    /// on that panel, whose copy the level shows: the engine switches on panel 1, the gear repairs
+    /// on panel 2, the APU, doors, fuel transfer and dumps on panel 4.
     /// </summary>
     static void KeyBinders(GameObject controls)
     {
@@ -110,6 +111,24 @@ public static partial class Scenes
             switches[i].target.AddComponent<BoxCollider>();
         }
         NewKeyBinder(panel1.gameObject, switches);
+        Transform panel2 = ((GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel2")).transform;
+        NewKeyBinder(panel2.gameObject, Key("KeyGearFront", Switch, panel2, "GearSwitch/RepairFront"), Key("KeyGearLeft", Switch, panel2, "GearSwitch/RepairLeft"), Key("KeyGearRight", Switch, panel2, "GearSwitch/RepairRight"));
+        Transform panel4 = ((GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel4")).transform;
+        NewKeyBinder(panel4.gameObject, Key("KeyAPU", Switch, panel4, "APU"), Key("KeyOptionA", Switch, panel4, "Nose"), Key("KeyOptionB", Switch, panel4, "Pedana"),
+            Key("KeyFuelJetL", Switch, panel4, "DefuelLeft"), Key("KeyFuelJetR", Switch, panel4, "DefuelRight"),
+            Key("KeyFuelMoveL", KeyMapping.KeyMappingType.Button, panel4, "MoveFuel/MoveFuelLeft"), Key("KeyFuelMoveR", KeyMapping.KeyMappingType.Button, panel4, "MoveFuel/MoveFuelRight"));
+    }
+
+    const KeyMapping.KeyMappingType Switch = KeyMapping.KeyMappingType.Switch;
+
+    /// <summary>A key on a control of a panel's prefab; a switch's help label sits at the control's BoxCollider.</summary>
+    static KeyMapping Key(string action, KeyMapping.KeyMappingType type, Transform panel, string control)
+    {
+        KeyMapping key = Key(action, type, 0f);
+        key.target = panel.Find(control).gameObject;
+        if (type == Switch)
+            key.target.AddComponent<BoxCollider>();
+        return key;
     }
 
     static KeyMapping Key(string action, KeyMapping.KeyMappingType type, float value)
@@ -195,12 +214,22 @@ public static partial class Scenes
         GameObject panel4 = (GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel4");
         Hinted(NewChild(panel4, "APU", typeof(SingleControlManager_Switch)), "click0").GetComponent<SingleControlManager_Switch>().function = SingleControlManager_Switch.Function.Apu;
         Hinted(NewChild(panel4, "AntiICE", typeof(SingleControlManager_Switch)), "click0").GetComponent<SingleControlManager_Switch>().function = SingleControlManager_Switch.Function.AntiIce;
-        GameObject gearSwitch = Hinted(NewChild((GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel2"), "GearSwitch", typeof(SingleControlManager)), "click0", "clickr");
+        GameObject gearSwitch = Hinted(NewChild((GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel2"), "GearSwitch", typeof(SingleControlManager_Switch)), "click0", "clickr");
+        gearSwitch.GetComponent<SingleControlManager_Switch>().function = SingleControlManager_Switch.Function.Gear;
         foreach (DamagesManager.GearInvolved side in new[] { DamagesManager.GearInvolved.Front, DamagesManager.GearInvolved.Right, DamagesManager.GearInvolved.Left })
             NewChild(gearSwitch, "Repair" + side, typeof(SingleControlManager_GearRepair)).GetComponent<SingleControlManager_GearRepair>().gear = side;
+        // Panel 4 also holds the RN123's nose and ramp doors, the fuel transfer, one side for each
+        // direction, and the fuel dumps.
+        Hinted(NewChild(panel4, "Nose", typeof(SingleControlManager_Switch)), "click0").GetComponent<SingleControlManager_Switch>().function = SingleControlManager_Switch.Function.OptionA;
+        Hinted(NewChild(panel4, "Pedana", typeof(SingleControlManager_Switch)), "click0").GetComponent<SingleControlManager_Switch>().function = SingleControlManager_Switch.Function.OptionB;
+        GameObject moveFuel = Hinted(NewChild(panel4, "MoveFuel", typeof(SingleControlManager)), "down");
+        NewChild(moveFuel, "MoveFuelLeft", typeof(SingleControlManager_FuelMove)).GetComponent<SingleControlManager_FuelMove>().value = -1f;
+        NewChild(moveFuel, "MoveFuelRight", typeof(SingleControlManager_FuelMove)).GetComponent<SingleControlManager_FuelMove>().value = 1f;
+        NewChild(panel4, "DefuelLeft", typeof(SingleControlManager_Switch)).GetComponent<SingleControlManager_Switch>().function = SingleControlManager_Switch.Function.DefuelLeft;
+        NewChild(panel4, "DefuelRight", typeof(SingleControlManager_Switch)).GetComponent<SingleControlManager_Switch>().function = SingleControlManager_Switch.Function.DefuelRight;
         MissionControls();
         LcdPanels();
-        // The notices shown outside the missions' steps: the gear key's above the gear speed (keyBinder).
+        // The notices shown outside the missions' steps: the gear key's and gear switch's above the gear speed.
         Resources.Register("Tutorials/Tutorial_GenericInfo", Hinted(Prefab("Tutorial_GenericInfo", typeof(SingleControlManager)), "GearLimit"));
         // The campaign lessons' pointers, with the hints their steps show, and the flight path they draw.
         Resources.Register("Tutorials/Tutorial_Direction", Prefab("Tutorial_Direction", typeof(SingleControlManager)));
@@ -406,9 +435,6 @@ public static partial class Scenes
             new[] { "2", "Rudder", "slider" },
             new[] { "2", "SimpleBrakeBR", "down" },
             new[] { "4", "FuelPanel", "EvidenceQty", "EvidenceAsy", "EvidencePsiLeft" },
-            new[] { "4", "MoveFuel", "down" },
-            new[] { "4", "Pedana", "click0" },
-            new[] { "4", "Nose", "click0" },
             // The displays that mission 0203's lightning strike turns off.
             new[] { "0", "Radar", "Radar" },
             new[] { "0", "Speed", "Value" },

@@ -150,6 +150,22 @@ public class CockpitTests : LevelTest
         }
     }
 
+    [Fact]
+    public void AClickOnTheGearSwitchAboveTheGearSpeedShowsTheGearLimitNoticeAndBelowItLowersTheGear()
+    {
+        LevelScene level = Flying();
+        level.Level.CurrentPanelIndex = 2;
+        GameObject gearSwitch = level.Level.SingleControls["2_GearSwitch"].gameObject;
+        gearSwitch.SendMessage("OnClick");
+        Assert.Equal(eGearState.UP, level.Aircraft.LandingGearState);
+        Assert.True(level.Level.SingleControls["Tutorial_GenericInfo"].transform.Find("Evidence/GearLimit").gameObject.activeSelf);
+
+        level.Aircraft.RigidBody.velocity = level.Aircraft.transform.forward * 140f;
+        level.Run(0.1f);
+        gearSwitch.SendMessage("OnClick");
+        Assert.Equal(eGearState.TODOWN, level.Aircraft.LandingGearState);
+    }
+
     // ---------------------------------------------------------------- job 5: instruments and alarms
 
     [Fact]
@@ -349,6 +365,37 @@ public class CockpitTests : LevelTest
         Assert.Equal(DefuelEffect.DefuelEffectState.Off, trail.state);
         Assert.False(trail.enabled);
         Assert.Equal(0f, trail.GetComponent<AudioSource>().volume);
+    }
+
+    [Fact]
+    public void TheFuelDumpSwitchedOnDrainsItsTankBehindItsTrailItsKeySwitchesItOffAndTheApuKeyTurnsTheApuOn()
+    {
+        InputKeys.Load(true);
+        Master.InputKeyboard = true;
+        try
+        {
+            LevelScene level = Flying();
+            FuelManager fuel = level.Aircraft.fuelManager;
+            level.Level.CurrentPanelIndex = 4;
+            float tank = fuel.leftQuantity;
+            level.Level.SingleControls["4_DefuelLeft"].SendMessage("OnClick");
+            level.Run(3f);
+            Assert.Equal(DefuelEffect.DefuelEffectState.On, fuel.leftDefuel.state);
+            Assert.InRange(tank - fuel.leftQuantity, 80f, 150f);
+
+            Input.SetKey(InputKeys.getKeyCodeOf("KeyFuelJetL"), true);
+            Input.SetKey(InputKeys.getKeyCodeOf("KeyAPU"), true);
+            level.Run(3f);
+            Assert.Equal(DefuelEffect.DefuelEffectState.Off, fuel.leftDefuel.state);
+            tank = fuel.leftQuantity;
+            level.Run(1f);
+            Assert.InRange(tank - fuel.leftQuantity, 0f, 2f);
+            Assert.True(level.Aircraft.ApuOn);
+        }
+        finally
+        {
+            Master.InputKeyboard = false;
+        }
     }
 
     [Fact]

@@ -342,6 +342,89 @@ public class MissionFlightTests : LevelTest
     }
 
     [Fact]
+    public void TheRampAndTheNoseOpenedByClicksPassTheirStepsAndTheNoseKeyClosesTheNose()
+    {
+        InputKeys.Load(true);
+        Master.InputKeyboard = true;
+        try
+        {
+            LevelScene level = LevelScene.Boot(PlayBox.GetMission(6, 0));
+            Level mission = level.Level;
+            Aircraft aircraft = level.Aircraft;
+            // Taxied into the loading zone, steered by the keys' axis, and stopped on the brake key.
+            Transform zone = GameObject.Find("ZonaA(Clone)").transform;
+            System.Action steer = () =>
+            {
+                Vector3 to = zone.position - aircraft.transform.position;
+                Input.SetAxis("Horizontal", Mathf.Clamp(Mathf.DeltaAngle(aircraft.transform.eulerAngles.y, Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg) / 10f, -1f, 1f));
+            };
+            Controls.Potenza = 0.1f;
+            Assert.True(level.RunUntil(() => { steer(); return StopZoneDetector.aircraftIsInside; }, 60f));
+            Controls.Potenza = 0f;
+            Input.SetAxis("Horizontal", 0f);
+            Input.SetKey(InputKeys.getKeyCodeOf("KeyBrake"), true);
+            At<LevelStep_EnginesNoStart>(level, 60f);
+            for (int i = 0; i < Scenes.AircraftEngines; i++)
+                Controls.setEngineSwitch(i, false);
+            At<LevelStep_ELChangePanel>(level, 30f);
+            Press(mission.SwitchL);
+            Press(mission.SwitchL);
+            Assert.True(level.RunUntil(() => Hinted("4_Pedana", "click0"), 30f));
+            Click("4_Pedana");
+            Assert.True(level.RunUntil(() => Hinted("4_Nose", "click0"), 30f));
+            Assert.Equal(0f, aircraft.OptionBState);
+            Click("4_Nose");
+            Assert.True(level.RunUntil(() => mission.CurrentStep is LevelStep_FadeOutFadeIn, 30f));
+            Assert.Equal(0f, aircraft.OptionAState);
+
+            Input.SetKey(InputKeys.getKeyCodeOf("KeyOptionA"), true);
+            Assert.True(level.RunUntil(() => aircraft.OptionAState == 1f, 30f));
+            Assert.Equal(0f, aircraft.OptionBState);
+        }
+        finally
+        {
+            Master.InputKeyboard = false;
+        }
+    }
+
+    [Fact]
+    public void TheFuelTransferKeyHeldBalancesTheTanksAndReleasedStopsTheTransfer()
+    {
+        InputKeys.Load(true);
+        Master.InputKeyboard = true;
+        try
+        {
+            LevelScene level = LevelScene.Boot(PlayBox.GetMission(1, 5));
+            level.StartMission();
+            Level mission = level.Level;
+            FuelManager fuel = level.Aircraft.fuelManager;
+            At<LevelStep_ELChangePanel>(level, 60f);
+            while (mission.CurrentPanelIndex != 1)
+                Press(mission.SwitchR);
+            Assert.True(level.RunUntil(() => mission.CurrentStep.message?.text == "msg_mss_15_panel4", 60f));
+            while (mission.CurrentPanelIndex != 4)
+                Press(mission.SwitchL);
+            At<LevelStep_ASY>(level, 30f);
+            Assert.True(Hinted("4_MoveFuel", "down"));
+            KeyCode key = InputKeys.getKeyCodeOf("KeyFuelMoveL");
+            Input.SetKey(key, true);
+            Assert.True(level.RunUntil(() => !(mission.CurrentStep is LevelStep_ASY), 300f));
+            Assert.InRange(fuel.getTankRatio(FuelManager.TankPosition.Left) - fuel.getTankRatio(FuelManager.TankPosition.Right), -0.05f, 0f);
+
+            Input.SetKey(key, false);
+            level.Run(0.1f);
+            float left = fuel.leftQuantity;
+            level.Run(1f);
+            Assert.Equal(0f, Controls.moveFuelValue);
+            Assert.InRange(fuel.leftQuantity, left - 2f, left);
+        }
+        finally
+        {
+            Master.InputKeyboard = false;
+        }
+    }
+
+    [Fact]
     public void EachMissionTheCampaignListsLoadsItsWorldAndPlays()
     {
         var failed = new System.Collections.Generic.List<string>();
