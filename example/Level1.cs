@@ -382,11 +382,31 @@ public static partial class Scenes
         }
     }
 
-    /// <summary>The autopilot panel's knobs, one for each mode, named after it, with the hints to turn and to press it.</summary>
+    /// <summary>
+    /// The autopilot panel's knobs, one for each mode, named after it, with the hints to turn and to press it,
+    /// and the Keys menu's keys that turn them (KeyAuto{mode}Up, Down) and press them (On), on the panel.
+    /// </summary>
     static void AutopilotKnobs(GameObject panel)
     {
+        // Each mode's step, in the units the cockpit shows (a knot, a degree, 100 ft, 100 ft/min), and the
+        // knob's turn for it in degrees.
+        float[,] steps = { { StateManager.meterToKnotDivision, 1f }, { 1f, 1f }, { 100f * StateManager.meterToFeetDivision, 10f }, { 100f * StateManager.meterToFeetDivision / 60f, 10f } };
+        KeyMapping[] keys = new KeyMapping[3 * steps.GetLength(0)];
+        int i = 0;
         foreach (GUI_AutopilotRotor.AutopilotMode mode in Enum.GetValues(typeof(GUI_AutopilotRotor.AutopilotMode)))
-            Hinted(NewChild(panel, mode.ToString(), typeof(GUI_AutopilotRotor), typeof(SingleControlManager)), "rotation", "click0").GetComponent<GUI_AutopilotRotor>().mode = mode;
+        {
+            GUI_AutopilotRotor knob = Hinted(NewChild(panel, mode.ToString(), typeof(GUI_AutopilotRotor), typeof(SingleControlManager)), "rotation", "click0").GetComponent<GUI_AutopilotRotor>();
+            knob.mode = mode;
+            knob.step = steps[(int)mode, 0];
+            knob.valuePerDegree = knob.step / steps[(int)mode, 1];
+            // 45° a second: 45 kt or degrees, 450 ft or ft/min a second, sped up the longer it is held (KeyBinder).
+            foreach (KeyMapping key in new[] { Key("KeyAuto" + mode + "Up", KeyMapping.KeyMappingType.Rotor, 45f), Key("KeyAuto" + mode + "Down", KeyMapping.KeyMappingType.Rotor, -45f), Key("KeyAuto" + mode + "On", KeyMapping.KeyMappingType.Rotor, 0f) })
+            {
+                key.target = knob.gameObject;
+                keys[i++] = key;
+            }
+        }
+        NewKeyBinder(panel, keys);
     }
 
     /// <summary>

@@ -4,7 +4,8 @@ using UnityEngine;
 /// A knob of the autopilot panel, for one mode (speed, heading, altitude or vertical speed, see
 /// AircraftAutopilot). Turning it turns the knob and moves the mode's target by valuePerDegree for
 /// each degree; pressing it switches the mode on or off through InputManager. The keyboard turns it
-/// with KeyRotate, in degrees a second, and presses it with OnOff (KeyBinder).
+/// with KeyRotate, in degrees a second, and presses it with OnOff (KeyBinder); a finger drags it
+/// (OnDrag) and taps it (OnClick). The target moves in whole steps, the unit the cockpit shows it in.
 /// </summary>
 public class GUI_AutopilotRotor : MonoBehaviour {
 
@@ -18,8 +19,23 @@ public class GUI_AutopilotRotor : MonoBehaviour {
 
 	public AutopilotMode mode;
 	public Transform knob;
-	// target units (km/h, degrees, metres, m/s) per degree of knob
+	// target units (m/s, degrees, metres, m/s) per degree of knob
 	public float valuePerDegree = 1f;
+	// the target's step, in target units
+	public float step = 1f;
+	// the turn not yet a whole step, in steps
+	private float turned;
+
+	// a drag right or up turns it clockwise, a degree a pixel
+	void OnDrag(Vector2 delta)
+	{
+		Rotate(delta.x + delta.y);
+	}
+
+	void OnClick()
+	{
+		OnOff();
+	}
 
 	public void KeyRotate(float degreesPerSecond)
 	{
@@ -51,22 +67,30 @@ public class GUI_AutopilotRotor : MonoBehaviour {
 		knob.Rotate(Vector3.back * angle);
 
 		AircraftAutopilot autoPilot = Level.ActiveLevel.ActiveAircraft.AutoPilot;
-		float delta = angle * valuePerDegree;
+		turned += angle * valuePerDegree / step;
+		float steps = (int)turned;
+		turned -= steps;
 		switch (mode)
 		{
 			case AutopilotMode.SPD:
-				autoPilot.spdTarget = Mathf.Max(0f, autoPilot.spdTarget + delta);
+				autoPilot.spdTarget = Mathf.Max(0f, Stepped(autoPilot.spdTarget, steps));
 				break;
 			case AutopilotMode.HDG:
 				// a heading goes round: 0 to 360
-				autoPilot.hdgTarget = Mathf.Repeat(autoPilot.hdgTarget + delta, 360f);
+				autoPilot.hdgTarget = Mathf.Repeat(Stepped(autoPilot.hdgTarget, steps), 360f);
 				break;
 			case AutopilotMode.ALT:
-				autoPilot.altTarget = Mathf.Max(0f, autoPilot.altTarget + delta);
+				autoPilot.altTarget = Mathf.Max(0f, Stepped(autoPilot.altTarget, steps));
 				break;
 			case AutopilotMode.VS:
-				autoPilot.vsTarget += delta;
+				autoPilot.vsTarget = Stepped(autoPilot.vsTarget, steps);
 				break;
 		}
+	}
+
+	// the target, on the nearest whole step, moved by steps
+	private float Stepped(float target, float steps)
+	{
+		return (Mathf.Round(target / step) + steps) * step;
 	}
 }

@@ -109,18 +109,64 @@ public class MissionFlightTests : LevelTest
         Assert.False(Logged("non trovato nel dizionario controlli"));
     }
 
-    [Fact]
-    public void TheAutopilotLessonPointsAtTheKnobItNames()
+    /// <summary>
+    /// Turns the autopilot knob of the mode, a frame at a time, toward the figure until the step waiting on it passes:
+    /// by drags of a pixel, or by holding the Keys menu's key that turns it that way.
+    /// </summary>
+    static void Turn(LevelScene level, bool keys, string mode, System.Func<float> toGo)
     {
+        LevelStep step = level.Level.CurrentStep;
+        KeyCode up = InputKeys.getKeyCodeOf("KeyAuto" + mode + "Up"), down = InputKeys.getKeyCodeOf("KeyAuto" + mode + "Down");
+        Assert.True(level.RunUntil(() =>
+        {
+            Input.SetKey(up, keys && toGo() > 0f);
+            Input.SetKey(down, keys && toGo() < 0f);
+            if (!keys)
+                Manager.instance.getControl("3_" + mode).SendMessage("OnDrag", new Vector2(Mathf.Sign(toGo()), 0f));
+            return level.Level.CurrentStep != step;
+        }, 60f), mode);
+        Input.SetKey(up, false);
+        Input.SetKey(down, false);
+    }
+
+    /// <summary>Switches the autopilot mode by a click on its knob, or by the Keys menu's key that presses it.</summary>
+    static void PressKnob(LevelScene level, bool keys, string mode)
+    {
+        KeyCode on = InputKeys.getKeyCodeOf("KeyAuto" + mode + "On");
+        if (keys)
+            Input.SetKey(on, true);
+        else
+            Click("3_" + mode);
+        level.Run(0.1f);
+        Input.SetKey(on, false);
+    }
+
+    /// <summary>The touch controls again after a test that read the keyboard.</summary>
+    public override void Dispose()
+    {
+        base.Dispose();
+        Master.InputKeyboard = false;
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void TheAutopilotLessonIsFlownThroughTheKnobsItNamesToItsSuccess(bool keys)
+    {
+        InputKeys.Load(true);
+        Master.InputKeyboard = keys;
         LevelScene level = LevelScene.Boot(PlayBox.GetMission(5, 2));
         level.StartMission();
         At<LevelStep_TakeOff>(level, 30f);
         Controls.Potenza = 1f;
         Assert.True(level.RunUntil(() => level.Aircraft.Velocita > 85f, 30f));
+        // The nose pulled up by the tilt, or as much by the keyboard's arrows where the keys are read.
         LevelScene.Tilt(-15f, 0f);
+        Input.SetAxis("Vertical", -15f / 90f);
         At<LevelStep_GearUp>(level, 60f);
         // Climbing away on the autopilot.
         LevelScene.Tilt(0f, 0f);
+        Input.SetAxis("Vertical", 0f);
         level.Aircraft.AutoPilot.hdgTarget = level.Aircraft.transform.eulerAngles.y;
         level.Aircraft.AutoPilot.vsTarget = 5f;
         Controls.setAutoPilot_HDG_On(true);
@@ -131,6 +177,24 @@ public class MissionFlightTests : LevelTest
         At<LevelStep_Autopilot_ALT>(level, 30f);
         Assert.Equal(3, level.Level.CurrentPanelIndex);
         Assert.True(Hinted("3_ALT", "rotation"));
+        AircraftAutopilot autoPilot = level.Aircraft.AutoPilot;
+        Turn(level, keys, "ALT", () => 1524f - autoPilot.altTarget);
+        At<LevelStep_Autopilot_HDG>(level, 30f);
+        Turn(level, keys, "HDG", () => Mathf.DeltaAngle(autoPilot.hdgTarget, RW_NavigationManager.instance.NavigationState.Heading));
+        At<LevelStep_Autopilot_VS>(level, 30f);
+        Turn(level, keys, "VS", () => 15.24f - autoPilot.vsTarget);
+        // On the vertical speed up to 2286 m, then the mode switched off and the altitude hold on.
+        At<LevelStep_Autopilot>(level, 300f);
+        Assert.True(Hinted("3_VS", "click0"));
+        PressKnob(level, keys, "VS");
+        Assert.False(autoPilot.vsOn);
+        At<LevelStep_Wait>(level, 30f);
+        At<LevelStep_Autopilot>(level, 30f);
+        PressKnob(level, keys, "ALT");
+        Assert.True(autoPilot.altOn);
+        At<LevelStep_Autopilot_SPD>(level, 30f);
+        Turn(level, keys, "SPD", () => 462.9996f - autoPilot.spdTarget);
+        EndsInWin(level, 60f);
         Assert.False(Logged("non trovato nel dizionario controlli"));
     }
 
