@@ -439,34 +439,27 @@ public class MissionFlightTests : LevelTest
         // A desktop player's: the keyboard's throttle binding drains the reversers in flight.
         InputKeys.Load(true);
         Master.InputKeyboard = true;
-        try
-        {
-            LevelScene level = LevelScene.Boot(PlayBox.GetMission(5, 1));
-            level.StartMission();
-            Level mission = level.Level;
-            At<LevelStep_ELThrottleUp>(level, 30f);
-            Assert.True(Hinted("0_Throttle", "up"));
-            // Dragged up half the screen's height, as NGUI delivers it: full power.
-            GameObject throttle = Manager.instance.getControl("0_Throttle").gameObject;
-            throttle.SendMessage("OnPress", true);
-            throttle.SendMessage("OnDrag", new Vector2(0f, Screen.height / 2f));
-            throttle.SendMessage("OnPress", false);
-            Assert.False(Hinted("0_Throttle", "up"));
-            Assert.Equal(1f, Controls.Potenza);
-            // Past the mission's speeds, then down a screen's height to full reverse, held while it slows.
-            Rigidbody body = level.Aircraft.RigidBody;
-            At<LevelStep_UseInversor>(level, 30f, () => body.velocity = body.transform.forward * 490f);
-            throttle.SendMessage("OnPress", true);
-            throttle.SendMessage("OnDrag", new Vector2(0f, -Screen.height));
-            Assert.Equal(0f, Controls.Potenza);
-            Assert.True(level.RunUntil(() => !(mission.CurrentStep is LevelStep_UseInversor), 30f));
-            Assert.Equal((int)EL_Mission0501.Phases.FLYTO, mission.CurrentStep.levelPhaseID);
-            Assert.InRange(StateManager.ActiveStateManager.Speed, 345f, 346f);
-        }
-        finally
-        {
-            Master.InputKeyboard = false;
-        }
+        LevelScene level = LevelScene.Boot(PlayBox.GetMission(5, 1));
+        level.StartMission();
+        Level mission = level.Level;
+        At<LevelStep_ELThrottleUp>(level, 30f);
+        Assert.True(Hinted("0_Throttle", "up"));
+        // Dragged up half the screen's height, as NGUI delivers it: full power.
+        GameObject throttle = Manager.instance.getControl("0_Throttle").gameObject;
+        throttle.SendMessage("OnPress", true);
+        throttle.SendMessage("OnDrag", new Vector2(0f, Screen.height / 2f));
+        throttle.SendMessage("OnPress", false);
+        Assert.False(Hinted("0_Throttle", "up"));
+        Assert.Equal(1f, Controls.Potenza);
+        // Past the mission's speeds, then down a screen's height to full reverse, held while it slows.
+        Rigidbody body = level.Aircraft.RigidBody;
+        At<LevelStep_UseInversor>(level, 30f, () => body.velocity = body.transform.forward * 490f);
+        throttle.SendMessage("OnPress", true);
+        throttle.SendMessage("OnDrag", new Vector2(0f, -Screen.height));
+        Assert.Equal(0f, Controls.Potenza);
+        Assert.True(level.RunUntil(() => !(mission.CurrentStep is LevelStep_UseInversor), 30f));
+        Assert.Equal((int)EL_Mission0501.Phases.FLYTO, mission.CurrentStep.levelPhaseID);
+        Assert.InRange(StateManager.ActiveStateManager.Speed, 345f, 346f);
     }
 
     [Fact]
@@ -474,45 +467,38 @@ public class MissionFlightTests : LevelTest
     {
         InputKeys.Load(true);
         Master.InputKeyboard = true;
-        try
+        LevelScene level = LevelScene.Boot(PlayBox.GetMission(6, 0));
+        Level mission = level.Level;
+        Aircraft aircraft = level.Aircraft;
+        // Taxied into the loading zone, steered by the keys' axis, and stopped on the brake key.
+        Transform zone = GameObject.Find("ZonaA(Clone)").transform;
+        System.Action steer = () =>
         {
-            LevelScene level = LevelScene.Boot(PlayBox.GetMission(6, 0));
-            Level mission = level.Level;
-            Aircraft aircraft = level.Aircraft;
-            // Taxied into the loading zone, steered by the keys' axis, and stopped on the brake key.
-            Transform zone = GameObject.Find("ZonaA(Clone)").transform;
-            System.Action steer = () =>
-            {
-                Vector3 to = zone.position - aircraft.transform.position;
-                Input.SetAxis("Horizontal", Mathf.Clamp(Mathf.DeltaAngle(aircraft.transform.eulerAngles.y, Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg) / 10f, -1f, 1f));
-            };
-            Controls.Potenza = 0.1f;
-            Assert.True(level.RunUntil(() => { steer(); return StopZoneDetector.aircraftIsInside; }, 60f));
-            Controls.Potenza = 0f;
-            Input.SetAxis("Horizontal", 0f);
-            Input.SetKey(InputKeys.getKeyCodeOf("KeyBrake"), true);
-            At<LevelStep_EnginesNoStart>(level, 60f);
-            for (int i = 0; i < Scenes.AircraftEngines; i++)
-                Controls.setEngineSwitch(i, false);
-            At<LevelStep_ELChangePanel>(level, 30f);
-            Press(mission.SwitchL);
-            Press(mission.SwitchL);
-            Assert.True(level.RunUntil(() => Hinted("4_Pedana", "click0"), 30f));
-            Click("4_Pedana");
-            Assert.True(level.RunUntil(() => Hinted("4_Nose", "click0"), 30f));
-            Assert.Equal(0f, aircraft.OptionBState);
-            Click("4_Nose");
-            Assert.True(level.RunUntil(() => mission.CurrentStep is LevelStep_FadeOutFadeIn, 30f));
-            Assert.Equal(0f, aircraft.OptionAState);
+            Vector3 to = zone.position - aircraft.transform.position;
+            Input.SetAxis("Horizontal", Mathf.Clamp(Mathf.DeltaAngle(aircraft.transform.eulerAngles.y, Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg) / 10f, -1f, 1f));
+        };
+        Controls.Potenza = 0.1f;
+        Assert.True(level.RunUntil(() => { steer(); return StopZoneDetector.aircraftIsInside; }, 60f));
+        Controls.Potenza = 0f;
+        Input.SetAxis("Horizontal", 0f);
+        Input.SetKey(InputKeys.getKeyCodeOf("KeyBrake"), true);
+        At<LevelStep_EnginesNoStart>(level, 60f);
+        for (int i = 0; i < Scenes.AircraftEngines; i++)
+            Controls.setEngineSwitch(i, false);
+        At<LevelStep_ELChangePanel>(level, 30f);
+        Press(mission.SwitchL);
+        Press(mission.SwitchL);
+        Assert.True(level.RunUntil(() => Hinted("4_Pedana", "click0"), 30f));
+        Click("4_Pedana");
+        Assert.True(level.RunUntil(() => Hinted("4_Nose", "click0"), 30f));
+        Assert.Equal(0f, aircraft.OptionBState);
+        Click("4_Nose");
+        Assert.True(level.RunUntil(() => mission.CurrentStep is LevelStep_FadeOutFadeIn, 30f));
+        Assert.Equal(0f, aircraft.OptionAState);
 
-            Input.SetKey(InputKeys.getKeyCodeOf("KeyOptionA"), true);
-            Assert.True(level.RunUntil(() => aircraft.OptionAState == 1f, 30f));
-            Assert.Equal(0f, aircraft.OptionBState);
-        }
-        finally
-        {
-            Master.InputKeyboard = false;
-        }
+        Input.SetKey(InputKeys.getKeyCodeOf("KeyOptionA"), true);
+        Assert.True(level.RunUntil(() => aircraft.OptionAState == 1f, 30f));
+        Assert.Equal(0f, aircraft.OptionBState);
     }
 
     [Fact]
@@ -520,36 +506,29 @@ public class MissionFlightTests : LevelTest
     {
         InputKeys.Load(true);
         Master.InputKeyboard = true;
-        try
-        {
-            LevelScene level = LevelScene.Boot(PlayBox.GetMission(1, 5));
-            level.StartMission();
-            Level mission = level.Level;
-            FuelManager fuel = level.Aircraft.fuelManager;
-            At<LevelStep_ELChangePanel>(level, 60f);
-            while (mission.CurrentPanelIndex != 1)
-                Press(mission.SwitchR);
-            Assert.True(level.RunUntil(() => mission.CurrentStep.message?.text == "msg_mss_15_panel4", 60f));
-            while (mission.CurrentPanelIndex != 4)
-                Press(mission.SwitchL);
-            At<LevelStep_ASY>(level, 30f);
-            Assert.True(Hinted("4_MoveFuel", "down"));
-            KeyCode key = InputKeys.getKeyCodeOf("KeyFuelMoveL");
-            Input.SetKey(key, true);
-            Assert.True(level.RunUntil(() => !(mission.CurrentStep is LevelStep_ASY), 300f));
-            Assert.InRange(fuel.getTankRatio(FuelManager.TankPosition.Left) - fuel.getTankRatio(FuelManager.TankPosition.Right), -0.05f, 0f);
+        LevelScene level = LevelScene.Boot(PlayBox.GetMission(1, 5));
+        level.StartMission();
+        Level mission = level.Level;
+        FuelManager fuel = level.Aircraft.fuelManager;
+        At<LevelStep_ELChangePanel>(level, 60f);
+        while (mission.CurrentPanelIndex != 1)
+            Press(mission.SwitchR);
+        Assert.True(level.RunUntil(() => mission.CurrentStep.message?.text == "msg_mss_15_panel4", 60f));
+        while (mission.CurrentPanelIndex != 4)
+            Press(mission.SwitchL);
+        At<LevelStep_ASY>(level, 30f);
+        Assert.True(Hinted("4_MoveFuel", "down"));
+        KeyCode key = InputKeys.getKeyCodeOf("KeyFuelMoveL");
+        Input.SetKey(key, true);
+        Assert.True(level.RunUntil(() => !(mission.CurrentStep is LevelStep_ASY), 300f));
+        Assert.InRange(fuel.getTankRatio(FuelManager.TankPosition.Left) - fuel.getTankRatio(FuelManager.TankPosition.Right), -0.05f, 0f);
 
-            Input.SetKey(key, false);
-            level.Run(0.1f);
-            float left = fuel.leftQuantity;
-            level.Run(1f);
-            Assert.Equal(0f, Controls.moveFuelValue);
-            Assert.InRange(fuel.leftQuantity, left - 2f, left);
-        }
-        finally
-        {
-            Master.InputKeyboard = false;
-        }
+        Input.SetKey(key, false);
+        level.Run(0.1f);
+        float left = fuel.leftQuantity;
+        level.Run(1f);
+        Assert.Equal(0f, Controls.moveFuelValue);
+        Assert.InRange(fuel.leftQuantity, left - 2f, left);
     }
 
     [Fact]
