@@ -91,7 +91,8 @@ public static partial class Scenes
     /// The keyboard's bindings, kept only where the game takes keyboard input (OnlyStandAlone): the
     /// Keys menu's actions on the InputManager, beside the controls, and those on a panel's controls
     /// on that panel, whose copy the level shows: the engine switches on panel 1, the gear repairs
-    /// on panel 2, the APU, doors, fuel transfer and dumps on panel 4.
+    /// on panel 2, the APU, doors, fuel transfer and dumps on panel 4 (the autopilot knobs' on panel
+    /// 3 are made with the knobs, AutopilotKnobs).
     /// </summary>
     static void KeyBinders(GameObject controls)
     {
