@@ -133,21 +133,14 @@ public class CockpitTests : LevelTest
     {
         InputKeys.Load(true);
         Master.InputKeyboard = true;
-        try
-        {
-            LevelScene level = Flying();
-            Assert.Equal(eGearState.UP, level.Aircraft.LandingGearState);
-            Assert.True(StateManager.ActiveStateManager.Speed >= 150f);
-            Input.SetKey(InputKeys.getKeyCodeOf("KeyGear"), true);
-            level.Run(0.1f);
-            Assert.Equal(eGearState.UP, level.Aircraft.LandingGearState);
-            GameObject notice = level.Level.SingleControls["Tutorial_GenericInfo"].gameObject;
-            Assert.True(notice.activeSelf && notice.transform.Find("Evidence/GearLimit").gameObject.activeSelf);
-        }
-        finally
-        {
-            Master.InputKeyboard = false;
-        }
+        LevelScene level = Flying();
+        Assert.Equal(eGearState.UP, level.Aircraft.LandingGearState);
+        Assert.True(StateManager.ActiveStateManager.Speed >= 150f);
+        Input.SetKey(InputKeys.getKeyCodeOf("KeyGear"), true);
+        level.Run(0.1f);
+        Assert.Equal(eGearState.UP, level.Aircraft.LandingGearState);
+        GameObject notice = level.Level.SingleControls["Tutorial_GenericInfo"].gameObject;
+        Assert.True(notice.activeSelf && notice.transform.Find("Evidence/GearLimit").gameObject.activeSelf);
     }
 
     [Fact]
@@ -372,30 +365,23 @@ public class CockpitTests : LevelTest
     {
         InputKeys.Load(true);
         Master.InputKeyboard = true;
-        try
-        {
-            LevelScene level = Flying();
-            FuelManager fuel = level.Aircraft.fuelManager;
-            level.Level.CurrentPanelIndex = 4;
-            float tank = fuel.leftQuantity;
-            level.Level.SingleControls["4_DefuelLeft"].SendMessage("OnClick");
-            level.Run(3f);
-            Assert.Equal(DefuelEffect.DefuelEffectState.On, fuel.leftDefuel.state);
-            Assert.InRange(tank - fuel.leftQuantity, 80f, 150f);
+        LevelScene level = Flying();
+        FuelManager fuel = level.Aircraft.fuelManager;
+        level.Level.CurrentPanelIndex = 4;
+        float tank = fuel.leftQuantity;
+        level.Level.SingleControls["4_DefuelLeft"].SendMessage("OnClick");
+        level.Run(3f);
+        Assert.Equal(DefuelEffect.DefuelEffectState.On, fuel.leftDefuel.state);
+        Assert.InRange(tank - fuel.leftQuantity, 80f, 150f);
 
-            Input.SetKey(InputKeys.getKeyCodeOf("KeyFuelJetL"), true);
-            Input.SetKey(InputKeys.getKeyCodeOf("KeyAPU"), true);
-            level.Run(3f);
-            Assert.Equal(DefuelEffect.DefuelEffectState.Off, fuel.leftDefuel.state);
-            tank = fuel.leftQuantity;
-            level.Run(1f);
-            Assert.InRange(tank - fuel.leftQuantity, 0f, 2f);
-            Assert.True(level.Aircraft.ApuOn);
-        }
-        finally
-        {
-            Master.InputKeyboard = false;
-        }
+        Input.SetKey(InputKeys.getKeyCodeOf("KeyFuelJetL"), true);
+        Input.SetKey(InputKeys.getKeyCodeOf("KeyAPU"), true);
+        level.Run(3f);
+        Assert.Equal(DefuelEffect.DefuelEffectState.Off, fuel.leftDefuel.state);
+        tank = fuel.leftQuantity;
+        level.Run(1f);
+        Assert.InRange(tank - fuel.leftQuantity, 0f, 2f);
+        Assert.True(level.Aircraft.ApuOn);
     }
 
     [Fact]

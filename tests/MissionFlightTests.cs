@@ -141,13 +141,6 @@ public class MissionFlightTests : LevelTest
         Input.SetKey(on, false);
     }
 
-    /// <summary>The touch controls again after a test that read the keyboard.</summary>
-    public override void Dispose()
-    {
-        base.Dispose();
-        Master.InputKeyboard = false;
-    }
-
     [Theory]
     [InlineData(false)]
     [InlineData(true)]

@@ -45,6 +45,8 @@ public abstract class GameTest : IDisposable
     {
         Directory.SetCurrentDirectory(previousDir);
         FrameLoop.Reset();
+        // The touch controls again, after a test that read the keyboard.
+        Master.InputKeyboard = false;
         try { Directory.Delete(WorkDir, true); } catch (IOException) { }
     }
 
