@@ -448,14 +448,16 @@ public static partial class Scenes
         // The throttle levers: the power and, pulled past idle, the reversers.
         foreach (string panel in new[] { "0", "2" })
             Hinted(NewChild((GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel" + panel), "Throttle", typeof(SingleControlManager_Throttle)), "up");
+        // The spoiler buttons, held; the flap lever and the rudder slider, dragged.
+        GameObject panel2 = (GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel2");
+        Hinted(NewChild((GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel0"), "Gear_And_AirBrakeBR", typeof(SingleControlManager_Airbrake)), "brake");
+        Hinted(NewChild(panel2, "SimpleBrakeBR", typeof(SingleControlManager_Airbrake)), "down");
+        Hinted(NewChild(panel2, "Flaps", typeof(SingleControlManager_Flaps)), "down", "up");
+        Hinted(NewChild(panel2, "Rudder", typeof(SingleControlManager_Rudder)), "slider");
         string[][] controls =
         {
-            new[] { "0", "Gear_And_AirBrakeBR", "brake" },
             new[] { "1", "Engine3", "down" },
-            new[] { "2", "Flaps", "down", "up" },
             new[] { "2", "PFD_Label_Speed", "pulse" },
-            new[] { "2", "Rudder", "slider" },
-            new[] { "2", "SimpleBrakeBR", "down" },
             new[] { "4", "FuelPanel", "EvidenceQty", "EvidenceAsy", "EvidencePsiLeft" },
             // The displays that mission 0203's lightning strike turns off.
             new[] { "0", "Radar", "Radar" },

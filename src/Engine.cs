@@ -58,6 +58,14 @@ public class Engine : MonoBehaviour
 		get { return state; }
 	}
 
+	/// <summary>
+	/// The cockpit switch's position, which a fire that stops the engine leaves on.
+	/// </summary>
+	public bool SwitchOn
+	{
+		get { return switchOn; }
+	}
+
 	public float Spool
 	{
 		get { return spool; }

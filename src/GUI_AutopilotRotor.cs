@@ -5,7 +5,8 @@ using UnityEngine;
 /// AircraftAutopilot). Turning it turns the knob and moves the mode's target by valuePerDegree for
 /// each degree; pressing it switches the mode on or off through InputManager. The keyboard turns it
 /// with KeyRotate, in degrees a second, and presses it with OnOff (KeyBinder); a finger drags it
-/// (OnDrag) and taps it (OnClick). The target moves in whole steps, the unit the cockpit shows it in.
+/// (OnDrag) and taps it (OnClick); either way, used, it hides its hint as a press on it does. The
+/// target moves in whole steps, the unit the cockpit shows it in.
 /// </summary>
 public class GUI_AutopilotRotor : MonoBehaviour {
 
@@ -44,6 +45,7 @@ public class GUI_AutopilotRotor : MonoBehaviour {
 
 	public void OnOff()
 	{
+		GetComponent<SingleControlManager>().OnPress(true);
 		AircraftAutopilot autoPilot = Level.ActiveLevel.ActiveAircraft.AutoPilot;
 		switch (mode)
 		{
@@ -64,6 +66,7 @@ public class GUI_AutopilotRotor : MonoBehaviour {
 
 	private void Rotate(float angle)
 	{
+		GetComponent<SingleControlManager>().OnPress(true);
 		knob.Rotate(Vector3.back * angle);
 
 		AircraftAutopilot autoPilot = Level.ActiveLevel.ActiveAircraft.AutoPilot;

@@ -4,12 +4,13 @@ using UnityEngine;
 /// A two-position switch of the cockpit panels, such as the engine switches EngineSwitch1 to
 /// EngineSwitch4 of panel 1 and the APU and anti-ice switches of panel 4. Checked is its position
 /// (true = on); a click flips it. A switch of an engine (engine from 0) starts in the position of
-/// that engine as the level set it and hands each new position to it through
+/// that engine's switch (on after a fire stopped it) and hands each new position to it through
 /// InputManager.setEngineSwitch; one of another system (function) hands it to that system's command
 /// (InputManager.setApu, setAntiIce). Setting Checked from code, as the aircraft does when it turns
 /// an engine off itself, only moves the switch. The switches of the RN123's nose (OptionA) and ramp
 /// (OptionB) doors and of the fuel dumps of panel 4 open or close them (setAircraftOptionA/B,
-/// setDefuelLeft/Right) from where the aircraft has them; the gear switch of panel 2 (Gear) works the
+/// setDefuelLeft/Right) from where the aircraft has them, and a door's shows where the aircraft
+/// has it, which refuses to open one unless at rest; the gear switch of panel 2 (Gear) works the
 /// gear as the gear key does.
 /// </summary>
 public class SingleControlManager_Switch : SingleControlManager
@@ -24,7 +25,19 @@ public class SingleControlManager_Switch : SingleControlManager
 	{
 		if (engine >= 0)
 		{
-			Checked = Level.ActiveLevel.ActiveAircraft.goEngineManager[engine].CurrentEngineState != Engine.EngineState.Off;
+			Checked = Level.ActiveLevel.ActiveAircraft.goEngineManager[engine].SwitchOn;
+		}
+	}
+
+	void Update()
+	{
+		if (function == Function.OptionA)
+		{
+			Checked = Level.ActiveLevel.ActiveAircraft.OptionA;
+		}
+		else if (function == Function.OptionB)
+		{
+			Checked = Level.ActiveLevel.ActiveAircraft.OptionB;
 		}
 	}
 

@@ -2,10 +2,11 @@ using UnityEngine;
 
 /// <summary>
 /// The throttle lever of panels 0 and 2 (Throttle). A drag up or down moves it, half the screen's
-/// height from idle to full power (InputManager.Potenza); pulled on past idle, the power at idle, it
-/// works the reversers (InputManager.Inversori) as far again, as the throttle-down key does on the
-/// ground. While held it keeps the reversers where it put them, which the keyboard's throttle
-/// binding lets drain away in flight; released, it leaves them to that binding.
+/// height from idle to full power (InputManager.Potenza); pulled on past idle it works the reversers
+/// (InputManager.Inversori) as far again and, on the ground where the aircraft takes them, gives
+/// the engines' power as far as it is pulled, the reverse thrust; in flight, or with the reversers
+/// failed, the power stays at idle. While held it keeps the reversers where it put them, which the
+/// keyboard's throttle binding lets drain away in flight; released, it leaves them to that binding.
 /// </summary>
 public class SingleControlManager_Throttle : SingleControlManager
 {
@@ -24,9 +25,9 @@ public class SingleControlManager_Throttle : SingleControlManager
 
 	public void OnDrag(Vector2 delta)
 	{
-		float lever = InputManager.ActiveInputManager.Potenza - reverse + delta.y / Screen.height * TravelPerScreen;
-		InputManager.ActiveInputManager.Potenza = Mathf.Clamp01(lever);
+		float lever = (reverse > 0f ? -reverse : InputManager.ActiveInputManager.Potenza) + delta.y / Screen.height * TravelPerScreen;
 		reverse = Mathf.Clamp01(-lever);
+		InputManager.ActiveInputManager.Potenza = reverse > 0f ? ReversePower() : Mathf.Clamp01(lever);
 		InputManager.ActiveInputManager.Inversori = reverse;
 	}
 
@@ -35,6 +36,13 @@ public class SingleControlManager_Throttle : SingleControlManager
 		if (held && reverse > 0f)
 		{
 			InputManager.ActiveInputManager.Inversori = reverse;
+			InputManager.ActiveInputManager.Potenza = ReversePower();
 		}
+	}
+
+	private float ReversePower()
+	{
+		Aircraft aircraft = Level.ActiveLevel.ActiveAircraft;
+		return aircraft.canUseInversor() && !aircraft.damageManager.inversor.isCurrentyDamaged ? reverse : 0f;
 	}
 }
