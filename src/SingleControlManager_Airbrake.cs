@@ -17,6 +17,12 @@ public class SingleControlManager_Airbrake : SingleControlManager
 		airbrake = InputManager.ActiveInputManager.Airbrake;
 	}
 
+	// The level releases the held controls before it hides their panel.
+	void OnDisable()
+	{
+		OnPress(false);
+	}
+
 	void Update()
 	{
 		if (held || airbrake > 0f)

@@ -24,6 +24,12 @@ public class SingleControlManager_Rudder : SingleControlManager
 		rudder = Mathf.Clamp(rudder + delta.x / Screen.width * TravelPerScreen, -1f, 1f);
 	}
 
+	// The level releases the held controls before it hides their panel.
+	void OnDisable()
+	{
+		OnPress(false);
+	}
+
 	void Update()
 	{
 		if (held || rudder != 0f)

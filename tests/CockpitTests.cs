@@ -61,6 +61,21 @@ public class CockpitTests : LevelTest
     }
 
     [Fact]
+    public void ADragAcrossTheRudderSliderMovesTheRudderAndReleasedItCentres()
+    {
+        LevelScene level = OnTheRunway();
+        level.Level.CurrentPanelIndex = 2;
+        GameObject rudder = Manager.instance.getControl("2_Rudder").gameObject;
+        rudder.SendMessage("OnPress", true);
+        rudder.SendMessage("OnDrag", new Vector2(Screen.width / 4f, 0f));
+        level.Run(1f);
+        Assert.Equal(0.5f, level.Aircraft.RudderValue, 3);
+        rudder.SendMessage("OnPress", false);
+        level.Run(3f);
+        Assert.InRange(level.Aircraft.RudderValue, 0f, 0.01f);
+    }
+
+    [Fact]
     public void RandomFailuresFollowTheChosenProbabilityOnlyInFlightAndBreakWhatTheirMaskNames()
     {
         LevelScene level = Flying();

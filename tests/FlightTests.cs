@@ -202,9 +202,12 @@ public class FlightTests : LevelTest
         LevelScene running = LevelScene.Boot(PlayBox.GetChallenger(6, 7));
         running.StartMission();
         running.Run(1f);
-        Controls.setAircraftOptionA(true);
+        running.Level.CurrentPanelIndex = 4;
+        SingleControlManager_Switch nose = (SingleControlManager_Switch)Manager.instance.getControl("4_Nose");
+        nose.OnClick();
         running.Run(0.1f);
         Assert.False(running.Aircraft.OptionA);
+        Assert.False(nose.Checked);
         Assert.True(((Aircraft_RN123)running.Aircraft).NoseIsClosed());
 
         LevelScene level = LevelScene.Boot(PlayBox.GetChallenger(6, 6));
@@ -251,6 +254,37 @@ public class FlightTests : LevelTest
         WheelHit hit;
         Assert.True(aircraft.goWheelBack.GetComponent<WheelCollider>().GetGroundHit(out hit));
         Assert.Equal("runway", hit.collider.name);
+    }
+
+    /// <summary>
+    /// The roll from the touchdown of a straight-in landing to a stop, in metres, at idle or with the
+    /// throttle lever pulled back a screen's height and held, with the reversers failed or not.
+    /// </summary>
+    static float RollOut(bool pulled, bool reversersFailed)
+    {
+        LevelScene level = Approach();
+        Aircraft aircraft = level.Aircraft;
+        aircraft.damageManager.inversor.isCurrentyDamaged = reversersFailed;
+        Assert.True(level.LandStraightIn());
+        Controls.setAutoPilot_HDG_On(false);
+        Controls.Potenza = 0f;
+        Vector3 touchdown = aircraft.transform.position;
+        if (pulled)
+        {
+            GameObject throttle = Manager.instance.getControl("0_Throttle").gameObject;
+            throttle.SendMessage("OnPress", true);
+            throttle.SendMessage("OnDrag", new Vector2(0f, -Screen.height));
+        }
+        Assert.True(level.RunUntil(() => aircraft.Velocita < 1f, 120f));
+        return (aircraft.transform.position - touchdown).magnitude;
+    }
+
+    [Fact]
+    public void TheThrottleLeverPulledBackOnTheGroundShortensTheLandingRollUnlessTheReversersFailed()
+    {
+        float idle = RollOut(false, false);
+        Assert.True(RollOut(true, false) < 0.8f * idle);
+        Assert.True(RollOut(true, true) > 0.95f * idle);
     }
 
     [Fact]

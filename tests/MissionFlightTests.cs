@@ -35,6 +35,15 @@ public class MissionFlightTests : LevelTest
         Manager.instance.getControl(control).SendMessage("OnClick");
     }
 
+    /// <summary>A drag on the control the missions name, pressed, dragged and released as NGUI delivers it.</summary>
+    static void Drag(string control, Vector2 delta)
+    {
+        GameObject go = Manager.instance.getControl(control).gameObject;
+        go.SendMessage("OnPress", true);
+        go.SendMessage("OnDrag", delta);
+        go.SendMessage("OnPress", false);
+    }
+
     /// <summary>On the runway: full power on the reversers to a stop, then on to the Win summary.</summary>
     static void StopsOnTheReversersAndWins(LevelScene level)
     {
@@ -86,7 +95,9 @@ public class MissionFlightTests : LevelTest
         Press(lesson.SwitchR);
         At<LevelStep_FlapsDown>(level, 30f);
         Assert.True(Hinted("2_Flaps", "down"));
-        Controls.Flaps = 12.5f;
+        // Two detents down, an eighth of the screen's height each: 15.
+        Drag("2_Flaps", new Vector2(0f, -Screen.height / 4f));
+        Assert.Equal(15f, Controls.Flaps);
         At<LevelStep_ELThrottleUp>(level, 30f);
         Assert.True(Hinted("2_Throttle", "up"));
         Controls.Potenza = 1f;
@@ -98,7 +109,8 @@ public class MissionFlightTests : LevelTest
         LevelScene.Tilt(-5f, 0f);
         Controls.AnimLandingGearUp();
         At<LevelStep_FlapsUp>(level, 30f);
-        Controls.Flaps = 0f;
+        Drag("2_Flaps", new Vector2(0f, Screen.height / 4f));
+        Assert.Equal(0f, Controls.Flaps);
         EndsInWin(level, 60f);
 
         Assert.Equal(1, PlayerPrefs.GetInt("el_mission_0001_Success"));
@@ -172,6 +184,7 @@ public class MissionFlightTests : LevelTest
         Assert.True(Hinted("3_ALT", "rotation"));
         AircraftAutopilot autoPilot = level.Aircraft.AutoPilot;
         Turn(level, keys, "ALT", () => 1524f - autoPilot.altTarget);
+        Assert.False(Hinted("3_ALT", "rotation"));
         At<LevelStep_Autopilot_HDG>(level, 30f);
         Turn(level, keys, "HDG", () => Mathf.DeltaAngle(autoPilot.hdgTarget, RW_NavigationManager.instance.NavigationState.Heading));
         At<LevelStep_Autopilot_VS>(level, 30f);
@@ -180,6 +193,7 @@ public class MissionFlightTests : LevelTest
         At<LevelStep_Autopilot>(level, 300f);
         Assert.True(Hinted("3_VS", "click0"));
         PressKnob(level, keys, "VS");
+        Assert.False(Hinted("3_VS", "click0"));
         Assert.False(autoPilot.vsOn);
         At<LevelStep_Wait>(level, 30f);
         At<LevelStep_Autopilot>(level, 30f);
@@ -310,8 +324,16 @@ public class MissionFlightTests : LevelTest
         level.Run(5f);
         Assert.Same(aircraft.transform, ash.parent);
         Assert.True((ash.position - aircraft.transform.position).magnitude < 0.01f);
-        // On past it: the engines broken and on fire.
+        // On past it: the engines broken and on fire; panel 1, first shown now, has their switches
+        // on, and one tap on each puts its fire out.
         At<LevelStep_EngineFire>(level, 30f);
+        while (level.Level.CurrentPanelIndex != 1)
+            Press(level.Level.SwitchR);
+        level.Run(0.1f);
+        for (int i = 0; i < Scenes.AircraftEngines; i++)
+            if (aircraft.goEngineManager[i].fireEffect.activeSelf)
+                Click("1_EngineSwitch" + (i + 1));
+        Assert.True(level.RunUntil(() => !(level.Level.CurrentStep is LevelStep_EngineFire), 5f));
         Assert.False(Logged("Exception"));
     }
 
@@ -438,15 +460,13 @@ public class MissionFlightTests : LevelTest
         At<LevelStep_ELThrottleUp>(level, 30f);
         Assert.True(Hinted("0_Throttle", "up"));
         // Dragged up half the screen's height, as NGUI delivers it: full power.
-        GameObject throttle = Manager.instance.getControl("0_Throttle").gameObject;
-        throttle.SendMessage("OnPress", true);
-        throttle.SendMessage("OnDrag", new Vector2(0f, Screen.height / 2f));
-        throttle.SendMessage("OnPress", false);
+        Drag("0_Throttle", new Vector2(0f, Screen.height / 2f));
         Assert.False(Hinted("0_Throttle", "up"));
         Assert.Equal(1f, Controls.Potenza);
         // Past the mission's speeds, then down a screen's height to full reverse, held while it slows.
         Rigidbody body = level.Aircraft.RigidBody;
         At<LevelStep_UseInversor>(level, 30f, () => body.velocity = body.transform.forward * 490f);
+        GameObject throttle = Manager.instance.getControl("0_Throttle").gameObject;
         throttle.SendMessage("OnPress", true);
         throttle.SendMessage("OnDrag", new Vector2(0f, -Screen.height));
         Assert.Equal(0f, Controls.Potenza);
@@ -514,6 +534,7 @@ public class MissionFlightTests : LevelTest
         KeyCode key = InputKeys.getKeyCodeOf("KeyFuelMoveL");
         Input.SetKey(key, true);
         Assert.True(level.RunUntil(() => !(mission.CurrentStep is LevelStep_ASY), 300f));
+        Assert.False(Hinted("4_MoveFuel", "down"));
         Assert.InRange(fuel.getTankRatio(FuelManager.TankPosition.Left) - fuel.getTankRatio(FuelManager.TankPosition.Right), -0.05f, 0f);
 
         Input.SetKey(key, false);
