@@ -281,6 +281,11 @@ public static partial class Scenes
         // drag from an array hold those figures there, as an inspector would set them: the arrays'
         // defaults are an eighth of that, which leaves those models unable to slow down to land.
         aircraft.MaxPower = 1200000f;
+        // The RU145, the supersonic model, at mission 0505's start (685 m up, flaps 40: drag figure 19)
+        // meets 514.444² x 19 x 0.2 + 10000 / 514.444 = 1.006 MN of drag at the 1000 kt its speed step
+        // asks, and below AltTang (10000 m) it has 0.8 + 0.2 x 685 / 10000 = 0.814 of its thrust: 1.236 MN
+        // holds 1000 kt there. 1.3 MN takes it to 527.6 m/s, past 1000 kt within about a minute from 160 m/s.
+        if (type == typeof(Aircraft_RU145)) aircraft.MaxPower = 1300000f;
         System.Reflection.FieldInfo drag = type.GetField("CoefficienteAerodinamicitaPerFlaps");
         if (drag != null) drag.SetValue(aircraft, new float[] { 95f, 100f, 120f, 140f, 160f });
         // The microburst below the clouds of a stormy weather (Aircraft.UpdateVolo) moves it down by an

@@ -456,6 +456,27 @@ public class MissionFlightTests : LevelTest
     }
 
     [Fact]
+    public void TheSupersonicRunPassesItsSpeedStepAtFullPowerAndItsBrakeStepOnTheSpoilerButtonHeldAtIdle()
+    {
+        LevelScene level = LevelScene.Boot(PlayBox.GetMission(5, 5));
+        level.StartMission();
+        Aircraft aircraft = level.Aircraft;
+        Assert.IsType<Aircraft_RU145>(aircraft);
+        // Level on the altitude hold at the start's 685 m, the flaps at the mission's 40; full power from the speed step.
+        aircraft.AutoPilot.altTarget = aircraft.Altitude;
+        Controls.setAutoPilot_ALT_On(true);
+        At<LevelStep_ReachSpeed>(level, 30f);
+        Controls.Potenza = 1f;
+        At<LevelStep_FastBreak>(level, 120f);
+        Assert.InRange(aircraft.Altitude, 600f, 770f);
+        Assert.Equal(40f, aircraft.Flaps);
+        // At idle, the spoiler button held: out to full before the speed falls below the mission's restart.
+        Controls.Potenza = 0f;
+        Manager.instance.getControl("0_Gear_And_AirBrakeBR").gameObject.SendMessage("OnPress", true);
+        Assert.True(level.RunUntil(() => level.Level.CurrentStep.levelPhaseID == (int)EL_Mission0505.Phases.LAND, 10f));
+    }
+
+    [Fact]
     public void TheRampAndTheNoseOpenedByClicksPassTheirStepsAndTheNoseKeyClosesTheNose()
     {
         InputKeys.Load(true);
