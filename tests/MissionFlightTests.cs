@@ -494,6 +494,10 @@ public class MissionFlightTests : LevelTest
         Controls.Potenza = 0f;
         Manager.instance.getControl("0_Gear_And_AirBrakeBR").gameObject.SendMessage("OnPress", true);
         Assert.True(level.RunUntil(() => level.Level.CurrentStep.levelPhaseID == (int)EL_Mission0505.Phases.LAND, 10f));
+        // Released, it takes them in.
+        Manager.instance.getControl("0_Gear_And_AirBrakeBR").gameObject.SendMessage("OnPress", false);
+        level.Run(2f);
+        Assert.Equal(0f, aircraft.AirBrake);
     }
 
     [Fact]

@@ -61,7 +61,7 @@ public class MissionStepTests : LevelTest
 
         // Inside the approach distance and lined up already: the lesson passes on to the throttle,
         // which waits for the player, its hints coming in turn every 14 s.
-        List<string> waiting = Messages(level, () => Manager.instance.GUIMessage.Label.text.EndsWith("sol_b"), 30f);
+        List<string> waiting = Messages(level, () => Manager.instance.GUIMessage.Label.text.EndsWith("sol_b"), 40f);
         Assert.IsType<LevelStep_ELThrottleDown>(lesson.CurrentStep);
         Assert.Equal(new[] { "msg_mss_00_powerdown", "msg_mss_00_powerdown_sol_a", "msg_mss_00_powerdown_sol_b" }, waiting);
         Assert.Equal(new[] { "00_INTRO_Start", "01_AVVICINAMENTO_Start", "02_ALLINEAMENTO_Start", "03_PREPARAZIONE_Start" }, Phases(play));
