@@ -313,10 +313,23 @@ public static partial class Scenes
         }
 
         // The nose wheel carries about a tenth of the weight, each main wheel about a third.
-        aircraft.goWheelFront = Wheel(go, "WheelFront", new Vector3(0f, -2f, 8f), 1000000f, 120000f);
-        aircraft.goWheelBack = Wheel(go, "WheelBack", new Vector3(0f, -2f, -1f), 3000000f, 200000f);
-        aircraft.goWheelLeft = Wheel(go, "WheelLeft", new Vector3(-3f, -2f, -1f), 3000000f, 200000f);
-        aircraft.goWheelRight = Wheel(go, "WheelRight", new Vector3(3f, -2f, -1f), 3000000f, 200000f);
+        // The figures hold the bare 50 t; each model's wheels carry its full load, the set-up's full
+        // passengers (70 kg each) and cargo (Level_FlightSimulator): the springs go times its fully
+        // loaded mass over 50 t, f = (50 t + maxPax x 70 kg + maxKgLoad) / 50 t, 300.35 / 50 = 6.0 on
+        // the RN123 (0605's 300 t), 182.5 / 50 = 3.65 on the R380JM, 116.1 / 50 = 2.3 on the R340, 1.04
+        // on the RBJ30, so that fully loaded it settles 0.05 m past the springs' rest as the bare 50 t
+        // on the base figures, its wheels' centres 0.6 m up. The dampers go times f^(3/4), 3.8 on the
+        // RN123: the damping ratio c / 2 sqrt(k m) stays within f^(1/4) (1.57) of the bare 50 t's on
+        // the base figures, above it bare and below it fully loaded; times f, the nose wheel's damper
+        // would outrun the 0.02 s step on the bare body (it chatters), times sqrt(f) the full load
+        // bounces for seconds.
+        AircraftsData.AircraftData data = AircraftsData.Aircraft[model];
+        float f = (body.mass + data.maxPax * 70f + data.maxKgLoad) / body.mass;
+        float damping = Mathf.Pow(f, 0.75f);
+        aircraft.goWheelFront = Wheel(go, "WheelFront", new Vector3(0f, -2f, 8f), 1000000f * f, 120000f * damping);
+        aircraft.goWheelBack = Wheel(go, "WheelBack", new Vector3(0f, -2f, -1f), 3000000f * f, 200000f * damping);
+        aircraft.goWheelLeft = Wheel(go, "WheelLeft", new Vector3(-3f, -2f, -1f), 3000000f * f, 200000f * damping);
+        aircraft.goWheelRight = Wheel(go, "WheelRight", new Vector3(3f, -2f, -1f), 3000000f * f, 200000f * damping);
 
         aircraft.goSpoilersx = new[] { NewChild(go, "Spoiler") };
         aircraft.goModel.AddComponent<Animation>();

@@ -609,6 +609,30 @@ public class MissionFlightTests : LevelTest
     }
 
     [Fact]
+    public void The0605RN123WithItsCargoStandsOnItsWheelsWhicheverFramePlayIsTappedOn()
+    {
+        // Its 300 t dropped onto the wheels at the start, Play tapped 0 to 5 frames after the world is loaded.
+        for (int frames = 0; frames < 6; frames++)
+        {
+            LevelScene level = LevelScene.Boot(PlayBox.GetMission(6, 5));
+            FrameLoop.RunFrames(frames);
+            level.StartMission();
+            WheelCollider[] wheels = new[] { level.Aircraft.goWheelFront, level.Aircraft.goWheelBack, level.Aircraft.goWheelLeft, level.Aircraft.goWheelRight }.Select(w => w.GetComponent<WheelCollider>()).ToArray();
+            float lowest = float.MaxValue;
+            level.RunUntil(() =>
+            {
+                foreach (WheelCollider wheel in wheels)
+                    if (wheel.GetGroundHit(out WheelHit hit))
+                        lowest = Mathf.Min(lowest, wheel.transform.position.y - hit.point.y);
+                return false;
+            }, 3f);
+            Assert.Equal(eAereoState.ATTERRATOBASE, level.Aircraft.Stato);
+            Assert.All(wheels, w => Assert.True(w.GetGroundHit(out WheelHit hit)));
+            Assert.InRange(lowest, 0.3f, 0.8f);
+        }
+    }
+
+    [Fact]
     public void TheMissionAfterTheFailedGearMissionStartsWithItsGearSoundAndPlays()
     {
         // 0003 fails the right gear of its R340; 0004's R340, another copy of the same prefab, starts sound.
