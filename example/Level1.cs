@@ -465,10 +465,11 @@ public static partial class Scenes
     {
         // The throttle levers: the power and, pulled past idle, the reversers.
         foreach (string panel in new[] { "0", "2" })
-            Hinted(NewChild((GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel" + panel), "Throttle", typeof(SingleControlManager_Throttle)), "up");
-        // The spoiler buttons, held; the flap lever and the rudder slider, dragged.
+            Hinted(NewChild((GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel" + panel), "Throttle", typeof(SingleControlManager_Throttle)), "up", "down");
+        // The spoiler buttons, held, panel 0's with a gear switch as panel 2's; the flap lever and the rudder slider, dragged.
         GameObject panel2 = (GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel2");
-        Hinted(NewChild((GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel0"), "Gear_And_AirBrakeBR", typeof(SingleControlManager_Airbrake)), "brake");
+        GameObject gearAndAirbrake = Hinted(NewChild((GameObject)Resources.Load("Aircrafts/Shared/Controls_Panel0"), "Gear_And_AirBrakeBR", typeof(SingleControlManager_Airbrake)), "brake");
+        NewChild(gearAndAirbrake, "GearSwitch", typeof(SingleControlManager_Switch)).GetComponent<SingleControlManager_Switch>().function = SingleControlManager_Switch.Function.Gear;
         Hinted(NewChild(panel2, "SimpleBrakeBR", typeof(SingleControlManager_Airbrake)), "down");
         Hinted(NewChild(panel2, "Flaps", typeof(SingleControlManager_Flaps)), "down", "up");
         Hinted(NewChild(panel2, "Rudder", typeof(SingleControlManager_Rudder)), "slider");

@@ -1400,8 +1400,8 @@ public class Aircraft : AircraftBase
 		}
 		
         RigidBody.AddRelativeForce(0,0,Accelerazione,ForceMode.Acceleration);
-		// Ground lift is applied only above half power.
-		if(powerResult.powerFactor>0.5f)
+		// Ground lift is applied only above half power, and not in reverse.
+		if(powerResult.powerFactor>0.5f && inversori<=0)
 			RigidBody.AddForce(0, Portanza, 0,ForceMode.Acceleration);
 
 		

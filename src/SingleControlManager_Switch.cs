@@ -10,8 +10,8 @@ using UnityEngine;
 /// an engine off itself, only moves the switch. The switches of the RN123's nose (OptionA) and ramp
 /// (OptionB) doors and of the fuel dumps of panel 4 open or close them (setAircraftOptionA/B,
 /// setDefuelLeft/Right) from where the aircraft has them, and a door's shows where the aircraft
-/// has it, which refuses to open one unless at rest; the gear switch of panel 2 (Gear) works the
-/// gear as the gear key does.
+/// has it, which refuses to open one unless at rest; the gear switches of panels 2 and 0 (Gear)
+/// work the gear as the gear key does.
 /// </summary>
 public class SingleControlManager_Switch : SingleControlManager
 {

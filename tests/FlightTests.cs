@@ -257,15 +257,16 @@ public class FlightTests : LevelTest
     }
 
     /// <summary>
-    /// The roll from the touchdown of a straight-in landing to a stop, in metres, at idle or with the
-    /// throttle lever pulled back a screen's height and held, with the reversers failed or not.
+    /// The roll from the touchdown of a straight-in landing at 1.5 times the stall speed (96 m/s in the
+    /// R340) to a stop, in metres, at idle or with the throttle lever pulled back a screen's height and
+    /// held, no spoilers out, with the reversers failed or not; the aircraft stays on the runway.
     /// </summary>
     static float RollOut(bool pulled, bool reversersFailed)
     {
         LevelScene level = Approach();
         Aircraft aircraft = level.Aircraft;
         aircraft.damageManager.inversor.isCurrentyDamaged = reversersFailed;
-        Assert.True(level.LandStraightIn());
+        Assert.True(level.LandStraightIn(1.5f));
         Controls.setAutoPilot_HDG_On(false);
         Controls.Potenza = 0f;
         Vector3 touchdown = aircraft.transform.position;
@@ -275,12 +276,18 @@ public class FlightTests : LevelTest
             throttle.SendMessage("OnPress", true);
             throttle.SendMessage("OnDrag", new Vector2(0f, -Screen.height));
         }
-        Assert.True(level.RunUntil(() => aircraft.Velocita < 1f, 120f));
+        float climb = 0f;
+        Assert.True(level.RunUntil(() =>
+        {
+            climb = Mathf.Max(climb, aircraft.transform.position.y - touchdown.y);
+            return aircraft.Velocita < 1f;
+        }, 120f));
+        Assert.True(climb < 0.5f);
         return (aircraft.transform.position - touchdown).magnitude;
     }
 
     [Fact]
-    public void TheThrottleLeverPulledBackOnTheGroundShortensTheLandingRollUnlessTheReversersFailed()
+    public void TheThrottleLeverPulledBackOnTheGroundShortensTheLandingRollOnTheRunwayUnlessTheReversersFailed()
     {
         float idle = RollOut(false, false);
         Assert.True(RollOut(true, false) < 0.8f * idle);

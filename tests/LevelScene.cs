@@ -96,40 +96,70 @@ public sealed class LevelScene
     /// steering at the axis 1 km ahead, on the runway's heading from 25 m up, and a flare from 12 m
     /// up that slows the descent to 1 m/s at the wheels, since a firmer touch bounces off the wheel
     /// springs. In a weather's downdrafts (WeatherManager.targetRisk), which stir the vertical-speed
-    /// hold to swing the nose by tens of degrees, the tilt flies the nose instead, toward a pitch set
-    /// by the sink rate's error and its sum over time, and is left level. True once the wheels touch.
+    /// hold to swing the nose by tens of degrees, the tilt flies the nose instead (see
+    /// <see cref="SteerByTilt"/>), and is left level. byTilt flies it by the tilt alone, as a touch
+    /// player does, at the speed it has (the gear, flaps and throttle left to the caller), holding its
+    /// height up to the path and aiming 300 m past the threshold, since the tilt flares slower. True
+    /// once the wheels touch.
     /// </summary>
-    public bool LandStraightIn(float overStall = 1.3f)
+    public bool LandStraightIn(float overStall = 1.3f, bool byTilt = false)
     {
         Aircraft a = Aircraft;
         InputManager im = InputManager.ActiveInputManager;
         Transform runway = Level.MissionReferencePoint; // on the threshold, looking out along the approach
         float slope = Mathf.Tan(RW_ReferencePoint.GlidePath * Mathf.Deg2Rad);
-        im.AnimLandingGearDown();
-        im.Flaps = 40f;
-        im.setAutoPilot_HDG_On(true);
         bool downdrafts = a.weatherManager.targetRisk > 0f;
-        im.setAutoPilot_VS_On(!downdrafts);
-        float trim = 0f;
+        if (!byTilt)
+        {
+            im.AnimLandingGearDown();
+            im.Flaps = 40f;
+            im.setAutoPilot_HDG_On(true);
+            im.setAutoPilot_VS_On(!downdrafts);
+        }
         bool landed = RunUntil(() =>
         {
-            Vector3 p = runway.InverseTransformPoint(a.transform.position);
-            a.AutoPilot.hdgTarget = runway.eulerAngles.y + (p.y < 25f ? 180f : Mathf.Atan2(-p.x, -1000f) * Mathf.Rad2Deg);
-            im.Potenza = Mathf.Clamp01(0.3f + 0.05f * (overStall * a.StallSpeed - a.Velocita));
-            a.AutoPilot.vsTarget = p.y < 12f ? -1f - 0.3f * p.y : -overStall * a.StallSpeed * slope + Mathf.Clamp((p.z * slope - p.y) * 0.1f, -1.5f, 1.5f);
-            if (downdrafts)
-            {
-                // Degrees of pitch, nose down above 0 as the Euler angle: up for a sink faster than wanted.
-                float error = StateManager.ActiveStateManager.VerticalSpeed - a.AutoPilot.vsTarget;
-                trim = Mathf.Clamp(trim + 0.5f * error * Time.deltaTime, -10f, 10f);
-                float pitch = Mathf.Clamp(trim + 1.5f * error, -10f, 10f);
-                Tilt(18f * Mathf.Clamp(Mathf.DeltaAngle(a.transform.eulerAngles.x, pitch) / 10f, -1f, 1f), 0f);
-            }
+            Vector3 p = runway.InverseTransformPoint(a.transform.position) + Vector3.forward * (byTilt ? 300f : 0f);
+            a.AutoPilot.hdgTarget = AxisHeading();
+            if (!byTilt)
+                im.Potenza = Mathf.Clamp01(0.3f + 0.05f * (overStall * a.StallSpeed - a.Velocita));
+            float below = p.z * slope - p.y;
+            a.AutoPilot.vsTarget = p.y < 12f ? -1f - 0.3f * p.y
+                : byTilt ? Mathf.Clamp(0.3f * below - a.Velocita * slope, -a.Velocita * slope - 1.5f, 0f)
+                : -overStall * a.StallSpeed * slope + Mathf.Clamp(below * 0.1f, -1.5f, 1.5f);
+            if (downdrafts || byTilt)
+                SteerByTilt(a.AutoPilot.vsTarget, byTilt);
             return a.Stato != eAereoState.INVOLO;
         }, 180f);
-        if (downdrafts)
+        if (downdrafts || byTilt)
             Tilt(0f, 0f);
         return landed;
+    }
+
+    /// <summary>The heading at the runway axis 1 km ahead, or the runway's own from 25 m up.</summary>
+    float AxisHeading()
+    {
+        Transform runway = Level.MissionReferencePoint;
+        Vector3 p = runway.InverseTransformPoint(Aircraft.transform.position);
+        return runway.eulerAngles.y + (p.y < 25f ? 180f : Mathf.Atan2(-p.x, -1000f) * Mathf.Rad2Deg);
+    }
+
+    float trim;
+
+    /// <summary>
+    /// A frame's tilt toward the vertical speed: a pitch (degrees, nose down above 0 as the Euler
+    /// angle) set by the sink rate's error and its sum over time; and, with roll, toward the runway
+    /// axis (<see cref="AxisHeading"/>) by a bank of up to 30°, a degree for each degree of heading
+    /// to turn, as the heading hold banks.
+    /// </summary>
+    public void SteerByTilt(float verticalSpeed, bool roll = true)
+    {
+        Aircraft a = Aircraft;
+        float error = StateManager.ActiveStateManager.VerticalSpeed - verticalSpeed;
+        trim = Mathf.Clamp(trim + 0.5f * error * Time.deltaTime, -10f, 10f);
+        float pitch = Mathf.Clamp(trim + 1.5f * error, -10f, 10f);
+        float bank = -Mathf.Clamp(Mathf.DeltaAngle(a.transform.eulerAngles.y, AxisHeading()), -30f, 30f);
+        Tilt(18f * Mathf.Clamp(Mathf.DeltaAngle(a.transform.eulerAngles.x, pitch) / 10f, -1f, 1f),
+            roll ? 10f * Mathf.Clamp(Mathf.DeltaAngle(a.transform.eulerAngles.z, bank) / 10f, -1f, 1f) : 0f);
     }
 }
 

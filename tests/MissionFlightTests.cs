@@ -65,6 +65,37 @@ public class MissionFlightTests : LevelTest
         Assert.Equal("Win", level.View.name);
     }
 
+    /// <summary>
+    /// Lesson 0000 flown by touches and the tilt alone: its speed step shows panel 0's spoiler button
+    /// with the gear switch beside it, and after the landing its power step shows the throttle lever.
+    /// </summary>
+    [Fact]
+    public void TheLandingLessonIsFlownByTouchesAndTheTiltToItsSuccess()
+    {
+        LevelScene level = LevelScene.Boot(PlayBox.GetMission(0, 0));
+        level.StartMission();
+        System.Action levelFlight = () => level.SteerByTilt(0f);
+        At<LevelStep_Speed>(level, 60f, levelFlight);
+        Assert.True(Hinted("0_Gear_And_AirBrakeBR", "brake"));
+        Assert.False(Manager.instance.getControl("0_Throttle").gameObject.activeInHierarchy);
+        SingleControlManager spoilers = Manager.instance.getControl("0_Gear_And_AirBrakeBR");
+        spoilers.OnPress(true);
+        At<LevelStep_GearDown>(level, 30f, levelFlight);
+        spoilers.OnPress(false);
+        Assert.True(Manager.instance.getControl("0_GearSwitch").gameObject.activeInHierarchy);
+        Click("0_GearSwitch");
+        Assert.True(level.LandStraightIn(byTilt: true));
+        Assert.Equal("LICJ", level.Aircraft.AtterratoIn);
+
+        At<LevelStep_ELThrottleDown>(level, 30f);
+        Assert.True(Hinted("0_Throttle", "down"));
+        // From the lesson's half power to idle: a quarter of the screen's height.
+        Drag("0_Throttle", new Vector2(0f, -Screen.height / 4f));
+        Assert.Equal(0f, Controls.Potenza);
+        EndsInWin(level, 60f);
+        Assert.Equal(1, PlayerPrefs.GetInt("el_mission_0000_Success"));
+    }
+
     [Fact]
     public void TheEngineStartAndTakeOffLessonIsFlownToItsSuccess()
     {
