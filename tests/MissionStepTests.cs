@@ -55,13 +55,15 @@ public class MissionStepTests : LevelTest
         Assert.True(rollAndPitch.transform.Find("Evidence/rotate_help").gameObject.activeSelf);
         Assert.True(lesson.SingleControls["Tutorial_Direction"].gameObject.activeSelf);
         Assert.False(level.Aircraft.ControlsDisabled);
-        // The player keeps to the runway heading.
-        level.Aircraft.AutoPilot.hdgTarget = lesson.MissionReferencePoint.eulerAngles.y + 180f;
-        InputManager.ActiveInputManager.setAutoPilot_HDG_On(true);
 
         // Inside the approach distance and lined up already: the lesson passes on to the throttle,
-        // which waits for the player, its hints coming in turn every 14 s.
-        List<string> waiting = Messages(level, () => Manager.instance.GUIMessage.Label.text.EndsWith("sol_b"), 40f);
+        // which waits for the player, its hints coming in turn every 14 s. The player holds the
+        // aircraft level by the tilt, toward the runway.
+        List<string> waiting = Messages(level, () =>
+        {
+            level.SteerByTilt(0f);
+            return Manager.instance.GUIMessage.Label.text.EndsWith("sol_b");
+        }, 40f);
         Assert.IsType<LevelStep_ELThrottleDown>(lesson.CurrentStep);
         Assert.Equal(new[] { "msg_mss_00_powerdown", "msg_mss_00_powerdown_sol_a", "msg_mss_00_powerdown_sol_b" }, waiting);
         Assert.Equal(new[] { "00_INTRO_Start", "01_AVVICINAMENTO_Start", "02_ALLINEAMENTO_Start", "03_PREPARAZIONE_Start" }, Phases(play));
