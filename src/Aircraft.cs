@@ -1334,7 +1334,7 @@ public class Aircraft : AircraftBase
 
 		// Brake power gains 0.35/speed², which grows fast at very low speed; at speed 1 it adds
 		// 0.35.
-		float factorBrakePowerTargetSpeed = 10+(0.35f/(Velocita*Velocita));
+		float factorBrakePowerTargetSpeed = 10+(0.35f/(Mathf.Max(Velocita,0.1f)*Mathf.Max(Velocita,0.1f)));
 		
 		if( AirBrake == 0 )
 		{
