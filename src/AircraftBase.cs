@@ -857,6 +857,7 @@ public class AircraftBase : ReplayObject
 		}
         foreach (GameObject g in goLandingMeshesOn)
         {
+            g.SetActive(true);
             MeshHelper.ShowMesh(g.transform);
             foreach (Light l in g.GetComponentsInChildren<Light>())
             {
