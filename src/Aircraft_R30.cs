@@ -164,7 +164,7 @@ public class Aircraft_R30 : Aircraft {
 
 	protected override void RenderInversor () {
 		//animazione rotismi inversori
-		for(int i=0; i<Level.ActiveLevel.ActiveAircraft.goEngineManager.engines.Length; i++) {
+		for(int i=0; i<goEngineManager.engines.Length; i++) {
 			float invVal = inversori;
 			// An engine that is not started gets a target of 0, so its reverser retracts.
 			if(goEngineManager.engines[i].CurrentEngineState != Engine.EngineState.Started) {
