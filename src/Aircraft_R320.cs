@@ -165,7 +165,7 @@ public class Aircraft_R320 : Aircraft {
 
 	protected override void RenderInversor () {
 		//animazione rotismi inversori
-		for(int i=0; i<Level.ActiveLevel.ActiveAircraft.goEngineManager.engines.Length; i++) {
+		for(int i=0; i<goEngineManager.engines.Length; i++) {
 			float invVal = inversori;
 			// Reversers of engines that are not started are driven back to 0.
 			if(goEngineManager.engines[i].CurrentEngineState != Engine.EngineState.Started) {
