@@ -141,7 +141,7 @@ public class Aircraft_R340 : Aircraft {
 	
 	protected override void RenderInversor () {
 		//animazione rotismi inversori
-		for(int i=0; i<Level.ActiveLevel.ActiveAircraft.goEngineManager.engines.Length; i++) {
+		for(int i=0; i<goEngineManager.engines.Length; i++) {
 			float invVal = inversori;
 			// Stopped engines drive their reversers back to 0.
 			if(goEngineManager.engines[i].CurrentEngineState != Engine.EngineState.Started) {
