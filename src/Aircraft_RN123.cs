@@ -163,7 +163,7 @@ public class Aircraft_RN123 : Aircraft
         {
             Debug.Log("Init Replay Normalized state:" + frameA.OptionAState);
 
-            noseOpened = (OptionAState == 0f);
+            noseOpened = (frameA.OptionAState == 0f);
             noseMoving = false;
             noseHalfAnimation = false;
 
@@ -175,7 +175,7 @@ public class Aircraft_RN123 : Aircraft
         {
 
             Debug.Log("Init Replay Normalized state:" + frameA.OptionAState);
-            noseOpened = !(OptionA);
+            noseOpened = !(frameA.OptionA);
             noseMoving = true;
             noseHalfAnimation = false;
 
@@ -183,7 +183,7 @@ public class Aircraft_RN123 : Aircraft
             goAudioNose_Loop.GetComponent<AudioSource>().Play();
             goAudioNose_End.GetComponent<AudioSource>().Stop();
 
-            goModel.GetComponent<Animation>()[noseAnimationName].speed = OptionA ? -0.5f : 0.5f;
+            goModel.GetComponent<Animation>()[noseAnimationName].speed = frameA.OptionA ? -0.5f : 0.5f;
             goModel.GetComponent<Animation>().Blend(noseAnimationName);
         }
 
@@ -191,7 +191,7 @@ public class Aircraft_RN123 : Aircraft
         goModel.GetComponent<Animation>()[pedanaAnimationName].clip.SampleAnimation(goModel, goModel.GetComponent<Animation>()[pedanaAnimationName].clip.length * frameA.OptionBState);
         if (frameA.OptionBState == 0f || frameA.OptionBState == 1f)
         {
-            pedanaOpened = (OptionBState == 0f);
+            pedanaOpened = (frameA.OptionBState == 0f);
             pedanaMoving = false;
             pedanaHalfAnimation = false;
 
@@ -201,7 +201,7 @@ public class Aircraft_RN123 : Aircraft
         }
         else
         {
-            pedanaOpened = !(OptionB);
+            pedanaOpened = !(frameA.OptionB);
             pedanaMoving = true;
             pedanaHalfAnimation = false;
 
@@ -209,7 +209,7 @@ public class Aircraft_RN123 : Aircraft
             goAudioPedana_Loop.GetComponent<AudioSource>().Play();
             goAudioPedana_End.GetComponent<AudioSource>().Stop();
 
-            goModel.GetComponent<Animation>()[pedanaAnimationName].speed = OptionB ? -0.5f : 0.5f;
+            goModel.GetComponent<Animation>()[pedanaAnimationName].speed = frameA.OptionB ? -0.5f : 0.5f;
             goModel.GetComponent<Animation>().Blend(pedanaAnimationName);
         }
 
