@@ -14,7 +14,8 @@ public class BundleCache
         {
             Debug.Log (string.Format("{0}/{1}", Application.persistentDataPath, assetBundle));
 			bundle = AssetBundle.LoadFromFile (string.Format("{0}/{1}", Application.persistentDataPath, assetBundle));
-            assetBundles.Add(assetBundle, bundle);
+            if (bundle != null)
+                assetBundles.Add(assetBundle, bundle);
         }
         else
         {
