@@ -167,7 +167,9 @@ public class EL_Mission0002 : Level_BaseMission
             Debug.Log("rotto!");
             CurrentStep.Stop();
             Steps = new List<LevelStep>();
-            Steps.Add(new LevelStep(TextMessageEntity.CreateLocalized("msg_mss_02_brokeengine")));
+            LevelStep stepRotto = new LevelStep(TextMessageEntity.CreateLocalized("msg_mss_02_brokeengine"));
+            stepRotto.levelPhaseID = (int)Phases.ALLINEAMENTO;
+            Steps.Add(stepRotto);
             Steps.AddRange(allineamento);
             Steps.AddRange(atterragio);
             Steps.AddRange(stopping);
