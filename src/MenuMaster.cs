@@ -123,7 +123,7 @@ public class MenuMaster : MonoBehaviour
 	
 	/// <summary>
 	/// Same swap as LoadView with no fade. If the name is unknown, or already active, the error is
-	/// logged and InitView then throws on null.
+	/// logged and no view is changed.
 	/// </summary>
 	public void LoadViewImmediate(string ViewName)
 	{
@@ -150,7 +150,7 @@ public class MenuMaster : MonoBehaviour
 		
 			foreach (MenuView Menu in Views)
 			{
-			 	if (Menu != MenuViewToLoad && Menu.gameObject.activeSelf)
+			 	if (MenuViewToLoad != null && Menu != MenuViewToLoad && Menu.gameObject.activeSelf)
 			 	{
 					foreach(UITweener twin in Menu.GetComponentsInChildren<UITweener>())
 					{
@@ -165,6 +165,7 @@ public class MenuMaster : MonoBehaviour
 				foreach (MenuView Menu in Views)
 					Debug.Log(Menu.name);
 				Debug.LogError("Menu non trovato:"+ViewName);
+				return;
 			}
 			ActiveMenuView = MenuViewToLoad;
 			ActiveMenuView.InitView();
