@@ -19,9 +19,9 @@ public class MenuViewCyvavanAds : MenuView {
 				Dictionary<string, string> dictionaryCyvavan = new Dictionary<string, string>();
 				foreach(string line in str.Split(new char[]{ '\n' })) {
 					if(line.Contains("=")) {
-						// Only the text before the second '=' is kept as the value; a duplicate
+						// The value keeps all text after the first '='; a duplicate
 						// key makes Add throw and drops the whole stored promotion.
-						dictionaryCyvavan.Add(line.Split(new char[]{ '=' })[0], line.Split(new char[]{ '=' })[1]);
+						dictionaryCyvavan.Add(line.Split(new char[]{ '=' }, 2)[0], line.Split(new char[]{ '=' }, 2)[1]);
 					}
 				}
 				string title = String.Empty;
