@@ -445,7 +445,7 @@ public class MenuViewShopAndMore : MenuView
 
 		RAnalytics.DesignEvents("MAINMORE", "View");
 
-		var last = BtnMore.GetComponent<UIButtonKeysE>();
+		last = BtnMore.GetComponent<UIButtonKeysE>();
 		
 		string url = "http://www.studio.example";
         var moregames = PlayerPrefs.GetString("moregames", string.Empty);
@@ -610,8 +610,6 @@ public class MenuViewShopAndMore : MenuView
 
         if (!IsCyvavanAppInstalled(packageName))
         {
-            var last = BtnMore.GetComponent<UIButtonKeysE>();
-
             GameObject obj = NGUITools.AddChild(gridMoreGames.gameObject, (GameObject) Resources.Load("Menu/MoreItem"));
             MoreBox box = obj.GetComponent<MoreBox>();
             box.LoadItem(iconName, title, description, url);
