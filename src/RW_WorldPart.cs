@@ -57,6 +57,7 @@ public class RW_WorldPart
 		// column 5 with PxAbsQuadroStartX 1024 lands at x 256.
 		RW_WorldManager.instance.World.SetPixels(256 * quadro_x - RW_WorldManager.instance.PxAbsQuadroStartX, 256 * quadro_y - RW_WorldManager.instance.PxAbsQuadroStartY, 256, 256, t2d.GetPixels());
 		RW_WorldManager.instance.World.Apply();
+		UnityEngine.Object.Destroy(t2d);
 
         TextureSet = 1;
 
