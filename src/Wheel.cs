@@ -300,9 +300,10 @@ public class Wheel : ReplayObject
         oFrame.broken = BrokenWheel != null;
         oFrame.skidVelocity = lastSkidVelocity;
         oFrame.deflateVelocity = lastDeflateVelocity;
-        // Only the skid is cleared after each recorded frame, so the deflate value carries into
-        // later frames and replays every time until the next Deflate call.
+        // Skid and deflate are cleared after each recorded frame, so each replays only in the
+        // frame that recorded it.
         lastSkidVelocity = 0;
+        lastDeflateVelocity = 0;
         //  sounds required for particle FX should share state but not duration.
         oFrame.terrainVolume = terrianParticleAudio.volume;
         oFrame.lastTerrainVelocity = lastTerrainVelocity;
