@@ -79,6 +79,7 @@ public class _OLD_MapDetail : MonoBehaviour {
                 StartCoroutine(LoadDetail());
             }
             else {
+                old_quadroX = old_quadroY = -100;
                 if (cameraRef.orthographicSize >= 0.1f) {
                     GetComponent<Renderer>().enabled = false;
                 }
