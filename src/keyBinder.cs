@@ -167,6 +167,16 @@ public class KeyBinder : MonoBehaviour {
 		keyCodeHelp = InputKeys.getKeyCodeOf("KeyHelp");
 	}
 
+	private bool AnyRudderHeld()
+	{
+		foreach(KeyMapping k in keyMapping)
+		{
+			if(k.MapType == KeyMapping.KeyMappingType.Rudder && Input.GetKey(k.keyCode))
+				return true;
+		}
+		return false;
+	}
+
 	void Update () {
 		foreach(KeyMapping kmap in keyMapping)
 		{
@@ -279,8 +289,9 @@ public class KeyBinder : MonoBehaviour {
 				}
 				else
 				{
-					// On release the rudder recentres at rate 2 per second.
-					InputManager.ActiveInputManager.RudderValue= Mathf.Lerp(InputManager.ActiveInputManager.RudderValue,0.0f,Time.deltaTime*2.0f);
+					// Once no rudder key is held the rudder recentres at rate 2 per second.
+					if(!AnyRudderHeld())
+						InputManager.ActiveInputManager.RudderValue= Mathf.Lerp(InputManager.ActiveInputManager.RudderValue,0.0f,Time.deltaTime*2.0f);
 					kmap.multiply=0.0f;
 				}
 				break;

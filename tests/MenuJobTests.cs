@@ -319,6 +319,10 @@ public class MenuJobTests : GameTest
         level.Run(0.5f);
         Assert.InRange(input.Airbrake, 0.9f, 1f);
         Assert.InRange(input.Potenza, 0.4f, 0.5f);
+        // The rudder-left key held takes the rudder to its stop; the released rudder-right key does not pull it back.
+        Input.SetKey(KeyCode.Z, true);
+        level.Run(2f);
+        Assert.InRange(input.RudderValue, -1f, -0.9f);
     }
 
     [Fact]
