@@ -390,7 +390,7 @@ public class AircraftBase : ReplayObject
 	/// </summary>
 	protected virtual void RenderInversor()
 	{
-		for (int i = 0; i < Level.ActiveLevel.ActiveAircraft.goEngineManager.engines.Length; i++)
+		for (int i = 0; i < goEngineManager.engines.Length; i++)
 		{
 			float _inversori = inversori;
 

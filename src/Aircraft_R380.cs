@@ -172,7 +172,7 @@ public class Aircraft_R380 : Aircraft {
 	protected override void RenderInversor()
 	{
 		// Only engines 1 to Length-2 are driven, and engine k moves InversorsPositive[k-1].
-		for(int enginesIndex=1; enginesIndex < Level.ActiveLevel.ActiveAircraft.goEngineManager.engines.Length-1; enginesIndex++)
+		for(int enginesIndex=1; enginesIndex < goEngineManager.engines.Length-1; enginesIndex++)
 		{
 			float targetInv = this.inversori;
 			

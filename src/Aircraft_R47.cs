@@ -170,7 +170,7 @@ public class Aircraft_R47 : Aircraft {
 	{
 		// Every engine has a reverser here, and index k drives InversorsPositive[k], so both
 		// arrays need the engine count.
-		for(int enginesIndex=0; enginesIndex < Level.ActiveLevel.ActiveAircraft.goEngineManager.engines.Length; enginesIndex++)
+		for(int enginesIndex=0; enginesIndex < goEngineManager.engines.Length; enginesIndex++)
 		{
 			float targetInv = this.inversori;
 			

@@ -195,7 +195,7 @@ public class Aircraft_R50 : Aircraft {
 		float targetInv;
 		
 		// Each engine k drives InversorsPositive[k].
-		for(int enginesIndex=0; enginesIndex < Level.ActiveLevel.ActiveAircraft.goEngineManager.engines.Length; enginesIndex++)
+		for(int enginesIndex=0; enginesIndex < goEngineManager.engines.Length; enginesIndex++)
 		{
 			targetInv = this.inversori;
 			

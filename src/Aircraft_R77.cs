@@ -202,7 +202,7 @@ public class Aircraft_R77 : Aircraft
     protected override void RenderInversor()
     {
 
-        for (int i = 0; i < Level.ActiveLevel.ActiveAircraft.goEngineManager.engines.Length; i++)
+        for (int i = 0; i < goEngineManager.engines.Length; i++)
         {
             float inversoriTemp = inversori;
             // An engine that is not Started draws its reverser back to 0 whatever inversori says.

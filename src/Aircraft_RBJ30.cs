@@ -199,7 +199,7 @@ public class Aircraft_RBJ30 : Aircraft
 
 
     protected override void RenderInversor(){
-        for(int i=0; i<Level.ActiveLevel.ActiveAircraft.goEngineManager.engines.Length; i++){
+        for(int i=0; i<goEngineManager.engines.Length; i++){
 
             float targetInversorState = inversori;
 
