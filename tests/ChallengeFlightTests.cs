@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 2: take a challenge as the menus start it (PlayBox.GetChallenger), flown by
+/// Take a challenge as the menus start it (PlayBox.GetChallenger), flown by
 /// Level_StandardChallenger with the controller of its type.
 /// </summary>
 public class ChallengeFlightTests : LevelTest

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 1: the challenge catalogue and medal maths; job 4: the challenge results screen.</summary>
+/// <summary>The challenge catalogue and medal maths; the challenge results screen.</summary>
 public class ChallengeTests : GameTest
 {
     public ChallengeTests()

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 3: the challenges flown through the objects they add at their airport (the start's
+/// The challenges flown through the objects they add at their airport (the start's
 /// ChallengePrefabs: target cylinder, hoops, slalom gates, stop zone), chosen as the campaign menu
 /// does and measured by their controllers; the engine's trigger messages between the aircraft's
 /// nose and those objects score them.

@@ -5,7 +5,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Issue 9, jobs 4 to 8 on the level helper: failures and repairs, the cockpit instruments and
+/// On the level helper: failures and repairs, the cockpit instruments and
 /// alarms, cameras and panels, the in-game weather and time editors, and the effects that follow
 /// the flight.
 /// </summary>
@@ -37,7 +37,7 @@ public class CockpitTests : LevelTest
         return go.AddComponent<T>();
     }
 
-    // ---------------------------------------------------------------- job 4: failures and repairs
+    // ---------------------------------------------------------------- failures and repairs
 
     [Fact]
     public void Job4_ABurningEngineStopsForGoodAndItsSwitchTurnedOffPutsTheFireOut()
@@ -174,7 +174,7 @@ public class CockpitTests : LevelTest
         Assert.Equal(eGearState.TODOWN, level.Aircraft.LandingGearState);
     }
 
-    // ---------------------------------------------------------------- job 5: instruments and alarms
+    // ---------------------------------------------------------------- instruments and alarms
 
     [Fact]
     public void Job5_TheInstrumentsShowSpeedAltitudeAttitudeAndHeadingAndTheAlarmsTheFailures()
@@ -248,7 +248,7 @@ public class CockpitTests : LevelTest
         Assert.InRange(widest, 55f, 60f);
     }
 
-    // ---------------------------------------------------------------- job 6: cameras and panels
+    // ---------------------------------------------------------------- cameras and panels
 
     [Fact]
     public void Job6_TheViewCyclesExternalCockpitCockpitCameraAndTheAircraftsCameraAndPanelsFollowTheSelectors()
@@ -290,7 +290,7 @@ public class CockpitTests : LevelTest
         Assert.False(game.ControlPanels[0].activeSelf);
     }
 
-    // ---------------------------------------------------------------- job 7: weather and time
+    // ---------------------------------------------------------------- weather and time
 
     [Fact]
     public void Job7_TheWeatherEditorLoadsAPresetAndItsDialsSetTheWindThenItClosesWhenIdle()
@@ -351,7 +351,7 @@ public class CockpitTests : LevelTest
         Assert.False(go.activeSelf);
     }
 
-    // ---------------------------------------------------------------- job 8: effects
+    // ---------------------------------------------------------------- effects
 
     [Fact]
     public void Job8_DumpingFuelDrainsTheTankBehindATrailThatFadesInAndOut()

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 and 4: a fast landing won or failed, and the game-over screen.</summary>
+/// <summary>A fast landing won or failed, and the game-over screen.</summary>
 public class FastLandTests : LevelTest
 {
     /// <summary>A level-0 fast landing made the straight-in approach from 8 km (to LICJ in the R340), calm.</summary>
@@ -50,7 +50,7 @@ public class FastLandTests : LevelTest
     }
 
     /// <summary>
-    /// Issue 13: with spoilers out and full reverse, the roll stays on the runway to a stop, in the
+    /// With spoilers out and full reverse, the roll stays on the runway to a stop, in the
     /// R340 and in the R138, whose drag by flap band comes from an array, at KSEA.
     /// </summary>
     [Theory]
@@ -73,7 +73,7 @@ public class FastLandTests : LevelTest
     }
 
     /// <summary>
-    /// Issue 23: with the reversers failed, the wheel brakes stop a fast landing on LFMN's runway
+    /// With the reversers failed, the wheel brakes stop a fast landing on LFMN's runway
     /// (2960 m); with the brakes failed too, as mission 0602 fails them, the roll does not slow on them.
     /// </summary>
     [Theory]

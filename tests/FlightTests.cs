@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 9, jobs 1 to 3 on the level helper: the flight model, the aircraft models, and the gear,
+/// On the level helper: the flight model, the aircraft models, and the gear,
 /// touchdown and crash. The controls go through InputManager as the cockpit's do.
 /// </summary>
 public class FlightTests : LevelTest
@@ -37,7 +37,7 @@ public class FlightTests : LevelTest
         Controls.setAutoPilot_VS_On(true);
     }
 
-    // ---------------------------------------------------------------- job 1: flight model
+    // ---------------------------------------------------------------- flight model
 
     [Fact]
     public void Job1_FullPowerTakesOffPastItsSpeedPullingClimbsAndRollingTurns()
@@ -161,7 +161,7 @@ public class FlightTests : LevelTest
         Assert.InRange((aircraft.transform.position.y - height) / 10f, -6.5f, -3.5f);
     }
 
-    // ---------------------------------------------------------------- job 2: the models
+    // ---------------------------------------------------------------- the models
 
     [Fact]
     public void Job2_EachModelMovesItsOwnSurfacesFlapsAndReversers()
@@ -231,7 +231,7 @@ public class FlightTests : LevelTest
         Assert.False(engineSwitch.Checked);
     }
 
-    // ---------------------------------------------------------------- job 3: gear, touchdown, crash
+    // ---------------------------------------------------------------- gear, touchdown, crash
 
     [Fact]
     public void Job3_ALandingOnTheRunwayBrakesToAStopAtTheAirport()
@@ -318,7 +318,7 @@ public class FlightTests : LevelTest
     }
 
     /// <summary>
-    /// Issue 23: in the R138 over the runway with the gear down, a touchdown on the nose wheel first,
+    /// In the R138 over the runway with the gear down, a touchdown on the nose wheel first,
     /// 3° nose down, and a firm one on the main wheels, 6° nose up sinking at 8 m/s, which drops the
     /// nose onto its wheel, roll on as landings.
     /// </summary>

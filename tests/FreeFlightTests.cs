@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 2: a free flight in the simulator, with its loads and its random failures.</summary>
+/// <summary>A free flight in the simulator, with its loads and its random failures.</summary>
 public class FreeFlightTests : LevelTest
 {
     static int Failures()

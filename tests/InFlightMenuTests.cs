@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The level scene's menus of issue 8 (the start's own level scene, example/Level1.cs): terrain
+/// The level scene's menus (the start's own level scene, example/Level1.cs): terrain
 /// loading, delayed start, the in-flight overlay, the pause, the results and the next level, the
 /// map view, and the keyboard bindings.
 /// </summary>

@@ -4,7 +4,7 @@ using GameAnalyticsSDK;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 10, job 6: a played level's start and end reach the analytics stand-ins.</summary>
+/// <summary>A played level's start and end reach the analytics stand-ins.</summary>
 public class LevelAnalyticsTests : LevelTest
 {
     [Fact]

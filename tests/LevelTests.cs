@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 1: boot a level from the chosen PlayBox; its start, end and the saves they make.</summary>
+/// <summary>Boot a level from the chosen PlayBox; its start, end and the saves they make.</summary>
 public class LevelTests : LevelTest
 {
     [Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The menu jobs of issue 8, in the menu scene as the start builds it (example/Scenes.cs), the
+/// The menu jobs, in the menu scene as the start builds it (example/Scenes.cs), the
 /// buttons pressed by calling the handlers NGUI would call.
 /// </summary>
 public class MenuJobTests : GameTest
@@ -389,7 +389,7 @@ public class MenuJobTests : GameTest
         Assert.Equal("FlightSimulator", MenuMaster.instance.ActiveMenuView.name);
     }
 
-    /// <summary>Issue 23: the fast landing's start panel checks one damage level at a time, and the one chosen is the landing's.</summary>
+    /// <summary>The fast landing's start panel checks one damage level at a time, and the one chosen is the landing's.</summary>
     [Fact]
     public void ChoosingADamageLevelOnTheStartPanelChecksOnlyItAndSetsTheLandingsLevel()
     {

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 3: the campaign's mission catalogue and the progress that played missions saved.</summary>
+/// <summary>The campaign's mission catalogue and the progress that played missions saved.</summary>
 public class MissionCatalogueTests : GameTest
 {
     [Fact]

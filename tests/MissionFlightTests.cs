@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 2: campaign missions flown to their end through the cockpit controls (InputManager, the
+/// Campaign missions flown to their end through the cockpit controls (InputManager, the
 /// panel selectors, the autopilot knobs' targets, the device tilt).
 /// </summary>
 public class MissionFlightTests : LevelTest

@@ -5,7 +5,7 @@ using GameAnalyticsSDK;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 1: the guided steps of a campaign mission, run by Level.SetStep/NextStep.</summary>
+/// <summary>The guided steps of a campaign mission, run by Level.SetStep/NextStep.</summary>
 public class MissionStepTests : LevelTest
 {
     /// <summary>

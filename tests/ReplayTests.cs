@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 2: record the flight while playing and replay it from the replay view.</summary>
+/// <summary>Record the flight while playing and replay it from the replay view.</summary>
 public class ReplayTests : LevelTest
 {
     static LevelScene FlyAndEnd(float seconds)

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 3 and 5: a route planned on the world map; the world tiles and the map lines.</summary>
+/// <summary>A route planned on the world map; the world tiles and the map lines.</summary>
 public class WorldMapTests : GameTest
 {
     static MenuViewWorld OpenWorld()
