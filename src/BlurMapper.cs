@@ -8,10 +8,10 @@ public class BlurMapper : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		text.mainTexture=BlurCamera.renderTexture;
+		text.mainTexture=BlurCamera.captured;
 		foreach(UITexture t in texts)
 		{
-			t.mainTexture=BlurCamera.renderTexture;
+			t.mainTexture=BlurCamera.captured;
 		}
 	}
 	

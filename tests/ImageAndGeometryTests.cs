@@ -32,6 +32,7 @@ public class ImageAndGeometryTests : GameTest
         Color[] frame = new Color[8 * 8];
         frame[3 * 8 + 3] = new Color(1f, 1f, 1f, 1f);
         BlurCamera.renderTexture.m_Pixels = frame;
+        BlurMapper mapper = FrameLoop.CreateSceneObject("BlurMapper", typeof(BlurMapper)).GetComponent<BlurMapper>();
 
         BlurCamera.instance.startCapture();
         FrameLoop.RunFrames(2);
@@ -41,6 +42,8 @@ public class ImageAndGeometryTests : GameTest
         Assert.Equal((255 * 2 + 42 + 42) / 6, blurred[3 * 8 + 3].r);
         Assert.True(blurred[3 * 8 + 4].r > 0);
         Assert.False(go.GetComponent<Camera>().enabled);
+        // The widgets show the blurred copy, not the camera's raw render.
+        Assert.Same(BlurCamera.captured, mapper.text.mainTexture);
     }
 
     [Fact]
