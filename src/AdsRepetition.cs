@@ -80,7 +80,9 @@ public class AdsRepetitions
     public bool canShow()
     {
         var rep = PlayerPrefs.GetInt(tag + "current_repetition", 0);
-        // An empty list throws here.
+        // An empty schedule never shows.
+        if (repetitions.Count == 0)
+            return false;
         AdsRepetition currentRep = repetitions[repetitions.Count-1];
         if (rep < repetitions.Count)
         {

@@ -220,6 +220,7 @@ public class ServerContentAndAdsTests : ServicesTest
         AdsRepetitions never = AdsRepetitions.Parse("n", "0:0");
         Assert.False(never.canShow());
         Assert.False(never.canShow());
+        Assert.False(AdsRepetitions.Parse("e", "").canShow());
     }
 
     [Fact]
